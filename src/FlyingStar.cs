@@ -1,0 +1,83 @@
+#region Using Declarations
+
+using PigeonCoopToolkit.Effects.Trails;
+using UnityEngine;
+
+#endregion
+
+public class FlyingStar : Effect
+{
+    #region Variables Declaration
+
+    [SerializeField] private float duration;
+    public Trail trail;
+
+    #endregion
+
+    public void Play(Vector2 position, Tile tiletarget, MatchResult rs, PropertyColor color, bool isTraight)
+    {
+        transform.position = new Vector3(position.x, position.y, transform.position.z);
+        GameplayController.AllowCallDrop = false;
+        render.gameObject.SetActive(true);
+        if(isTraight)
+        {
+            tween1(tiletarget, rs, color);
+        }
+        else
+        {
+            tween2(tiletarget, rs, color);
+        }
+    }
+
+    void tween1(Tile tiletarget, MatchResult rs, PropertyColor color)
+    {
+        Vector3 targetpos = new Vector3(tiletarget.transform.position.x, tiletarget.transform.position.y,
+                                        this.transform.position.z);
+        LeanTween.move(gameObject, targetpos, duration).setOnComplete(() =>
+                                                                      {
+                                                                          complete(tiletarget, rs, color);
+                                                                      });
+    }
+
+    void tween2(Tile tiletarget, MatchResult rs, PropertyColor color)
+    {
+        float angle = Vector2.Angle(this.transform.position, tiletarget.transform.position);
+        float dis = Vector2.Distance(this.transform.position,
+                                     new Vector2((this.transform.position.x + tiletarget.transform.position.x) / 2,
+                                                 (this.transform.position.y + tiletarget.transform.position.y) / 2));
+        float x = 1f * Mathf.Cos(angle) * dis / 2;
+        float y = 1f * Mathf.Sin(angle) * dis / 2;
+        var v1 = new Vector3(x, y, this.transform.position.z);
+        render.gameObject.SetActive(true);
+        LeanTween.moveSpline(gameObject,
+                             new[]
+                             {
+                                 transform.position,
+                                 transform.position,
+                                 v1,
+                                 tiletarget.transform.position,
+                                 tiletarget.transform.position
+                             },
+                             duration).setOnComplete(() =>
+                                                     {
+                                                         complete(tiletarget, rs, color);
+                                                         GameplayController.StartDrop = true;
+                                                     });
+    }
+
+    private void complete(Tile _tile, MatchResult rs, PropertyColor color)
+    {
+        GameplayController.SetScore(250);
+        LeanTween.delayedCall(trail.TrailData.Lifetime, GC);
+        render.gameObject.SetActive(false);
+        GameplayController.getTileController.SpawnSpecialPrimaryProperty(_tile, color, rs);
+        GameplayController.AllowCallDrop = true;
+        AudioController.PlaySFX("Combo1");
+    }
+
+
+    void GC()
+    {
+        EffectController.Instance.GC(EffectName.FLYINGSTAR, this);
+    }
+}

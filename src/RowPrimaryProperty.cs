@@ -1,0 +1,108 @@
+using System;
+using UnityEngine;
+
+public class RowPrimaryProperty : PrimaryProperty
+{
+	public override void SetInfo (PropertyColor mcolor)
+	{
+		switch (mcolor) {
+		case PropertyColor.BLUE:
+			render.SetSprite (13);
+			break;
+		case PropertyColor.GREEN:
+			render.SetSprite (16);
+			break;
+		case PropertyColor.ORANGE:
+			render.SetSprite (23);
+			break;
+		case PropertyColor.PURPLE:
+			render.SetSprite (25);
+			break;
+		case PropertyColor.RED:
+			render.SetSprite (24);
+			break;
+		case PropertyColor.YELLOW:
+			render.SetSprite (17);
+			break;
+		case PropertyColor.PINK:
+			render.SetSprite (22);
+			break;
+		case PropertyColor.LIGHTBLUE:
+			render.SetSprite (47);
+			break;
+		}
+		color = mcolor;
+	}
+
+	public override bool OnExecute (Tile _tile)
+	{
+		GameplayController.RowExecute (_tile, color);
+
+		OnExecute ();
+
+		return true;
+	}
+
+	public override void GC ()
+	{
+		Pool.Instance.GC (PoolType.ROWPRIMARYPROPERTY, this);
+		gameObject.SetActive (false);
+	}
+
+	public override bool ActiveExecute (Tile _tile, Tile _tile1)
+	{
+		PrimaryPropertyEffect effect = _tile1.primaryproperty.effect;
+		PropertyColor _tileColor = _tile.primaryproperty.color;
+		PropertyColor _tile1Color = _tile1.primaryproperty.color;
+		switch (effect) {
+		case PrimaryPropertyEffect.ROW:
+			_tile.primaryproperty.OnExecute ();
+			_tile1.primaryproperty.OnExecute ();
+
+			_tile.ExecuteProperty (false, true, true);
+			_tile1.ExecuteProperty (false, true, true);
+
+			GameplayController.ColumnExecute (_tile, _tileColor);
+			GameplayController.RowExecute (_tile, _tile1Color);
+			return true;
+		case PrimaryPropertyEffect.COLUMN:
+			_tile.primaryproperty.OnExecute ();
+			_tile1.primaryproperty.OnExecute ();
+
+			_tile.ExecuteProperty (false, true, true);
+			_tile1.ExecuteProperty (false, true, true);
+
+			GameplayController.ColumnExecute (_tile, _tileColor);
+			GameplayController.RowExecute (_tile, _tile1Color);
+			return true;
+		case PrimaryPropertyEffect.BOOM:
+			ToBoom (_tile, _tile1);
+			return true;
+		case PrimaryPropertyEffect.MAGIC:
+			GameplayController.PauseDropCout ();
+			LeanTween.delayedCall (0.2f, delegate {
+				GameplayController.ExecuteAllColor (color, MatchResult.MATCH4ROW, _tile, _tile1);
+			});
+			break;
+		case PrimaryPropertyEffect.MAGICCOLOR:
+			LeanTween.delayedCall (0.2f, delegate {
+				GameplayController.ChangeAllColor (color, _tileColor, MatchResult.MATCH4ROW, _tile1, _tile);
+				_tile.ExecuteProperty (false, true);
+				GameplayController.PauseDropCout ();
+			});
+			break;
+		}
+		return false;
+	}
+
+	private void ToBoom (Tile _tile, Tile _tile1)
+	{
+		GameplayController.RowExecute (TileController.GetTileAt (_tile1.x, _tile1.y + 1), color);
+		GameplayController.RowExecute (_tile1, color);
+		GameplayController.RowExecute (TileController.GetTileAt (_tile1.x, _tile1.y - 1), color);
+
+		GameplayController.ColumnExecute (TileController.GetTileAt (_tile1.x + 1, _tile1.y), color);
+		GameplayController.ColumnExecute (_tile1, color);
+		GameplayController.ColumnExecute (TileController.GetTileAt (_tile1.x - 1, _tile1.y), color);
+	}
+}
