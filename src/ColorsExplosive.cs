@@ -133,7 +133,7 @@ public class ColorsExplosive : Effect
         {
             _tile.ExecuteProperty(false, true);
         }
-        else if(_tile.MatchCheck(false) != MatchResult.NOTMATCH)
+        else if(_tile.MatchCheck(false) != MatchResult.FALSE)
         {
             isNoMatch = false;
         }

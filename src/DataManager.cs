@@ -13,6 +13,10 @@ public class DataManager : MonoBehaviour {
 	{
         instance = this;
 	}
+    void Start()
+    {
+        StartCoroutine(EpisodeLoader());
+    }
     public static DataManager GetInstance()
      {
          return instance;

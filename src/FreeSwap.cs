@@ -66,7 +66,7 @@ public class FreeSwap: Booster
     {
         // MatchCheck(false) on both tiles decides the next state: if neither tile matches, play
         // resumes; otherwise the state becomes WAITING and suggestions restart.
-        if (tileselected_one.MatchCheck(false) == MatchState.None && tileselected_two.MatchCheck(false) == MatchState.None)
+        if (tileselected_one.MatchCheck(false) == MatchResult.FALSE && tileselected_two.MatchCheck(false) == MatchResult.FALSE)
         {
             GameManager.SetState(GameState.PLAYING);
         }

@@ -59,8 +59,8 @@ public class GameplayController : MonoBehaviour,IInput {
                             return;
                         }
                         tilecontroller.ResetTurn();
-                        if (SelectTile.primaryproperty.effect <= PrimaryPropertyEffect.VERTICAL_ULTRA_MULTIPLE
-                            || MatchTile.primaryproperty.effect <= PrimaryPropertyEffect.VERTICAL_ULTRA_MULTIPLE) {
+                        if (SelectTile.primaryproperty.effect <= PrimaryPropertyEffect.SUGAR
+                            || MatchTile.primaryproperty.effect <= PrimaryPropertyEffect.SUGAR) {
                             GameManager.SetState(GameState.WAITING);
                             MatchResult count = MatchResult.FALSE;
                             MatchResult count1 = MatchResult.FALSE;
@@ -141,7 +141,7 @@ public class GameplayController : MonoBehaviour,IInput {
     void ItemUsing(Vector3 mouseposition) {
         Tile tile = getTile(mouseposition);
         if (tile != null && !tile.isNullPrimaryProperty() && !tile.primaryproperty.isThrow
-            && tile.primaryproperty.effect < PrimaryPropertyEffect.HORIZONTAL) {
+            && tile.primaryproperty.effect < PrimaryPropertyEffect.ROW) {
             if (booster.type == BoosterType.COLOR_BREAKER && !tile.primaryproperty.isRule) {
                 return;
             }
@@ -295,7 +295,7 @@ public class GameplayController : MonoBehaviour,IInput {
             AllowCallDrop = false;
 
             FlyingStar effect = (FlyingStar)EffectController.Instance.GetFlyingStar();
-            effect.Play(pos, _tile, rs, color);
+            effect.Play(pos, _tile, rs, color, false);
         } else {
             LeanTween.delayedCall(delay, () => {
                 tilecontroller.SpawnSpecialPrimaryProperty(_tile, _color, rs);

@@ -73,7 +73,7 @@ public class RainbowEffect : Effect
         }
 
         if(!tile.isNullPrimaryProperty() && tile.primaryproperty.effect == PrimaryPropertyEffect.NONE &&
-           rs > MatchResult.NOTMATCH)
+           rs > MatchResult.FALSE)
         {
             GameplayController.SpawnSpecialPrimary(rst, tile, color, 0);
         }

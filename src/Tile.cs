@@ -876,7 +876,7 @@ public class Tile : MonoBehaviour {
 	public void ProcessList(){
 		AudioController.PlaySFX("clear_combo1");
 		for(int i = 0; i < correctlist.Count; i++){
-			GameplayController.ExecuteTile(correctlist[i]);			
+			GameplayController.ExecuteTile(correctlist[i], false);			
 		}
 	}
 	
@@ -938,11 +938,11 @@ public class Tile : MonoBehaviour {
 
 			if(!list[i].isNullPrimaryProperty() && list[i].primaryproperty.isMoveable){
 				
-				if(primaryproperty.effect >= E_PROPERTY.POWERCHAR || list[i].primaryproperty.effect >= E_PROPERTY.POWERCHAR){
+				if(primaryproperty.effect >= PrimaryPropertyEffect.MAGIC || list[i].primaryproperty.effect >= PrimaryPropertyEffect.MAGIC){
 					return list[i];
 				}
 				
-				if(primaryproperty.effect > E_PROPERTY.NORMAL3 && list[i].primaryproperty.effect >= E_PROPERTY.NORMAL3)
+				if(primaryproperty.effect > PrimaryPropertyEffect.SUGAR && list[i].primaryproperty.effect >= PrimaryPropertyEffect.SUGAR)
 				{
 					return list[i];
 				}

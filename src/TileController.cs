@@ -168,7 +168,7 @@ public class TileController : MonoBehaviour
     {
         PrimaryProperty primary = CreateNormalPrimaryProperty(_tile, GameConfig.RootPrimaryPropertyPosition);
         primary._isRule = true;
-        primary.SetInfo(id);
+        primary.SetInfo(id, true);
         return primary;
     }
 
@@ -186,7 +186,7 @@ public class TileController : MonoBehaviour
             {
                 primary = CreateHighIdPrimaryProperty(_colorid, _tile, GameConfig.RootSpawnPrimaryPropertyPosition, true, true);
             }
-            if(_tile.MatchCheck() != MatchResult.FALSE)
+            if(_tile.MatchCheck(true) != MatchResult.FALSE)
             {
                 primary.GC();
                 primary = null;
@@ -225,7 +225,7 @@ public class TileController : MonoBehaviour
         if (randomColorId < 10)
         {
             primary = CreateNormalPrimaryProperty(spawnTile, GameConfig.RootSpawnPrimaryPropertyPosition);
-            primary.SetInfo(randomColorId);
+            primary.SetInfo(randomColorId, true);
         }
         else
         {
@@ -629,7 +629,7 @@ public class TileController : MonoBehaviour
             y = UnityEngine.Random.Range(RangeY[0], RangeY[1] + 1);
             k++;
             ran = GetTileAt(x, y);
-            if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.effect == PrimaryPropertyEffect.EMPTY)
+            if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.effect == PrimaryPropertyEffect.NONE)
             {
                 return ran;
             }
@@ -652,7 +652,7 @@ public class TileController : MonoBehaviour
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
                 ran = GetTileAt(x, y);
-                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.effect == PrimaryPropertyEffect.EMPTY && ran.primaryproperty.isRule && ran.primaryproperty.isPower)
+                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.effect == PrimaryPropertyEffect.NONE && ran.primaryproperty.isRule && ran.primaryproperty.isPower)
                 {
                     listrandomtile.Add(ran);
                 }
@@ -745,7 +745,7 @@ public class TileController : MonoBehaviour
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
                 ran = GetTileAt(x, y);
-                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.color == color && ran.primaryproperty.effect == PrimaryPropertyEffect.EMPTY)
+                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.color == color && ran.primaryproperty.effect == PrimaryPropertyEffect.NONE)
                 {
                     listatcive.Add(ran);
                 }
@@ -808,7 +808,7 @@ public class TileController : MonoBehaviour
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
                 ran = GetTileAt(x, y);
-                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.color == color && ran.primaryproperty.effect == PrimaryPropertyEffect.EMPTY)
+                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.color == color && ran.primaryproperty.effect == PrimaryPropertyEffect.NONE)
                 {
                     listatcive.Add(ran);
                 }
@@ -1048,7 +1048,7 @@ public class TileController : MonoBehaviour
             r = UnityEngine.Random.Range(0, renewprimarylist.Count);
             Tile _tile = renewlist[0];
             _tile.primaryproperty = renewprimarylist[r];
-            if (_tile.MatchCheck() == MatchResult.FALSE || renewlist.Count == 1)
+            if (_tile.MatchCheck(true) == MatchResult.FALSE || renewlist.Count == 1)
             {
                 renewlist[0].primaryproperty.getGameObject().transform.SetParent(renewlist[0].transform);
                 if (renewlist[0].SecondPropertyCount > 0 && renewlist[0].getSecondPropertyAt(renewlist[0].SecondPropertyCount - 1).color == PropertyColor.OBJ2NDGQ)
@@ -1161,7 +1161,7 @@ public class TileController : MonoBehaviour
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
                 _tile = GetTileAt(x, y);
-                if (!_tile.isNullPrimaryProperty() && _tile.primaryproperty.effect == PrimaryPropertyEffect.EMPTY && _tile.primaryproperty.isRule)
+                if (!_tile.isNullPrimaryProperty() && _tile.primaryproperty.effect == PrimaryPropertyEffect.NONE && _tile.primaryproperty.isRule)
                 {
                     normaltilelist.Add(_tile);
                 }
@@ -1210,7 +1210,7 @@ public class TileController : MonoBehaviour
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
                 _tile = GetTileAt(x, y);
-                if (!_tile.isNullPrimaryProperty() && _tile.primaryproperty.effect != PrimaryPropertyEffect.EMPTY)
+                if (!_tile.isNullPrimaryProperty() && _tile.primaryproperty.effect != PrimaryPropertyEffect.NONE)
                 {
                     if (_tile.primaryproperty.effect >= PrimaryPropertyEffect.MAGIC)
                     {
@@ -1575,7 +1575,7 @@ public class TileController : MonoBehaviour
     {
         for (int i = 0; i < PrepareTurnToStoneTileList.Count; i++)
         {
-            if (!PrepareTurnToStoneTileList[i].isNullPrimaryProperty() && PrepareTurnToStoneTileList[i].primaryproperty.effect == PrimaryPropertyEffect.EMPTY && PrepareTurnToStoneTileList[i].primaryproperty.isRule && PrepareTurnToStoneTileList[i].SecondPropertyCount == 0)
+            if (!PrepareTurnToStoneTileList[i].isNullPrimaryProperty() && PrepareTurnToStoneTileList[i].primaryproperty.effect == PrimaryPropertyEffect.NONE && PrepareTurnToStoneTileList[i].primaryproperty.isRule && PrepareTurnToStoneTileList[i].SecondPropertyCount == 0)
             {
                 CreateSugar(PrepareTurnToStoneTileList[i]);
             }
@@ -1589,7 +1589,7 @@ public class TileController : MonoBehaviour
         _tile.primaryproperty = null;
         primary.GC();
         PrimaryProperty sugar = CreateNormalPrimaryProperty( _tile,GameConfig.RootPrimaryPropertyPosition);
-        sugar.SetInfo(GameUtil.getSugarColorId(tmpcolor));
+        sugar.SetInfo(GameUtil.getSugarColorId(tmpcolor), true);
     }
 
     void PrepareSugarList(int noTiles)
@@ -1664,7 +1664,7 @@ public class TileController : MonoBehaviour
     {
         PrimaryProperty primary = Pool.Instance.GetObject12PrimaryProperty();
         SetPrimaryToTile(_tile, primary, pos, PropertyColor.OBJECT12_1, level, false, false);
-        primary.SetInfo(12);
+        primary.SetInfo(12, true);
         primary.isDrop = false;
         return primary;
     }
@@ -1689,7 +1689,7 @@ public class TileController : MonoBehaviour
         {
             SetPrimaryToTile(_tile, primary, pos, PropertyColor.OBJECT18, level, false, false);
         }
-        primary.SetInfo(18);
+        primary.SetInfo(18, true);
         isObject18 = true;
         return primary;
     }
@@ -1723,7 +1723,7 @@ public class TileController : MonoBehaviour
         {
             SetPrimaryToTile(_tile, primary, pos, PropertyColor.OBJECT50_1, level, false, true);
         }
-        primary.SetInfo(50);
+        primary.SetInfo(50, true);
         return primary;
     }
 
@@ -1759,7 +1759,7 @@ public class TileController : MonoBehaviour
     {
         PrimaryProperty primary = Pool.Instance.GetObjectGumBallPrimaryProperty();
         SetPrimaryToTile(_tile, primary, pos, PropertyColor.GUMBALL_1, level,false,true);
-        primary.SetInfo(94);
+        primary.SetInfo(94, true);
         return primary;
     }
 
@@ -1767,7 +1767,7 @@ public class TileController : MonoBehaviour
     {
         PrimaryProperty primary = Pool.Instance.GetObjectGumResultPrimaryProperty();
         SetPrimaryToTile(_tile, primary, pos, PropertyColor.GUMBALL_RESULT, level, false, false);
-        primary.SetInfo(108);
+        primary.SetInfo(108, true);
         isObject18 = true;
         return primary;
     }

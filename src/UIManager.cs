@@ -38,6 +38,18 @@ public class UIManager : MonoBehaviour {
 	}
     void Start() {
         StoreManager.Instance.updategraphic += UpdateTextCoin;
+        AudioController.OnMusicClick += UpdateMusicButton;
+        AudioController.OnSoundClick += UpdateSoundButton;
+    }
+    void OnDestroy() {
+        AudioController.OnMusicClick -= UpdateMusicButton;
+        AudioController.OnSoundClick -= UpdateSoundButton;
+    }
+    void UpdateMusicButton(bool state) {
+        EpisodeAudioButtons[0].SetSprite(state ? SpriteId.MUSICON : SpriteId.MUSICOFF);
+    }
+    void UpdateSoundButton(bool state) {
+        EpisodeAudioButtons[1].SetSprite(state ? SpriteId.SOUNDON : SpriteId.SOUNDOFF);
     }
 	public void FadeIn()
 	{

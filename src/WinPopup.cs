@@ -91,6 +91,7 @@ public class WinPopup : Popup
 	}
     public void Exit()
     {
+        if (GameplayController.Instance.Level < GameConfig.MAXLEVEL) GameManager.SetState(GameState.MOVINGNEXTLEVEL);
         GameManager.instance.SetScene(SceneName.SELECTEPISODE);
     }
 }
