@@ -4,7 +4,6 @@
  * standard input into mouse and key input, and prints the current screen as text (ScreenText).
  */
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -115,7 +114,7 @@ public static class Program
                 TapBooster(w[1]);
                 return true;
             case "tap":
-                Tap(Camera().WorldToScreenPoint(new Vector3(Float(w[1]), Float(w[2]), 0)));
+                Tap(MainCamera().WorldToScreenPoint(new Vector3(Float(w[1]), Float(w[2]), 0)));
                 return true;
             case "scroll":
                 Scroll(Float(w[1]));
@@ -155,7 +154,7 @@ public static class Program
         }
     }
 
-    static Camera Camera()
+    static Camera MainCamera()
     {
         return UnityEngine.Camera.main != null ? UnityEngine.Camera.main : builder.Camera;
     }
@@ -194,7 +193,7 @@ public static class Program
 
     static Vector3 ScreenPoint(Transform t)
     {
-        return Camera().WorldToScreenPoint(t.position);
+        return MainCamera().WorldToScreenPoint(t.position);
     }
 
     static void Swap(int c1, int r1, int c2, int r2)
@@ -237,28 +236,17 @@ public static class Program
         Engine.Step(FrameTime);
     }
 
-    static readonly Dictionary<string, BoosterType> BoosterNames = new Dictionary<string, BoosterType>
-    {
-        { "swap", BoosterType.SWAP_ANYWHERE }, { "freeswap", BoosterType.SWAP_ANYWHERE },
-        { "single", BoosterType.SINGLE_BLOCK_BREAKER }, { "removeone", BoosterType.SINGLE_BLOCK_BREAKER },
-        { "color", BoosterType.COLOR_BREAKER }, { "removecolor", BoosterType.COLOR_BREAKER },
-        { "rowcolumn", BoosterType.COLUMNANDROW_BREAKER }, { "removerowandcolumn", BoosterType.COLUMNANDROW_BREAKER },
-    };
-
+    // By short name (swap, single, color, rowcolumn) or class name (FreeSwap, RemoveOne, ...).
     static void TapBooster(string name)
     {
-        BoosterType type;
-        Booster booster = null;
-        if (BoosterNames.TryGetValue(name.ToLowerInvariant(), out type) && UIManager.instance != null)
-        {
-            booster = UIManager.instance.PlayerItems.FirstOrDefault(b => b.type == type);
-        }
+        Booster booster = UIManager.instance == null ? null : UIManager.instance.PlayerItems.FirstOrDefault(b =>
+            ScreenText.BoosterNames[b.type] == name.ToLowerInvariant() || b.GetType().Name.ToLowerInvariant() == name.ToLowerInvariant());
         if (booster == null || !builder.IsOnScreen(booster.gameObject))
         {
             Console.WriteLine("no booster '" + name + "' on screen; boosters: swap single color rowcolumn (on the gameplay screen)");
             return;
         }
-        Tap(ScreenPoint(booster.collider != null ? booster.collider.transform : booster.transform));
+        Tap(ScreenPoint(booster.collider.transform));
     }
 
     static void Scroll(float value)
@@ -292,21 +280,13 @@ public static class Program
 
     static void LoadScene(string name)
     {
-        switch (name.ToLowerInvariant())
+        string scene = new[] { "Game", "tank", "spin" }.FirstOrDefault(n => n.ToLowerInvariant() == name.ToLowerInvariant());
+        if (scene == null)
         {
-            case "game":
-                SceneManager.LoadScene("Game");
-                break;
-            case "tank":
-                SceneManager.LoadScene("tank");
-                break;
-            case "spin":
-                SceneManager.LoadScene("spin");
-                break;
-            default:
-                Console.WriteLine("unknown scene '" + name + "'; scenes: game, tank, spin");
-                break;
+            Console.WriteLine("unknown scene '" + name + "'; scenes: game, tank, spin");
+            return;
         }
+        SceneManager.LoadScene(scene);
     }
     #endregion
 }

@@ -3,9 +3,11 @@
  * board as two-character piece codes plus layer marks), the open popups with their texts, the
  * buttons on screen and the sounds played since the last show; or the state of a demo scene.
  */
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using DarkTonic.MasterAudio;
 using PigeonCoopToolkit.Effects.Trails;
@@ -15,10 +17,52 @@ using UnityEngine.SceneManagement;
 public class ScreenText
 {
     const string Legend =
-        "legend: R O P G L B Y K = red orange purple green lightblue blue yellow pink piece, lower case = sugar;\n"
-        + "  marker - row, | column, * bomb, # magic colour; @@ magic; 12 17 18 45 46 50 77 89 97 objects, gb gumball,\n"
-        + "  gr gum result; .. hole, __ empty cell; layers after the code: h honey, s stone, g lock, q BQ panel,\n"
-        + "  a leaf, c CAB3, i hidden item, v boat, = belt (upper case: level 2 or more)\n";
+        "legend: R O P G L B Y K = red orange purple green lightblue blue yellow pink, lower case = sugar;\n"
+        + "  after the colour: - row, | column, * bomb, # magic colour; @@ magic; 12 17 18 45 46 50 77 89 97\n"
+        + "  objects, gb gumball, gr gum result; .. hole, __ empty; layer marks after the piece: h honey, s stone,\n"
+        + "  g lock, q BQ panel, a leaf, c CAB3, i hidden item, v boat, = belt (upper case: level 2 or more)\n";
+
+    public static readonly Dictionary<BoosterType, string> BoosterNames = new Dictionary<BoosterType, string>
+    {
+        { BoosterType.SWAP_ANYWHERE, "swap" }, { BoosterType.SINGLE_BLOCK_BREAKER, "single" },
+        { BoosterType.COLOR_BREAKER, "color" }, { BoosterType.COLUMNANDROW_BREAKER, "rowcolumn" },
+    };
+
+    static readonly Dictionary<PropertyColor, char> Colours = new Dictionary<PropertyColor, char>
+    {
+        { PropertyColor.RED, 'R' }, { PropertyColor.ORANGE, 'O' }, { PropertyColor.PURPLE, 'P' },
+        { PropertyColor.GREEN, 'G' }, { PropertyColor.LIGHTBLUE, 'L' }, { PropertyColor.BLUE, 'B' },
+        { PropertyColor.YELLOW, 'Y' }, { PropertyColor.PINK, 'K' },
+    };
+
+    static readonly Dictionary<PrimaryPropertyEffect, char> Markers = new Dictionary<PrimaryPropertyEffect, char>
+    {
+        { PrimaryPropertyEffect.ROW, '-' }, { PrimaryPropertyEffect.COLUMN, '|' },
+        { PrimaryPropertyEffect.BOOM, '*' }, { PrimaryPropertyEffect.MAGICCOLOR, '#' },
+    };
+
+    // Most derived first: the gum result is an Object18 too.
+    static readonly Dictionary<Type, string> Objects = new Dictionary<Type, string>
+    {
+        { typeof(ObjectGumResultPrimaryProperty), "gr" }, { typeof(ObjectGumBallPrimaryProperty), "gb" },
+        { typeof(Object12PrimaryProperty), "12" }, { typeof(Object18PrimaryProperty), "18" },
+        { typeof(Object50PrimaryProperty), "50" }, { typeof(Object77PrimaryProperty), "77" },
+        { typeof(Object89PrimaryProperty), "89" }, { typeof(Object97PrimaryProperty), "97" },
+    };
+
+    static readonly Dictionary<Type, string> Layers = new Dictionary<Type, string>
+    {
+        { typeof(Honeypanel2ndProperty), "h" }, { typeof(Object2ndCQ), "s" }, { typeof(Object2ndGQ), "g" },
+        { typeof(BQPanel2ndProperty), "q" }, { typeof(Object2ndBA), "a" }, { typeof(Object2ndCAB3), "c" },
+        { typeof(Object2ndBoat), "v" }, { typeof(ObjectLine2nd), "=" },
+    };
+
+    static readonly Dictionary<PropertyColor, string> GoalNames = new Dictionary<PropertyColor, string>
+    {
+        { PropertyColor.ANY, "any piece" }, { PropertyColor.HONEY, "honey" }, { PropertyColor.OBJ2NDCQ_1, "stone" },
+        { PropertyColor.OBJECTID7TYPE1, "hidden item" }, { PropertyColor.OBJECT12_1, "object 12" },
+        { PropertyColor.OBJECT50_1, "object 50" },
+    };
 
     readonly GameBuilder builder;
     readonly StringBuilder sb = new StringBuilder();
@@ -33,6 +77,7 @@ public class ScreenText
     {
         sb.Clear();
         string scene = SceneManager.GetActiveScene().name;
+        GameManager gm = GameManager.instance;
         if (scene == "tank")
         {
             ShowTank();
@@ -41,16 +86,16 @@ public class ScreenText
         {
             ShowSpin();
         }
+        else if (gm.CurrentScene == null)
+        {
+            Line("== loading");
+        }
         else
         {
-            GameManager gm = GameManager.instance;
-            if (gm.CurrentScene == null)
+            if (gm.CurrentScene == gm.HomeScene)
             {
-                Line("== loading");
-            }
-            else if (gm.CurrentScene == gm.HomeScene)
-            {
-                ShowHome();
+                Line("== home");
+                Line("settings " + (UIManager.instance.Setting.isActive ? "open" : "closed") + AudioText());
             }
             else if (gm.CurrentScene == gm.SelectLevel)
             {
@@ -60,12 +105,21 @@ public class ScreenText
             {
                 ShowGameplay(GameplayController.Instance);
             }
-            ShowPopups();
+            foreach (Popup popup in UIManager.instance.popupcontroller.popupstack)
+            {
+                Line("popup " + popup.GetType().Name + ": " + string.Join(" | ", popup.GetComponentsInChildren<TextMesh>()
+                    .Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.text.Replace("\n", " "))));
+            }
         }
         Line("buttons: " + string.Join(" ", ButtonsOnScreen()));
         Line("sounds: " + string.Join(" ", MasterAudio.RecentSounds));
         MasterAudio.RecentSounds.Clear();
         return sb.ToString();
+    }
+
+    public List<string> ButtonsOnScreen()
+    {
+        return builder.Buttons.Keys.Where(name => builder.IsOnScreen(builder.ButtonObject(name))).ToList();
     }
 
     void Line(string text)
@@ -83,56 +137,38 @@ public class ScreenText
         return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
     }
 
-    static string OnOff(bool on)
+    static string AudioText()
     {
-        return on ? "on" : "off";
-    }
-
-    public List<string> ButtonsOnScreen()
-    {
-        return builder.Buttons.Keys.Where(name => builder.IsOnScreen(builder.ButtonObject(name))).ToList();
-    }
-
-    List<LevelButton> VisibleLevelButtons()
-    {
-        return Engine.FindAll<LevelButton>().Where(b => b.Level > 0 && builder.IsOnScreen(b.gameObject))
-            .OrderBy(b => b.Level).ToList();
-    }
-
-    void ShowHome()
-    {
-        Line("== home");
-        Line("settings " + (UIManager.instance.Setting.isActive ? "open" : "closed")
-            + ", music " + OnOff(AudioController.isMusicOn()) + ", sound " + OnOff(AudioController.isSoundOn()));
+        return ", music " + (AudioController.isMusicOn() ? "on" : "off") + ", sound " + (AudioController.isSoundOn() ? "on" : "off");
     }
 
     void ShowMap(EpisodeScene map)
     {
         Line("== map");
         Line("coins " + StoreManager.Instance.PlayerCoins + ", pointer at level " + EpisodeScene.GetLastLevel()
-            + ", scroll " + F(map.episodecontroller.scrollableArea.Value)
-            + ", music " + OnOff(AudioController.isMusicOn()) + ", sound " + OnOff(AudioController.isSoundOn()));
-        List<string> levels = new List<string>();
-        foreach (LevelButton lb in VisibleLevelButtons())
-        {
-            int stars = lb.stars.Count(s => s.activeSelf);
-            levels.Add(lb.Level + new string('*', stars));
-        }
+            + ", scroll " + F(map.episodecontroller.scrollableArea.Value) + AudioText());
+        List<string> levels = Engine.FindAll<LevelButton>().Where(b => b.Level > 0 && builder.IsOnScreen(b.gameObject))
+            .OrderBy(b => b.Level).Select(b => b.Level + new string('*', b.stars.Count(s => s.activeSelf))).ToList();
         Line("levels: " + (levels.Count > 0 ? string.Join(" ", levels) : "(none visible)"));
     }
 
     void ShowGameplay(GameplayController gc)
     {
         UIManager ui = UIManager.instance;
-        Line("== gameplay level " + gc.Level + " (" + GameManager.GetState() + ")");
+        GameState state = GameManager.GetState();
+        Line("== gameplay level " + gc.Level + " (" + state + ")");
         Line("steps " + gc.Steps + ", score " + gc.Scores + ", stars " + gc.stars + "/3");
         if (gc.levelinfo != null)
         {
             Line("goals: " + string.Join(", ", gc.levelinfo.objective.primary.Select(g =>
                 GoalName(g) + " " + (g.isDone ? "done" : g.reached + " left"))));
         }
-        Line("boosters: " + string.Join(", ", ui.PlayerItems.Select(b => BoosterName(b.type) + " " + b.Amounts
-            + (GameManager.GetState() == GameState.ITEMUSING && gc.booster == b ? " (selected)" : ""))));
+        Line("boosters: " + string.Join(", ", ui.PlayerItems.Select(b => BoosterNames[b.type] + " " + b.Amounts
+            + (state == GameState.ITEMUSING && gc.booster == b ? " (selected)" : ""))));
+        if (builder.IsOnScreen(ui.TargetPopup))
+        {
+            Line("banner: level goals");
+        }
         if (builder.IsOnScreen(ui.bonustime))
         {
             Line("banner: bonus time");
@@ -141,70 +177,27 @@ public class ScreenText
         {
             Line("banner: no more moves");
         }
-        if (builder.IsOnScreen(ui.TargetPopup))
+        foreach (Tutorial tutorial in Engine.FindAll<Tutorial>().Where(t => builder.IsOnScreen(t.hand)))
         {
-            Line("banner: level goals");
+            Line("tutorial: a hand drags cell " + Cell(Nearest(gc.tilecontroller, HandEnd(tutorial, "from")))
+                + " onto cell " + Cell(Nearest(gc.tilecontroller, HandEnd(tutorial, "to"))));
         }
-        Line("DBG drop " + gc._DropCount + " countdown " + gc.dropcoutdown + " allow " + GameplayController.AllowCallDrop + " startdrop " + gc._StartDrop + " tweens " + LeanTween.tweenCount + " matchlist " + gc.tilecontroller.MatchCheckTileList.Count);
+        // The suggestion pulses the two pieces of the move TileController found.
         Tile[] move = gc.tilecontroller.AvaiableTile;
-        if (Engine.FindAll<Tutorial>().Any(t => builder.IsOnScreen(t.hand)))
-        {
-            Line("tutorial: a hand drags cell " + Cell(move[1]) + " onto cell " + Cell(move[0]));
-        }
-        else if (GameManager.GetState() == GameState.PLAYING && move[0] != null && move[1] != null
-            && !move[0].isNullPrimaryProperty() && LeanTween.isTweening(move[0].primaryproperty.getGameObject()))
+        if (state == GameState.PLAYING && move[0] != null && move[1] != null && !move[0].isNullPrimaryProperty()
+            && LeanTween.isTweening(move[0].primaryproperty.getGameObject()))
         {
             Line("hint: the pieces at cells " + Cell(move[1]) + " and " + Cell(move[0]) + " pulse");
         }
         ShowBoard(gc.tilecontroller);
     }
 
-    static string Cell(Tile tile)
-    {
-        return tile.x + " " + (8 - tile.y);
-    }
-
-    static string BoosterName(BoosterType type)
-    {
-        switch (type)
-        {
-            case BoosterType.SWAP_ANYWHERE:
-                return "swap";
-            case BoosterType.SINGLE_BLOCK_BREAKER:
-                return "single";
-            case BoosterType.COLOR_BREAKER:
-                return "color";
-            default:
-                return "rowcolumn";
-        }
-    }
-
     static string GoalName(Goal g)
     {
         string name;
-        switch (g.color)
+        if (!GoalNames.TryGetValue(g.color, out name))
         {
-            case PropertyColor.ANY:
-                name = "any piece";
-                break;
-            case PropertyColor.HONEY:
-                name = "honey";
-                break;
-            case PropertyColor.OBJ2NDCQ_1:
-                name = "stone";
-                break;
-            case PropertyColor.OBJECTID7TYPE1:
-                name = "hidden item";
-                break;
-            case PropertyColor.OBJECT12_1:
-                name = "object 12";
-                break;
-            case PropertyColor.OBJECT50_1:
-                name = "object 50";
-                break;
-            default:
-                name = g.color.ToString().Replace("OBJECT", "object ").ToLowerInvariant();
-                break;
+            name = g.color.ToString().Replace("OBJECT", "object ").ToLowerInvariant();
         }
         if (g.effect == PrimaryPropertyEffect.SUGAR)
         {
@@ -213,47 +206,56 @@ public class ScreenText
         return name;
     }
 
+    // The two ends of the hand's to-and-fro move, which Tutorial keeps private.
+    static Vector3 HandEnd(Tutorial tutorial, string field)
+    {
+        return (Vector3)typeof(Tutorial).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tutorial);
+    }
+
+    static Tile Nearest(TileController tc, Vector3 position)
+    {
+        return tc.tiles.OrderBy(t => Vector2.Distance(t.transform.position, position)).First();
+    }
+
+    static string Cell(Tile tile)
+    {
+        return tile.x + " " + (8 - tile.y);
+    }
+
     void ShowBoard(TileController tc)
     {
-        if (tc.tiles == null || tc.tiles.Count < 81)
-        {
-            return;
-        }
-        string[,] codes = new string[9, 9];
-        string[,] layers = new string[9, 9];
+        // Row 0 is the top row (tile y 8), column 0 the left one.
         HashSet<Tile> hidden = HiddenItemTiles(tc);
+        string[,] cells = new string[9, 9];
+        string[,] layers = new string[9, 9];
         int width = 0;
         for (int row = 0; row < 9; row++)
         {
             for (int col = 0; col < 9; col++)
             {
                 Tile tile = tc.tiles[col + (8 - row) * 9];
-                codes[row, col] = tile.isInvisible ? ".." : PieceCode(tile.primaryproperty);
-                string l = "";
+                cells[row, col] = tile.isInvisible ? ".." : PieceCode(tile.primaryproperty);
+                string marks = "";
                 for (int i = 0; i < tile.SecondPropertyCount; i++)
                 {
-                    l += LayerCode(tile.getSecondPropertyAt(i));
+                    marks += LayerCode(tile.getSecondPropertyAt(i));
                 }
-                if (hidden.Contains(tile))
-                {
-                    l += "i";
-                }
-                layers[row, col] = l;
-                width = System.Math.Max(width, l.Length);
+                layers[row, col] = hidden.Contains(tile) ? marks + "i" : marks;
+                width = Math.Max(width, layers[row, col].Length);
             }
         }
-        StringBuilder header = new StringBuilder("    ");
+        StringBuilder text = new StringBuilder("    ");
         for (int col = 0; col < 9; col++)
         {
-            header.Append(col.ToString().PadRight(3 + width));
+            text.Append(col.ToString().PadRight(3 + width));
         }
-        Line(header.ToString().TrimEnd());
+        Line(text.ToString().TrimEnd());
         for (int row = 0; row < 9; row++)
         {
-            StringBuilder text = new StringBuilder(" " + row + "  ");
+            text.Clear().Append(' ').Append(row).Append("  ");
             for (int col = 0; col < 9; col++)
             {
-                text.Append(codes[row, col]).Append(layers[row, col].PadRight(width)).Append(' ');
+                text.Append(cells[row, col]).Append(layers[row, col].PadRight(width)).Append(' ');
             }
             Line(text.ToString().TrimEnd());
         }
@@ -264,25 +266,17 @@ public class ScreenText
         }
     }
 
+    // A hidden item lies under width x height cells, rightwards and downwards from its rect's corner.
     static HashSet<Tile> HiddenItemTiles(TileController tc)
     {
         HashSet<Tile> result = new HashSet<Tile>();
-        foreach (Object2ndid7type1 item in Engine.FindAll<Object2ndid7type1>())
+        foreach (Object2ndid7type1 item in Engine.FindAll<Object2ndid7type1>().Where(h => h.gameObject.activeInHierarchy))
         {
-            if (item == null || !item.gameObject.activeInHierarchy)
-            {
-                continue;
-            }
             for (int i = 0; i < (int)item.rect.width; i++)
             {
                 for (int j = 0; j < (int)item.rect.height; j++)
                 {
-                    int x = (int)item.rect.x + i;
-                    int y = (int)item.rect.y - j;
-                    if (x >= 0 && x < 9 && y >= 0 && y < 9)
-                    {
-                        result.Add(tc.tiles[x + y * 9]);
-                    }
+                    result.Add(tc.tiles[(int)item.rect.x + i + ((int)item.rect.y - j) * 9]);
                 }
             }
         }
@@ -295,139 +289,40 @@ public class ScreenText
         {
             return "__";
         }
-        if (p is ObjectGumResultPrimaryProperty)
+        string code;
+        if (Objects.TryGetValue(p.GetType(), out code))
         {
-            return "gr";
-        }
-        if (p is ObjectGumBallPrimaryProperty)
-        {
-            return "gb";
-        }
-        if (p is Object12PrimaryProperty)
-        {
-            return "12";
+            return code;
         }
         if (p is Object17PrimaryProperty)
         {
             return p.color == PropertyColor.OBJECT45 ? "45" : p.color == PropertyColor.OBJECT46 ? "46" : "17";
         }
-        if (p is Object18PrimaryProperty)
-        {
-            return "18";
-        }
-        if (p is Object50PrimaryProperty)
-        {
-            return "50";
-        }
-        if (p is Object77PrimaryProperty)
-        {
-            return "77";
-        }
-        if (p is Object89PrimaryProperty)
-        {
-            return "89";
-        }
-        if (p is Object97PrimaryProperty)
-        {
-            return "97";
-        }
         if (p.effect == PrimaryPropertyEffect.MAGIC)
         {
             return "@@";
         }
-        char c = ColourLetter(p.color);
-        switch (p.effect)
+        char colour;
+        if (!Colours.TryGetValue(p.color, out colour))
         {
-            case PrimaryPropertyEffect.SUGAR:
-                return char.ToLowerInvariant(c) + " ";
-            case PrimaryPropertyEffect.ROW:
-                return c + "-";
-            case PrimaryPropertyEffect.COLUMN:
-                return c + "|";
-            case PrimaryPropertyEffect.BOOM:
-                return c + "*";
-            case PrimaryPropertyEffect.MAGICCOLOR:
-                return c + "#";
-            default:
-                return c + " ";
+            return "??";
         }
-    }
-
-    static char ColourLetter(PropertyColor color)
-    {
-        switch (color)
+        char marker;
+        if (p.effect == PrimaryPropertyEffect.SUGAR)
         {
-            case PropertyColor.RED:
-                return 'R';
-            case PropertyColor.ORANGE:
-                return 'O';
-            case PropertyColor.PURPLE:
-                return 'P';
-            case PropertyColor.GREEN:
-                return 'G';
-            case PropertyColor.LIGHTBLUE:
-                return 'L';
-            case PropertyColor.BLUE:
-                return 'B';
-            case PropertyColor.YELLOW:
-                return 'Y';
-            case PropertyColor.PINK:
-                return 'K';
-            default:
-                return '?';
+            return char.ToLowerInvariant(colour) + " ";
         }
+        return colour + (Markers.TryGetValue(p.effect, out marker) ? marker.ToString() : " ");
     }
 
     static string LayerCode(ISecondProperty p)
     {
         string code;
-        if (p is Honeypanel2ndProperty)
-        {
-            code = "h";
-        }
-        else if (p is Object2ndCQ)
-        {
-            code = "s";
-        }
-        else if (p is Object2ndGQ)
-        {
-            code = "g";
-        }
-        else if (p is BQPanel2ndProperty)
-        {
-            code = "q";
-        }
-        else if (p is Object2ndBA)
-        {
-            code = "a";
-        }
-        else if (p is Object2ndCAB3)
-        {
-            code = "c";
-        }
-        else if (p is Object2ndBoat)
-        {
-            code = "v";
-        }
-        else if (p is ObjectLine2nd)
-        {
-            return "=";
-        }
-        else
+        if (!Layers.TryGetValue(p.GetType(), out code))
         {
             return "?";
         }
         return p.level >= 2 ? code.ToUpperInvariant() : code;
-    }
-
-    void ShowPopups()
-    {
-        foreach (Popup popup in UIManager.instance.popupcontroller.popupstack)
-        {
-            List<string> texts = popup.GetComponentsInChildren<TextMesh>()
-                .Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.text.Replace("\n", " ")).ToList();
-            Line("popup " + popup.GetType().Name + ": " + string.Join(" | ", texts));
-        }
     }
 
     void ShowTank()
@@ -438,14 +333,14 @@ public class ScreenText
             Line("tank " + tank.name + " at " + F(tank.transform.position) + ", trail texture offset "
                 + F(tank.TrailMaterial.mainTextureOffset.x));
         }
-        foreach (TankTranslator tank in Engine.FindAll<TankTranslator>().Where(t => t.gameObject.activeInHierarchy))
+        foreach (TankTranslator body in Engine.FindAll<TankTranslator>().Where(t => t.gameObject.activeInHierarchy))
         {
-            Line("translator " + tank.name + " at " + F(tank.transform.position));
+            Line("body " + body.name + " at " + F(body.transform.position));
         }
-        Line("trails: " + string.Join(", ", Engine.FindAll<TrailRenderer_Base>()
-            .Where(t => t.gameObject.activeInHierarchy).Select(t => t.name + " " + t.Points.Count + " points")));
+        Line("trails: " + string.Join(", ", Engine.FindAll<TrailRenderer_Base>().Where(t => t.gameObject.activeInHierarchy)
+            .Select(t => t.name + " " + t.Points.Count + " points")));
         List<TankProjectile> shots = Engine.FindAll<TankProjectile>().Where(p => p.gameObject.activeInHierarchy).ToList();
-        Line("projectiles: " + shots.Count + (shots.Count > 0 ? " at " + string.Join(" ", shots.Select(p => F(p.transform.position))) : ""));
+        Line("projectiles: " + shots.Count + string.Concat(shots.Select(p => " " + F(p.transform.position))));
     }
 
     void ShowSpin()
@@ -453,7 +348,7 @@ public class ScreenText
         Line("== spinning block demo");
         foreach (tk2dDemoButtonController block in Engine.FindAll<tk2dDemoButtonController>().Where(b => b.gameObject.activeInHierarchy))
         {
-            Line("block " + block.name + " angle " + F(block.transform.eulerAngles.y));
+            Line("block " + block.name + " turned " + F(block.transform.eulerAngles.y) + " degrees about its up axis");
         }
     }
 }

@@ -45,6 +45,13 @@ public partial class GameBuilder
         pool.Object97PrimaryPropertyPrefab = BoardPiece<Object97PrimaryProperty>(prefabs, "Object97PrimaryProperty", (int)PropertyColor.OBJECT97);
         pool.ObjectGumBallPrimaryPropertyPrefab = BoardPiece<ObjectGumBallPrimaryProperty>(prefabs, "ObjectGumBallPrimaryProperty", (int)PropertyColor.GUMBALL_1);
         pool.ObjectGumResultPrimaryPropertyPrefab = BoardPiece<ObjectGumResultPrimaryProperty>(prefabs, "ObjectGumResultPrimaryProperty", (int)PropertyColor.GUMBALL_RESULT);
+        // Prefab values no code sets: a row piece's effect and object 50's colour (its goal).
+        pool.RowPrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._effect = PrimaryPropertyEffect.ROW;
+        pool.ColumnPrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._effect = PrimaryPropertyEffect.COLUMN;
+        pool.BoomPrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._effect = PrimaryPropertyEffect.BOOM;
+        pool.MagicPrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._effect = PrimaryPropertyEffect.MAGIC;
+        pool.MagicColorPrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._effect = PrimaryPropertyEffect.MAGICCOLOR;
+        pool.Object50PrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._color = PropertyColor.OBJECT50_1;
         BoardLevel2(pool.Object18PrimaryPropertyPrefab);
         BoardLevel2(pool.ObjectGumResultPrimaryPropertyPrefab);
 

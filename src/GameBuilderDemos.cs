@@ -48,7 +48,7 @@ public partial class GameBuilder
         Sprite(projectile, 0);
         weapon.ProjectilePrefab = Add<TankProjectile>(projectile);
         weapon.ProjectilePrefab.Speed = 6f;
-        weapon.ProjectilePrefab.Lifetime = 1f;
+        weapon.ProjectilePrefab.Lifetime = 3f;
 
         root.SetActive(true);
     }

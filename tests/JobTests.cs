@@ -1,9 +1,40 @@
 // One short test a job (PLAN.md, jobs 1-22), each through the game as the start builds it.
+using System.IO;
+using System.Linq;
+using DarkTonic.MasterAudio;
 using UnityEngine;
 using Xunit;
 
 public class JobTests
 {
+    static EpisodeController Map => ((EpisodeScene)GameManager.instance.SelectLevel).episodecontroller;
+
+    static LevelButton Button(int level) => Map.ButtonPool.FirstOrDefault(b => b.Level == level);
+
+    static int StarsShown(LevelButton b) => b.stars.Count(s => s.activeSelf);
+
+    // Drags the map a little each frame, as a finger (and the host's scroll) does.
+    static void Scroll(float value)
+    {
+        tk2dUIScrollableArea area = Map.scrollableArea;
+        while (!Mathf.Approximately(area.Value, value))
+        {
+            area.Value = value > area.Value ? Mathf.Min(value, area.Value + 0.02f) : Mathf.Max(value, area.Value - 0.02f);
+            Engine.Step(Harness.Frame);
+        }
+    }
+
+    // A new run of the game on the same PlayerPrefs, as restarting the program does.
+    internal static void Rebuild(Harness h, string prefsFile = null)
+    {
+        Engine.Reset();
+        if (prefsFile != null)
+            PlayerPrefs.FilePath = prefsFile;
+        UnityEngine.Random.InitState(1);
+        h.B = GameBuilder.Build();
+        h.Run(3);
+    }
+
     [Fact]
     public void Job01_StartShowsHome()
     {
@@ -11,5 +42,163 @@ public class JobTests
         Assert.Equal(SceneName.HOME, GameManager.instance.scenename);
         Assert.True(GameManager.instance.HomeScene.gameObject.activeInHierarchy);
         Assert.True(h.B.IsOnScreen(h.B.ButtonObject("play")));
+    }
+
+    [Fact]
+    public void Job02_HomeSettingsFanAndAudioToggles()
+    {
+        var h = new Harness();
+        Assert.False(h.B.IsOnScreen(h.B.ButtonObject("music")));
+        h.Press("settings");
+        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("music")) && h.B.IsOnScreen(h.B.ButtonObject("exit")));
+
+        h.Press("music");
+        h.Press("sound");
+        Assert.False(AudioController.isMusicOn());
+        Assert.False(AudioController.isSoundOn());
+        Assert.Equal(1, PlayerPrefs.GetInt(AudioController.KEY_MUSIC));
+        Assert.Equal(0f, MasterAudio.GetBusVolume("BGM"));
+        Assert.Equal(0f, MasterAudio.GetBusVolume("SFX"));
+        Assert.Equal(SpriteId.SOUNDOFF, UIManager.instance.Setting.soundButton.spriteId);
+
+        h.Press("sound");
+        Assert.True(AudioController.isSoundOn());
+        Assert.Equal(1f, MasterAudio.GetBusVolume("SFX"));
+        h.Press("settings");
+        Assert.False(h.B.IsOnScreen(h.B.ButtonObject("sound")));
+    }
+
+    [Fact]
+    public void Job03_PlayShowsLevelMap()
+    {
+        var h = new Harness();
+        DataManager.GetInstance().UnlockLevel(2);
+        DataManager.GetInstance().UnlockLevel(3);
+        DataManager.GetInstance().SavePlayerStars(2, 2);
+        EpisodeScene.SetLastLevel(3);
+        StoreManager.Instance.AddCoins(25);
+        h.Press("play");
+
+        Assert.Equal(SceneName.SELECTEPISODE, GameManager.instance.scenename);
+        Assert.Equal(Enumerable.Range(1, 32), Map.ButtonPool.Select(b => b.Level).OrderBy(l => l));
+        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("level3")));
+        Assert.False(Button(4).gameObject.activeSelf);
+        Assert.Equal(2, StarsShown(Button(2)));
+        Assert.Equal(0, StarsShown(Button(1)));
+        Assert.Equal((Vector2)Button(3).transform.position, (Vector2)Map.MapPointer.transform.position);
+        Assert.Equal("25", h.B.ButtonObject("coins").transform.GetChild(0).GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void Job04_MapScrollRecyclesPages()
+    {
+        var h = new Harness();
+        DataManager.GetInstance().UnlockLevel(50);
+        h.Press("play");
+        var pages = Map.cachedContentItems.ToList();
+
+        Scroll(0.5f);     // 0.5 of 48 units: page 3 (levels 49..64) at the top of the view
+        Assert.Equal(3, Map.firstCachedItem);
+        Assert.True(Map.cachedContentItems.All(pages.Contains));
+        Assert.Equal(Map.allItems[3], Map.cachedContentItems[0].render.sprite);
+        Assert.Equal(Enumerable.Range(49, 32), Map.ButtonPool.Select(b => b.Level).OrderBy(l => l));
+        Assert.True(Button(50).gameObject.activeSelf);
+        Assert.False(Button(51).gameObject.activeSelf);
+
+        Scroll(0);
+        Assert.Equal(Enumerable.Range(1, 32), Map.ButtonPool.Select(b => b.Level).OrderBy(l => l));
+        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("level1")));
+    }
+
+    [Fact]
+    public void Job05_LevelDetailPopupAndBack()
+    {
+        var h = new Harness();
+        DataManager.GetInstance().SavePlayerStars(1, 2);
+        GameUtil.SetHiScore(1, 1234);
+        h.Press("play");
+        h.Press("level1");
+
+        MapDetailPopup detail = Harness.Popups.mapdetailpopup;
+        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("detailplay")));
+        Assert.Equal("LEVEL 01", detail.tittle.text);
+        Assert.Equal(new[] { 34, 34, 33 }, detail.Stars.Select(s => s.spriteId));
+        Assert.Equal("1234", detail.hiscore.text);
+        Assert.True(detail.targets[0].gameObject.activeSelf);
+        Assert.Equal("12", detail.targets[0].num.text);     // level 1: 12 red
+        Assert.False(detail.targets[1].gameObject.activeSelf);
+
+        h.Key(KeyCode.Escape);
+        Assert.False(h.B.IsOnScreen(h.B.ButtonObject("detailplay")));
+        Assert.Equal(SceneName.SELECTEPISODE, GameManager.instance.scenename);
+        h.Key(KeyCode.Escape);
+        Assert.Equal(SceneName.HOME, GameManager.instance.scenename);
+        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("play")));
+    }
+
+    [Fact]
+    public void Job21_LayoutWidensOnWideScreens()
+    {
+        new Harness();
+        float authored = Engine.FindAll<MultiResolutionScalerUILayout>()[0].GetComponent<tk2dUILayout>().bMax.x;
+        try
+        {
+            Engine.Reset();
+            Screen.SetResolution(960, 800, false);
+            GameBuilder.Build();
+            Engine.Run(1, Harness.Frame);
+            tk2dUILayout layout = Engine.FindAll<MultiResolutionScalerUILayout>()[0].GetComponent<tk2dUILayout>();
+            Assert.Equal(2 * authored, layout.bMax.x, 3);
+            Assert.Equal(-2 * authored, layout.bMin.x, 3);
+        }
+        finally
+        {
+            Screen.SetResolution(480, 800, false);
+        }
+    }
+
+    // Level 1 won by one swap (the only move: three reds in row 3), then the game restarted on the
+    // same prefs file.
+    [Fact]
+    public void Job22_ProgressKeptBetweenRuns()
+    {
+        string file = Path.GetTempFileName();
+        File.Delete(file);
+        try
+        {
+            var h = new Harness();
+            PlayerPrefs.FilePath = file;
+            h.StartBoard(OneMoveLevel("{\"id\":1,\"type\":2,\"goal\":3,\"rule\":\"\"}", 2), 1);
+            h.Swap(2, 3, 2, 4, 10);
+            Assert.True(Harness.Popups.winpopup.gameObject.activeSelf);
+            int stars = Harness.GC.stars, score = Harness.GC.Scores;
+            Assert.InRange(stars, 1, 3);
+
+            Rebuild(h, file);
+            Assert.Equal(stars, DataManager.GetInstance().GetLevel(1).CurrentStars);
+            Assert.True(DataManager.GetInstance().GetLevel(2).isUnlock);
+            h.Press("play");
+            Assert.Equal(stars, StarsShown(Button(1)));
+            Assert.True(Button(2).gameObject.activeSelf);
+            Assert.False(Button(3).gameObject.activeSelf);
+            h.Press("level1");
+            Assert.Equal(score.ToString(), Harness.Popups.mapdetailpopup.hiscore.text);
+        }
+        finally
+        {
+            PlayerPrefs.FilePath = null;
+            File.Delete(file);
+        }
+    }
+
+    // Four colours in a pattern with no match and no move, but for a red at (0,3) that makes the
+    // swap (2,3)-(2,4) the only move: three reds in row 3.
+    internal static string OneMoveLevel(string goals, int steps)
+    {
+        int[] colours = { 2, 3, 5, 7 };
+        int[][] rows = Enumerable.Range(0, 9).Select(r =>
+            Enumerable.Range(0, 9).Select(c => colours[(c + r % 2 * 2 + r / 2) % 4]).ToArray()).ToArray();
+        rows[3][0] = 2;
+        return Harness.Level(goals, steps, rows);
     }
 }
