@@ -83,7 +83,6 @@ public class GoalTests
     public void Job12_WinBonusStarsUnlockPopupAndNextLevel()
     {
         var h = new Harness();
-        GameplayController.wincount = 0;
         int coins = StoreManager.Instance.PlayerCoins;
         h.StartBoard(JobTests.OneMoveLevel(Red3, 2), 1);
         h.Swap(2, 3, 2, 4, 1.5f);

@@ -18,6 +18,7 @@ public class Harness
         PlayerPrefs.FilePath = null;
         PlayerPrefs.DeleteAll();
         Application.isQuitting = false;
+        GameplayController.wincount = 0;
         Screen.SetResolution(480, 800, false);
         UnityEngine.Random.InitState(seed);
         B = GameBuilder.Build();
