@@ -770,6 +770,9 @@ public class Tile : MonoBehaviour {
 
 	MatchResult MatchMoreCheck(List<Tile> listx, List<Tile> listy, ref List<Tile> correct){
 
+		if(listx.Count == 1 || listy.Count == 1)
+			return Match5Check(listx,listy,ref correct);
+
 		if(listx.Count == 2 || listy.Count == 2){
 
 			if(listy.Count == 2){
