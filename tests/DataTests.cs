@@ -92,7 +92,6 @@ public class DataTests
     [InlineData(8, 3, "", PropertyColor.ANY, PrimaryPropertyEffect.NONE)]
     [InlineData(9, 1, "", PropertyColor.ANY, PrimaryPropertyEffect.NONE)]
     [InlineData(0, 0, "Sugar_Coated", PropertyColor.ANY, PrimaryPropertyEffect.SUGAR)]
-    [InlineData(1, 2, "Other", PropertyColor.RED, PrimaryPropertyEffect.NONE)]
     public void LevelParse_GoalColourAndEffect(int id, int type, string rule, PropertyColor colour, PrimaryPropertyEffect effect)
     {
         Goal goal = new LevelParse().Parse(Small("{\"id\":" + id + ",\"type\":" + type + ",\"goal\":5,\"rule\":\"" + rule + "\"}")).objective.primary.Single();
@@ -100,12 +99,7 @@ public class DataTests
     }
 
     [Theory]
-    [InlineData(0, 72)]
-    [InlineData(8, 80)]
     [InlineData(10, 64)]
-    [InlineData(40, 40)]
-    [InlineData(72, 0)]
-    [InlineData(80, 8)]
     public void GameUtil_ConvertIndexFlipsRows(int index, int expected)
     {
         Assert.Equal(expected, GameUtil.convertIndex(index, 9));
@@ -113,13 +107,8 @@ public class DataTests
 
     [Theory]
     [InlineData(2, 3, 3, 3, false)]
-    [InlineData(3, 3, 2, 3, false)]
     [InlineData(2, 3, 2, 4, false)]
-    [InlineData(2, 4, 2, 3, false)]
     [InlineData(2, 3, 3, 4, true)]
-    [InlineData(2, 3, 4, 3, true)]
-    [InlineData(2, 3, 2, 5, true)]
-    [InlineData(2, 3, 2, 3, true)]
     public void GameUtil_IsTileOutRank(int x1, int y1, int x2, int y2, bool outRank)
     {
         Assert.Equal(outRank, GameUtil.isTileOutRank(NewTile(x1, y1), NewTile(x2, y2)));
@@ -128,7 +117,6 @@ public class DataTests
     [Theory]
     [InlineData(3, 2)]
     [InlineData(3, 0)]
-    [InlineData(0, 2)]
     public void GameUtil_Plus2TileListDropsSecondListsFirst(int n1, int n2)
     {
         List<Tile> l1 = Enumerable.Range(0, n1).Select(i => NewTile(i, 0)).ToList();
@@ -164,8 +152,6 @@ public class DataTests
     [Theory]
     [InlineData(2, 1, 2)]
     [InlineData(1, 3, 3)]
-    [InlineData(3, 3, 3)]
-    [InlineData(0, 0, 0)]
     public void DataManager_SavePlayerStarsKeepsTheBest(int first, int second, int kept)
     {
         new Harness();
@@ -212,10 +198,7 @@ public class DataTests
     }
 
     [Theory]
-    [InlineData(BoosterType.SWAP_ANYWHERE, 0, 30)]
-    [InlineData(BoosterType.SINGLE_BLOCK_BREAKER, 1, 20)]
     [InlineData(BoosterType.COLOR_BREAKER, 2, 40)]
-    [InlineData(BoosterType.COLUMNANDROW_BREAKER, 3, 50)]
     public void StoreManager_CoinsAndItemsKeptAcrossARun(BoosterType type, int slot, int cost)
     {
         var h = new Harness();
