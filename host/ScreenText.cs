@@ -96,6 +96,8 @@ public class ScreenText
             {
                 Line("== home");
                 Line("settings " + (UIManager.instance.Setting.isActive ? "open" : "closed") + AudioText());
+                tk2dUILayout layout = Engine.FindAll<MultiResolutionScalerUILayout>()[0].GetComponent<tk2dUILayout>();
+                Line("screen layout from x " + F(layout.bMin.x) + " to " + F(layout.bMax.x));
             }
             else if (gm.CurrentScene == gm.SelectLevel)
             {
