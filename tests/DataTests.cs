@@ -138,7 +138,7 @@ public class DataTests
     public void GameUtil_DropChecks(int c, int r, bool empty, bool ready, bool firstChangeX, bool changeX)
     {
         var h = new Harness();
-        int[][] rows = Enumerable.Range(0, 9).Select(y => Enumerable.Range(0, 9).Select(x => new[] { 2, 3, 5, 7 }[(x + y % 2 * 2 + y / 2) % 4]).ToArray()).ToArray();
+        int[][] rows = Harness.NoMoveRows();
         rows[3][4] = 0;
         rows[3][0] = 2;     // one move, so that no reshuffle starts
         h.StartBoard(Harness.Level("{\"id\":1,\"type\":2,\"goal\":50,\"rule\":\"\"}", 10, rows));

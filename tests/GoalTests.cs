@@ -32,14 +32,6 @@ public class GoalTests
 
     static LevelButton Button(int level) => Map.ButtonPool.First(b => b.Level == level);
 
-    // JobTests.OneMoveLevel's pattern without its red at (0,3): no match and no move.
-    static int[][] NoMoveRows()
-    {
-        int[] colours = { 2, 3, 5, 7 };
-        return Enumerable.Range(0, 9).Select(r =>
-            Enumerable.Range(0, 9).Select(c => colours[(c + r % 2 * 2 + r / 2) % 4]).ToArray()).ToArray();
-    }
-
     // Plays the move the game's hint would show, once the board has settled.
     static void AnyMove(Harness h)
     {
@@ -63,7 +55,7 @@ public class GoalTests
 
         // A board with no move at the start: "No more moves", a shuffle of the same pieces, play.
         h = new Harness();
-        int[][] rows = NoMoveRows();
+        int[][] rows = Harness.NoMoveRows();
         Harness.GC.levelinfo = new LevelParse().Parse(Harness.Level(Blue30, 10, rows));
         Harness.GC.Level = 2;
         GameManager.instance.SetScene(SceneName.GAMEPLAY);

@@ -104,6 +104,10 @@ public class Harness
 
     public static Booster Booster(BoosterType type) => UIManager.instance.PlayerItems.First(b => b.type == type);
 
+    // Four colours in a pattern with no match and no move.
+    public static int[][] NoMoveRows() => Enumerable.Range(0, 9).Select(r =>
+        Enumerable.Range(0, 9).Select(c => new[] { 2, 3, 5, 7 }[(c + r % 2 * 2 + r / 2) % 4]).ToArray()).ToArray();
+
     // A 9x9 level: rows of 9 tokens top first (0 = hole), a top row of spawners.
     public static string Level(string goals, int steps, params int[][] rows)
     {

@@ -191,13 +191,11 @@ public class JobTests
         }
     }
 
-    // Four colours in a pattern with no match and no move, but for a red at (0,3) that makes the
-    // swap (2,3)-(2,4) the only move: three reds in row 3.
+    // Harness.NoMoveRows but for a red at (0,3) that makes the swap (2,3)-(2,4) the only move:
+    // three reds in row 3.
     internal static string OneMoveLevel(string goals, int steps)
     {
-        int[] colours = { 2, 3, 5, 7 };
-        int[][] rows = Enumerable.Range(0, 9).Select(r =>
-            Enumerable.Range(0, 9).Select(c => colours[(c + r % 2 * 2 + r / 2) % 4]).ToArray()).ToArray();
+        int[][] rows = Harness.NoMoveRows();
         rows[3][0] = 2;
         return Harness.Level(goals, steps, rows);
     }

@@ -10,12 +10,10 @@ public class MatchTests
     const string RedGoal = "{\"id\":1,\"type\":2,\"goal\":30,\"rule\":\"\"}";
     const string HoleRow = "0,4=0 1,4=0 2,4=0 3,4=0 4,4=0 5,4=0 6,4=0 7,4=0 8,4=0";
 
-    // The pattern with cells set: "c,r" makes a red, "c,r=t" token t (0 a hole, 20-43 specials).
+    // Harness.NoMoveRows with cells set: "c,r" makes a red, "c,r=t" token t (0 a hole, 20-43 specials).
     static string Board(string cells)
     {
-        int[] colours = { 2, 3, 5, 7 };
-        int[][] rows = Enumerable.Range(0, 9).Select(r =>
-            Enumerable.Range(0, 9).Select(c => colours[(c + r % 2 * 2 + r / 2) % 4]).ToArray()).ToArray();
+        int[][] rows = Harness.NoMoveRows();
         foreach (string cell in cells.Split(' '))
         {
             int[] v = cell.Split(',', '=').Select(int.Parse).ToArray();
