@@ -45,7 +45,7 @@ public partial class GameBuilder
         pool.Object97PrimaryPropertyPrefab = BoardPiece<Object97PrimaryProperty>(prefabs, "Object97PrimaryProperty", (int)PropertyColor.OBJECT97);
         pool.ObjectGumBallPrimaryPropertyPrefab = BoardPiece<ObjectGumBallPrimaryProperty>(prefabs, "ObjectGumBallPrimaryProperty", (int)PropertyColor.GUMBALL_1);
         pool.ObjectGumResultPrimaryPropertyPrefab = BoardPiece<ObjectGumResultPrimaryProperty>(prefabs, "ObjectGumResultPrimaryProperty", (int)PropertyColor.GUMBALL_RESULT);
-        // Prefab values no code sets: a row piece's effect and object 50's colour (its goal).
+        // Prefab values no code sets: each special's effect and object 50's colour (its goal).
         pool.RowPrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._effect = PrimaryPropertyEffect.ROW;
         pool.ColumnPrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._effect = PrimaryPropertyEffect.COLUMN;
         pool.BoomPrimaryPropertyPrefab.GetComponent<PrimaryProperty>()._effect = PrimaryPropertyEffect.BOOM;
@@ -67,7 +67,6 @@ public partial class GameBuilder
         pool.Object2ndId7Type1Prefab = BoardLayer<Object2ndid7type1>(prefabs, "Object2ndId7Type1", PropertyColor.OBJECTID7TYPE1);
 
         // Effects: spawned under EffectParent, whose z puts them in front of the board.
-        effectParent.position = new Vector3(effectParent.position.x, effectParent.position.y, -1f);
         effects.EffectParent = effectParent;
         effects.FruitExplosiveStack = new List<Effect>();
         effects.CircleExplosiveStack = new List<Effect>();
