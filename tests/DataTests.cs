@@ -206,7 +206,7 @@ public class DataTests
         StoreManager.Instance.BuyItemComplete(type);
         Assert.Equal(1, Harness.Booster(type).Amounts);
 
-        JobTests.Rebuild(h);
+        h.Restart();
         Assert.Equal(100 - cost, StoreManager.Instance.PlayerCoins);
         Assert.Equal(Enumerable.Range(0, 4).Select(i => i == slot ? 1 : 0), StoreManager.Instance.PlayerItems);
     }

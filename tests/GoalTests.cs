@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class GoalTests
 {
     const string Red3 = "{\"id\":1,\"type\":2,\"goal\":3,\"rule\":\"\"}";
     const string Blue30 = "{\"id\":1,\"type\":7,\"goal\":30,\"rule\":\"\"}";
 
-    static EpisodeController Map => ((EpisodeScene)GameManager.instance.SelectLevel).episodecontroller;
-
     static List<Goal> Goals => Harness.GC.levelinfo.objective.primary;
-
-    static bool Shown(Harness h, string button) => h.B.IsOnScreen(h.B.ButtonObject(button));
 
     // The cells whose piece pulses (the hint) during the next 0.3 s.
     static List<(int, int)> Pulsing(Harness h)
@@ -29,8 +26,6 @@ public class GoalTests
         }
         return cells.OrderBy(p => p).ToList();
     }
-
-    static LevelButton Button(int level) => Map.ButtonPool.First(b => b.Level == level);
 
     // Plays the move the game's hint would show, once the board has settled.
     static void AnyMove(Harness h)
@@ -88,7 +83,7 @@ public class GoalTests
         Assert.Equal(2, DataManager.GetInstance().GetLevel(1).CurrentStars);    // stars at 100 and 2000
         Assert.True(DataManager.GetInstance().GetLevel(2).isUnlock);
         WinPopup win = Harness.Popups.winpopup;
-        Assert.True(Shown(h, "winexit"));
+        Assert.True(h.Shown("winexit"));
         Assert.Equal(new[] { 34, 34, 33 }, win.stars.Select(s => s.spriteId));
         Assert.Equal("2000", win.scores.text);
         Assert.True(win.newhighscore.activeSelf);
@@ -101,7 +96,7 @@ public class GoalTests
         Assert.Equal((Vector2)Button(1).transform.position, (Vector2)Map.MapPointer.transform.position);
         h.Run(2.5f);
         Assert.Equal((Vector2)Button(2).transform.position, (Vector2)Map.MapPointer.transform.position);
-        Assert.True(Shown(h, "detailplay"));
+        Assert.True(h.Shown("detailplay"));
         Assert.Equal("LEVEL 02", Harness.Popups.mapdetailpopup.tittle.text);
         Assert.Equal(2, EpisodeScene.GetLastLevel());
     }
@@ -115,8 +110,8 @@ public class GoalTests
         h.Swap(2, 3, 2, 4);
         Assert.Equal(GameState.LOSE, Harness.State);
         LosePopup lose = Harness.Popups.losepopup;
-        Assert.True(Shown(h, "losevideo"));
-        Assert.False(Shown(h, "loseretry"));
+        Assert.True(h.Shown("losevideo"));
+        Assert.False(h.Shown("loseretry"));
         Assert.Equal(new[] { 12, 50 }, lose.targets.Take(2).Select(t => t.tick.GetComponent<tk2dSprite>().spriteId));
         Assert.False(lose.targets[2].gameObject.activeSelf);
 
@@ -127,8 +122,8 @@ public class GoalTests
         for (int i = 0; i < 3; i++)
             AnyMove(h);
         Assert.Equal(GameState.LOSE, Harness.State);
-        Assert.False(Shown(h, "losevideo"));
-        Assert.True(Shown(h, "loseretry"));
+        Assert.False(h.Shown("losevideo"));
+        Assert.True(h.Shown("loseretry"));
 
         h.Press("loseretry", 6);
         Assert.Equal(GameState.PLAYING, Harness.State);
@@ -204,12 +199,12 @@ public class GoalTests
         WinPopup win = Harness.Popups.winpopup;
         if (coins == null)
         {
-            Assert.True(Shown(h, "ratenow"));
-            Assert.False(Shown(h, "winexit"));
+            Assert.True(h.Shown("ratenow"));
+            Assert.False(h.Shown("winexit"));
             Assert.Equal(0, GameplayController.wincount);
             return;
         }
-        Assert.True(Shown(h, "winexit"));
+        Assert.True(h.Shown("winexit"));
         Assert.Equal(expected, win.stars.Count(s => s.spriteId == 34));
         Assert.Equal(coins, win.coins.text);
         Assert.Equal(coinsBefore + (coins == "x 0" ? 0 : 6), StoreManager.Instance.PlayerCoins);

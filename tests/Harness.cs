@@ -12,7 +12,7 @@ public class Harness
     public const float Frame = 1f / 60f;
     public GameBuilder B;
 
-    public Harness(int seed = 1)
+    public Harness()
     {
         Engine.Reset();
         PlayerPrefs.FilePath = null;
@@ -20,7 +20,17 @@ public class Harness
         Application.isQuitting = false;
         GameplayController.wincount = 0;
         Screen.SetResolution(480, 800, false);
-        UnityEngine.Random.InitState(seed);
+        Restart();
+    }
+
+    // A new run of the game on the same PlayerPrefs (read again from prefsFile when given), as
+    // restarting the program does.
+    public void Restart(string prefsFile = null)
+    {
+        Engine.Reset();
+        if (prefsFile != null)
+            PlayerPrefs.FilePath = prefsFile;
+        UnityEngine.Random.InitState(1);
         B = GameBuilder.Build();
         Run(3);
     }
@@ -28,6 +38,12 @@ public class Harness
     public static GameplayController GC => GameplayController.Instance;
     public static TileController TC => GameplayController.Instance.tilecontroller;
     public static PopupController Popups => UIManager.instance.popupcontroller;
+    public static EpisodeController Map => ((EpisodeScene)GameManager.instance.SelectLevel).episodecontroller;
+
+    // The map button showing level n now, if any.
+    public static LevelButton Button(int level) => Map.ButtonPool.FirstOrDefault(b => b.Level == level);
+
+    public bool Shown(string button) => B.IsOnScreen(B.ButtonObject(button));
     public static GameState State => GameManager.GetState();
 
     public void Run(float seconds)
@@ -38,7 +54,7 @@ public class Harness
 
     public void Press(string name, float settle = 2)
     {
-        Assert.True(B.IsOnScreen(B.ButtonObject(name)), name + " is not on screen");
+        Assert.True(Shown(name), name + " is not on screen");
         B.Buttons[name]();
         Run(settle);
     }

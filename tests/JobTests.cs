@@ -4,13 +4,10 @@ using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class JobTests
 {
-    static EpisodeController Map => ((EpisodeScene)GameManager.instance.SelectLevel).episodecontroller;
-
-    static LevelButton Button(int level) => Map.ButtonPool.FirstOrDefault(b => b.Level == level);
-
     static int StarsShown(LevelButton b) => b.stars.Count(s => s.activeSelf);
 
     // Drags the map a little each frame, as a finger (and the host's scroll) does.
@@ -24,33 +21,22 @@ public class JobTests
         }
     }
 
-    // A new run of the game on the same PlayerPrefs, as restarting the program does.
-    internal static void Rebuild(Harness h, string prefsFile = null)
-    {
-        Engine.Reset();
-        if (prefsFile != null)
-            PlayerPrefs.FilePath = prefsFile;
-        UnityEngine.Random.InitState(1);
-        h.B = GameBuilder.Build();
-        h.Run(3);
-    }
-
     [Fact]
     public void Job01_StartShowsHome()
     {
         var h = new Harness();
         Assert.Equal(SceneName.HOME, GameManager.instance.scenename);
         Assert.True(GameManager.instance.HomeScene.gameObject.activeInHierarchy);
-        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("play")));
+        Assert.True(h.Shown("play"));
     }
 
     [Fact]
     public void Job02_HomeSettingsFanAndAudioToggles()
     {
         var h = new Harness();
-        Assert.False(h.B.IsOnScreen(h.B.ButtonObject("music")));
+        Assert.False(h.Shown("music"));
         h.Press("settings");
-        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("music")) && h.B.IsOnScreen(h.B.ButtonObject("exit")));
+        Assert.True(h.Shown("music") && h.Shown("exit"));
 
         h.Press("music");
         h.Press("sound");
@@ -65,7 +51,7 @@ public class JobTests
         Assert.True(AudioController.isSoundOn());
         Assert.Equal(1f, MasterAudio.GetBusVolume("SFX"));
         h.Press("settings");
-        Assert.False(h.B.IsOnScreen(h.B.ButtonObject("sound")));
+        Assert.False(h.Shown("sound"));
     }
 
     [Fact]
@@ -81,7 +67,7 @@ public class JobTests
 
         Assert.Equal(SceneName.SELECTEPISODE, GameManager.instance.scenename);
         Assert.Equal(Enumerable.Range(1, 32), Map.ButtonPool.Select(b => b.Level).OrderBy(l => l));
-        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("level3")));
+        Assert.True(h.Shown("level3"));
         Assert.False(Button(4).gameObject.activeSelf);
         Assert.Equal(2, StarsShown(Button(2)));
         Assert.Equal(0, StarsShown(Button(1)));
@@ -107,7 +93,7 @@ public class JobTests
 
         Scroll(0);
         Assert.Equal(Enumerable.Range(1, 32), Map.ButtonPool.Select(b => b.Level).OrderBy(l => l));
-        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("level1")));
+        Assert.True(h.Shown("level1"));
     }
 
     [Fact]
@@ -120,7 +106,7 @@ public class JobTests
         h.Press("level1");
 
         MapDetailPopup detail = Harness.Popups.mapdetailpopup;
-        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("detailplay")));
+        Assert.True(h.Shown("detailplay"));
         Assert.Equal("LEVEL 01", detail.tittle.text);
         Assert.Equal(new[] { 34, 34, 33 }, detail.Stars.Select(s => s.spriteId));
         Assert.Equal("1234", detail.hiscore.text);
@@ -129,32 +115,23 @@ public class JobTests
         Assert.False(detail.targets[1].gameObject.activeSelf);
 
         h.Key(KeyCode.Escape);
-        Assert.False(h.B.IsOnScreen(h.B.ButtonObject("detailplay")));
+        Assert.False(h.Shown("detailplay"));
         Assert.Equal(SceneName.SELECTEPISODE, GameManager.instance.scenename);
         h.Key(KeyCode.Escape);
         Assert.Equal(SceneName.HOME, GameManager.instance.scenename);
-        Assert.True(h.B.IsOnScreen(h.B.ButtonObject("play")));
+        Assert.True(h.Shown("play"));
     }
 
     [Fact]
     public void Job21_LayoutWidensOnWideScreens()
     {
-        new Harness();
+        var h = new Harness();
         float authored = Engine.FindAll<MultiResolutionScalerUILayout>()[0].GetComponent<tk2dUILayout>().bMax.x;
-        try
-        {
-            Engine.Reset();
-            Screen.SetResolution(960, 800, false);
-            GameBuilder.Build();
-            Engine.Run(1, Harness.Frame);
-            tk2dUILayout layout = Engine.FindAll<MultiResolutionScalerUILayout>()[0].GetComponent<tk2dUILayout>();
-            Assert.Equal(2 * authored, layout.bMax.x, 3);
-            Assert.Equal(-2 * authored, layout.bMin.x, 3);
-        }
-        finally
-        {
-            Screen.SetResolution(480, 800, false);
-        }
+        Screen.SetResolution(960, 800, false);     // the next Harness sets 480:800 again
+        h.Restart();
+        tk2dUILayout layout = Engine.FindAll<MultiResolutionScalerUILayout>()[0].GetComponent<tk2dUILayout>();
+        Assert.Equal(2 * authored, layout.bMax.x, 3);
+        Assert.Equal(-2 * authored, layout.bMin.x, 3);
     }
 
     // Level 1 won by one swap (the only move: three reds in row 3), then the game restarted on the
@@ -174,7 +151,7 @@ public class JobTests
             int stars = Harness.GC.stars, score = Harness.GC.Scores;
             Assert.InRange(stars, 1, 3);
 
-            Rebuild(h, file);
+            h.Restart(file);
             Assert.Equal(stars, DataManager.GetInstance().GetLevel(1).CurrentStars);
             Assert.True(DataManager.GetInstance().GetLevel(2).isUnlock);
             h.Press("play");

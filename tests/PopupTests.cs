@@ -8,8 +8,6 @@ public class PopupTests
 {
     const string RedGoal = "{\"id\":1,\"type\":2,\"goal\":30,\"rule\":\"\"}";
 
-    static bool Open(Harness h, string button) => h.B.IsOnScreen(h.B.ButtonObject(button));
-
     // Each cell's colour, top row first, null where it holds no piece.
     static PropertyColor?[] Colours() => Enumerable.Range(0, 81)
         .Select(i => Harness.Cell(i % 9, i / 9).isNullPrimaryProperty() ? (PropertyColor?)null : Harness.Cell(i % 9, i / 9).GetPrimaryColor())
@@ -23,7 +21,7 @@ public class PopupTests
         Booster b = Harness.Booster(BoosterType.SINGLE_BLOCK_BREAKER);
         Assert.True(b.plus.activeSelf);
         h.Tap(b.transform);
-        Assert.True(Open(h, "buy"));
+        Assert.True(h.Shown("buy"));
         Assert.Equal("20", Harness.Popups.buyitempopup.itemcost.text);
 
         StoreManager.Instance.AddCoins(20);     // exactly the cost is enough
@@ -32,7 +30,7 @@ public class PopupTests
         Assert.Equal(1, b.Amounts);
         Assert.Equal("1", b.Number.text);
         h.Press("buy");                         // short: the store opens, nothing is paid
-        Assert.True(Open(h, "storevideo"));
+        Assert.True(h.Shown("storevideo"));
         Assert.Equal(1, b.Amounts);
         h.Press("storeclose");
         h.Press("buyclose");
@@ -96,16 +94,16 @@ public class PopupTests
         h.StartBoard(JobTests.OneMoveLevel(RedGoal, 20));
         h.Tap(Harness.Booster(BoosterType.COLOR_BREAKER).transform);
         h.Press("buy");
-        Assert.True(Open(h, "storevideo") && Open(h, "buy"));
+        Assert.True(h.Shown("storevideo") && h.Shown("buy"));
         h.Key(KeyCode.Escape);
-        Assert.False(Open(h, "storevideo"));
-        Assert.True(Open(h, "buy"));
+        Assert.False(h.Shown("storevideo"));
+        Assert.True(h.Shown("buy"));
         h.Key(KeyCode.Escape);
-        Assert.False(Open(h, "buy"));
-        Assert.False(Open(h, "pausecontinue"));
+        Assert.False(h.Shown("buy"));
+        Assert.False(h.Shown("pausecontinue"));
         Assert.Empty(Harness.Popups.popupstack);
         h.Key(KeyCode.Escape);
-        Assert.True(Open(h, "pausecontinue"));
+        Assert.True(h.Shown("pausecontinue"));
     }
 
     [Fact]
@@ -115,15 +113,15 @@ public class PopupTests
         h.StartBoard(JobTests.OneMoveLevel(RedGoal, 20));
         PropertyColor?[] start = Colours();
         h.Key(KeyCode.Escape);
-        Assert.True(Open(h, "pausecontinue"));
+        Assert.True(h.Shown("pausecontinue"));
         h.Press("pausecontinue");
-        Assert.False(Open(h, "pausecontinue"));
+        Assert.False(h.Shown("pausecontinue"));
 
         h.Swap(2, 3, 2, 4);
         Assert.Equal(19, Harness.GC.Steps);
         h.Key(KeyCode.Escape);
         h.Press("pauseretry", 6);
-        Assert.False(Open(h, "pausecontinue"));
+        Assert.False(h.Shown("pausecontinue"));
         Assert.Equal(20, Harness.GC.Steps);
         Assert.Equal(0, Harness.GC.Scores);
         Assert.Equal(start, Colours());
@@ -132,8 +130,8 @@ public class PopupTests
         h.Key(KeyCode.Escape);
         h.Press("pauseexit");
         Assert.Equal(SceneName.SELECTEPISODE, GameManager.instance.scenename);
-        Assert.False(Open(h, "pausecontinue"));
-        Assert.True(Open(h, "level1"));
+        Assert.False(h.Shown("pausecontinue"));
+        Assert.True(h.Shown("level1"));
     }
 
     [Fact]
@@ -142,7 +140,7 @@ public class PopupTests
         var h = new Harness();
         h.Press("play");
         h.Press("coins");
-        Assert.True(Open(h, "storevideo"));
+        Assert.True(h.Shown("storevideo"));
         h.Press("storevideo");
         Assert.Equal(9, StoreManager.Instance.PlayerCoins);
         Assert.Equal("9", h.B.ButtonObject("coins").transform.GetChild(0).GetComponent<TextMesh>().text);
@@ -161,11 +159,11 @@ public class PopupTests
         GameplayController.wincount = 4;
         h.StartBoard(JobTests.OneMoveLevel("{\"id\":1,\"type\":2,\"goal\":3,\"rule\":\"\"}", 2), 1);
         h.Swap(2, 3, 2, 4, 10);
-        Assert.True(Open(h, "ratenow"));
-        Assert.False(Open(h, "winexit"));
+        Assert.True(h.Shown("ratenow"));
+        Assert.False(h.Shown("winexit"));
 
         h.Press(button);
-        Assert.True(Open(h, "winexit"));
+        Assert.True(h.Shown("winexit"));
         Assert.Equal(url == null ? new string[0] : new[] { url }, Application.openedUrls);
         Assert.Equal(rateSaved, PlayerPrefs.GetInt("rate"));
         Assert.Equal(0, GameplayController.wincount);
