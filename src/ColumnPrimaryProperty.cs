@@ -98,6 +98,17 @@ public class ColumnPrimaryProperty : PrimaryProperty
                     0.2f,
                     () => { GameplayController.ExecuteAllColor(color, MatchResult.MATCH4COLLUM, _tile, _tile1); });
                 return true;
+
+            case PrimaryPropertyEffect.MAGICCOLOR:
+                LeanTween.delayedCall(
+                    0.2f,
+                    () =>
+                    {
+                        GameplayController.ChangeAllColor(color, mcolor, MatchResult.MATCH4COLLUM, _tile1, _tile);
+                        _tile.ExecuteProperty(false, true);
+                        GameplayController.PauseDropCout();
+                    });
+                break;
         }
 
         return false;

@@ -78,11 +78,11 @@ public class GameplayController : MonoBehaviour,IInput {
                                 StartSuggesttion();
                             } else {
                                 MinusStep();
-                                tilecontroller.SwapTilePrimaryProperty(SelectTile, MatchTile);
                                 if (count > MatchResult.FALSE + 1)
-                                    SpawnSpecialPrimaryProperty(count, MatchTile, MatchTile.GetPrimaryColor(), 0.2f);
+                                    SpawnSpecialPrimaryProperty(count, MatchTile, SelectTile.GetPrimaryColor(), 0.2f);
                                 if (count1 > MatchResult.FALSE + 1)
-                                    SpawnSpecialPrimaryProperty(count1, SelectTile, SelectTile.GetPrimaryColor(), 0.2f);
+                                    SpawnSpecialPrimaryProperty(count1, SelectTile, MatchTile.GetPrimaryColor(), 0.2f);
+                                tilecontroller.SwapTilePrimaryProperty(SelectTile, MatchTile);
                             }
                         } else if (SelectTile.primaryproperty.isRule || MatchTile.primaryproperty.isRule) {
                             GameManager.SetState(GameState.WAITING);

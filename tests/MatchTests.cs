@@ -144,6 +144,18 @@ public class MatchTests
         }
     }
 
+    // Red dragged from (1,5) onto object 17 at (1,6) makes four in row 6: the column piece takes
+    // (1,6), object 17 stays at (1,5), and play goes on.
+    [Fact]
+    public void MatchWithObject17MakesASpecialAndKeepsTheObject()
+    {
+        var h = Play(Board("1,5 0,6 2,6 3,6 1,6=17"), 1, 5, 1, 6, 0.3f);
+        Assert.True(Is(1, 6, PropertyColor.RED, PrimaryPropertyEffect.COLUMN));
+        Assert.Equal(PropertyColor.OBJECT17, Harness.Cell(1, 5).GetPrimaryColor());
+        h.Run(3);
+        Assert.Equal(GameState.PLAYING, Harness.State);
+    }
+
     // A straight 6 cannot come from a swap, but a drop makes one: column 8 holds R R Y R R Y R R,
     // and a colour bomb clears the two yellows.
     [Fact]
@@ -219,6 +231,22 @@ public class MatchTests
         h.Swap(2, 4, 3, 4, 1);
         Assert.True(Empty(2, 4) && Empty(3, 4));
         Assert.All(oranges.Where(i => i != 3 + 4 * 9), i => Assert.Equal(PropertyColor.RED, P(i % 9, i / 9).color));
+    }
+
+    // The blue column piece at (3,4) dragged onto the magic colour piece from a T: it fires down
+    // column 2, every other blue turns striped, and they all fire.
+    [Fact]
+    public void ColumnOntoMagicColourStripesItsColour()
+    {
+        var h = Play(Board("0,2 1,2 3,2 4,2 2,3 2,4 2,1 3,4=22"), 2, 1, 2, 2, 3);
+        Assert.Equal(PrimaryPropertyEffect.MAGICCOLOR, P(2, 4).effect);
+        var blues = Enumerable.Range(0, 81).Where(i => i % 9 != 2 && P(i % 9, i / 9).color == PropertyColor.BLUE).ToList();
+        h.Swap(3, 4, 2, 4, 1);
+        Assert.True(Enumerable.Range(0, 9).All(r => Empty(2, r)));
+        Assert.All(blues.Where(i => i != 3 + 4 * 9), i => Assert.InRange(P(i % 9, i / 9).effect,
+            PrimaryPropertyEffect.ROW, PrimaryPropertyEffect.COLUMN));
+        h.Run(4);
+        Assert.Equal(GameState.PLAYING, Harness.State);
     }
 
     // A hole at (4,5): after reds clear at (3..5,8) the cells under it fill only by diagonal slides.
