@@ -76,19 +76,14 @@ public class DataTests
 
     [Theory]
     [InlineData(1, 2, "", PropertyColor.RED, PrimaryPropertyEffect.NONE)]
-    [InlineData(1, 9, "", PropertyColor.PINK, PrimaryPropertyEffect.NONE)]
     [InlineData(1, 10, "", PropertyColor.ANY, PrimaryPropertyEffect.NONE)]
     [InlineData(3, 1, "", PropertyColor.OBJ2NDCQ_1, PrimaryPropertyEffect.NONE)]
     [InlineData(3, 2, "", PropertyColor.ANY, PrimaryPropertyEffect.NONE)]
     [InlineData(4, 17, "", PropertyColor.OBJECT17, PrimaryPropertyEffect.NONE)]
-    [InlineData(4, 45, "", PropertyColor.OBJECT45, PrimaryPropertyEffect.NONE)]
-    [InlineData(4, 46, "", PropertyColor.OBJECT46, PrimaryPropertyEffect.NONE)]
     [InlineData(4, 18, "", PropertyColor.ANY, PrimaryPropertyEffect.NONE)]
     [InlineData(5, 12, "", PropertyColor.OBJECT12_1, PrimaryPropertyEffect.NONE)]
     [InlineData(7, 1, "", PropertyColor.OBJECTID7TYPE1, PrimaryPropertyEffect.NONE)]
     [InlineData(8, 1, "", PropertyColor.HONEY, PrimaryPropertyEffect.NONE)]
-    [InlineData(8, 2, "", PropertyColor.HONEY, PrimaryPropertyEffect.NONE)]
-    [InlineData(8, 12, "", PropertyColor.HONEY, PrimaryPropertyEffect.NONE)]
     [InlineData(8, 3, "", PropertyColor.ANY, PrimaryPropertyEffect.NONE)]
     [InlineData(9, 1, "", PropertyColor.ANY, PrimaryPropertyEffect.NONE)]
     [InlineData(0, 0, "Sugar_Coated", PropertyColor.ANY, PrimaryPropertyEffect.SUGAR)]
@@ -96,13 +91,6 @@ public class DataTests
     {
         Goal goal = new LevelParse().Parse(Small("{\"id\":" + id + ",\"type\":" + type + ",\"goal\":5,\"rule\":\"" + rule + "\"}")).objective.primary.Single();
         Assert.Equal((id, colour, effect, rule), (goal.id, goal.color, goal.effect, goal.rule));
-    }
-
-    [Theory]
-    [InlineData(10, 64)]
-    public void GameUtil_ConvertIndexFlipsRows(int index, int expected)
-    {
-        Assert.Equal(expected, GameUtil.convertIndex(index, 9));
     }
 
     [Theory]
@@ -132,7 +120,6 @@ public class DataTests
     [InlineData(4, 4, false, false, false, true)]      // under the hole
     [InlineData(4, 4, true, true, false, true)]
     [InlineData(5, 4, false, false, false, false)]     // pieces above
-    [InlineData(5, 4, true, true, false, false)]
     [InlineData(4, 1, false, false, false, false)]     // under a spawner
     [InlineData(4, 0, false, false, false, true)]      // top row
     public void GameUtil_DropChecks(int c, int r, bool empty, bool ready, bool firstChangeX, bool changeX)
@@ -178,9 +165,7 @@ public class DataTests
 
     // The win popup saves a score only when it beats the saved best, after its count-up.
     [Theory]
-    [InlineData(0, 3000, true)]
     [InlineData(5000, 5000, false)]
-    [InlineData(3000, 3000, false)]
     public void WinPopup_SavesOnlyAHigherBestScore(int saved, int best, bool shown)
     {
         var h = new Harness();

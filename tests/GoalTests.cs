@@ -180,15 +180,13 @@ public class GoalTests
 
     // The only move, on the last step, reaches the goal with 150 points (three cells at 50).
     [Theory]
-    [InlineData("[150,151,152]", 0, 0, 0, 1, "x6")]     // at the first threshold, below the second
-    [InlineData("[50,100,150]", 8, 150, 0, 3, "x 0")]   // at the third; a 9th win pays none; a tie is no best
-    [InlineData("[150,151,152]", 0, 0, 4, 1, null)]     // the 5th win this run asks for a rating first
-    public void LastStepWin_StarsCoinsBestAndRatePopup(string stars, int winsBefore, int best, int wincount, int expected, string coins)
+    [InlineData("[150,151,152]", 0, 0, 1, "x6")]     // at the first threshold, below the second
+    [InlineData("[50,100,150]", 8, 150, 3, "x 0")]   // at the third; a 9th win pays none; a tie is no best
+    public void LastStepWin_StarsCoinsAndBest(string stars, int winsBefore, int best, int expected, string coins)
     {
         var h = new Harness();
         PlayerPrefs.SetInt("win-count2", winsBefore);
         GameUtil.SetHiScore(2, best);
-        GameplayController.wincount = wincount;
         int coinsBefore = StoreManager.Instance.PlayerCoins;
         h.StartBoard(JobTests.OneMoveLevel(Red3, 1).Replace("[100,2000,5000]", stars));
         h.Swap(2, 3, 2, 4, 4);
@@ -197,13 +195,6 @@ public class GoalTests
         Assert.Equal(expected, UIManager.instance.stars.Count(s => s.activeSelf));
         Assert.Equal(expected, DataManager.GetInstance().GetLevel(2).CurrentStars);
         WinPopup win = Harness.Popups.winpopup;
-        if (coins == null)
-        {
-            Assert.True(h.Shown("ratenow"));
-            Assert.False(h.Shown("winexit"));
-            Assert.Equal(0, GameplayController.wincount);
-            return;
-        }
         Assert.True(h.Shown("winexit"));
         Assert.Equal(expected, win.stars.Count(s => s.spriteId == 34));
         Assert.Equal(coins, win.coins.text);

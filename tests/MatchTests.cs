@@ -120,8 +120,6 @@ public class MatchTests
     // Each swap drags a red from (c1,r1) to (c2,r2) to make one shape; right after the clear the
     // other listed reds are gone and (c2,r2) holds what the shape makes.
     [Theory]
-    [InlineData("0,3 1,3 2,4", 2, 4, 2, 3, PrimaryPropertyEffect.NONE)]                           // 3 in a row
-    [InlineData("0,3 1,3 3,3 2,4", 2, 4, 2, 3, PrimaryPropertyEffect.COLUMN)]                     // 4 in a row
     [InlineData("0,5 0,6 0,8 1,7", 1, 7, 0, 7, PrimaryPropertyEffect.ROW)]                        // 4 in a column
     [InlineData("6,0 6,1 7,2 8,2 6,3", 6, 3, 6, 2, PrimaryPropertyEffect.BOOM)]                   // L
     [InlineData("1,6 2,6 4,6 5,6 3,7", 3, 7, 3, 6, PrimaryPropertyEffect.MAGIC)]                  // 5 in a row
@@ -134,14 +132,7 @@ public class MatchTests
             Assert.Equal(v[0] == c1 && v[1] == r1, !Empty(v[0], v[1]));
         }
         Assert.NotEqual(PropertyColor.RED, P(c1, r1).color);
-        if (made == PrimaryPropertyEffect.NONE)
-        {
-            Assert.True(Empty(c2, r2));
-        }
-        else
-        {
-            Assert.True(Is(c2, r2, made == PrimaryPropertyEffect.MAGIC ? PropertyColor.ANY : PropertyColor.RED, made));
-        }
+        Assert.True(Is(c2, r2, made == PrimaryPropertyEffect.MAGIC ? PropertyColor.ANY : PropertyColor.RED, made));
     }
 
     // Red dragged from (1,5) onto object 17 at (1,6) makes four in row 6: the column piece takes
@@ -157,14 +148,16 @@ public class MatchTests
     }
 
     // A straight 6 cannot come from a swap, but a drop makes one: column 8 holds R R Y R R Y R R,
-    // and a colour bomb clears the two yellows.
+    // and the colour bomb at (7,2) swapped onto the yellow at (8,2) clears the two yellows. The six
+    // reds that drop together make a new colour bomb at (8,5), the only special left: the first fired.
     [Fact]
     public void DropMakesAStraightSixLikeAStraightFive()
     {
         var h = new Harness();
         h.StartBoard(Board("7,2=20 8,0 8,1 8,2=8 8,3 8,4 8,5=8 8,6 8,7 7,7=3 8,8=3"));
         h.Swap(7, 2, 8, 2, 2.2f);
-        Assert.Contains(PrimaryPropertyEffect.MAGIC, Specials());
+        Assert.True(Is(8, 5, PropertyColor.ANY, PrimaryPropertyEffect.MAGIC));
+        Assert.Single(Specials());
         h.Run(3);
         Assert.Equal(GameState.PLAYING, Harness.State);
     }

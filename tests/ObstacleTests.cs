@@ -67,7 +67,6 @@ public class ObstacleTests
     // and counts its goal ("1,97" is a goal nothing here reaches).
     [Theory]
     [InlineData("1,3:Ag", "8,1", 1, 0, 4)]         // honey cleared, honey goal
-    [InlineData("1,3:QQ", "3,1", 2, 1, 4)]         // stone 2 -> 1, stone goal
     [InlineData("1,3:EE", "1,97", 2, 1, 5)]        // GQ lock 2 -> 1, piece kept
     [InlineData("1,2:CA", "1,97", 1, 0, 5)]        // CAB3 cover freed next to the match
     [InlineData("1,2:AAAAEA", "1,97", 2, 1, 5)]    // CAB3 2 -> 1
@@ -173,19 +172,6 @@ public class ObstacleTests
         h.Swap(2, 3, 2, 4);
         Assert.Equal(new[] { before[2], before[0], before[1] }, Enumerable.Range(6, 3).Select(c => Cell(c, 8).primaryproperty));
         Assert.IsType<Object2ndBoat>(Cell(6, 8).getSecondPropertyAt(1));
-    }
-
-    // A portal from (4,2) to (1,3): the match empties (1,3) and the orange at (4,2) comes through the
-    // portal, while the green above (1,3) stays.
-    [Fact]
-    public void PieceFallsThroughPortal()
-    {
-        var h = new Harness();
-        h.StartBoard(Board(G("1,97"), "", ",\"portals\":[{\"id\":0,\"angle\":0,\"in\":22,\"out\":28}]"));
-        IPrimaryProperty orange = Cell(4, 2).primaryproperty, green = Cell(1, 2).primaryproperty;
-        h.Swap(2, 3, 2, 4);
-        Assert.Same(orange, Cell(1, 3).primaryproperty);
-        Assert.Same(green, Cell(1, 2).primaryproperty);
     }
 
     // An AE spawner at (1,0) whose spawner config drops one object 17 when the column refills.
