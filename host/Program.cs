@@ -163,7 +163,7 @@ public static class Program
     static void Press(string name)
     {
         Action action;
-        if (!builder.Buttons.TryGetValue(name, out action) || !builder.IsOnScreen(builder.ButtonObject(name)))
+        if (!builder.Buttons.TryGetValue(name, out action) || !builder.IsOnScreen(builder.ButtonObject(name), true))
         {
             Console.WriteLine("no button '" + name + "' on screen; buttons: " + string.Join(" ", screen.ButtonsOnScreen()));
             return;

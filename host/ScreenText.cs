@@ -121,7 +121,7 @@ public class ScreenText
 
     public List<string> ButtonsOnScreen()
     {
-        return builder.Buttons.Keys.Where(name => builder.IsOnScreen(builder.ButtonObject(name))).ToList();
+        return builder.Buttons.Keys.Where(name => builder.IsOnScreen(builder.ButtonObject(name), true)).ToList();
     }
 
     void Line(string text)

@@ -43,7 +43,7 @@ public class Harness
     // The map button showing level n now, if any.
     public static LevelButton Button(int level) => Map.ButtonPool.FirstOrDefault(b => b.Level == level);
 
-    public bool Shown(string button) => B.IsOnScreen(B.ButtonObject(button));
+    public bool Shown(string button) => B.IsOnScreen(B.ButtonObject(button), true);
     public static GameState State => GameManager.GetState();
 
     public void Run(float seconds)

@@ -86,7 +86,8 @@ public class PopupTests
         Assert.Equal(GameState.PLAYING, Harness.State);
     }
 
-    // Store over the buy popup: back closes only the top one; with none open, back pauses.
+    // Store over the buy popup, covering its buttons: back closes only the top one; with none open,
+    // back pauses.
     [Fact]
     public void Back_ClosesTheTopPopupOnly()
     {
@@ -94,7 +95,7 @@ public class PopupTests
         h.StartBoard(JobTests.OneMoveLevel(RedGoal, 20));
         h.Tap(Harness.Booster(BoosterType.COLOR_BREAKER).transform);
         h.Press("buy");
-        Assert.True(h.Shown("storevideo") && h.Shown("buy"));
+        Assert.True(h.Shown("storevideo") && !h.Shown("buy"));
         h.Key(KeyCode.Escape);
         Assert.False(h.Shown("storevideo"));
         Assert.True(h.Shown("buy"));
