@@ -1,6 +1,6 @@
 /*
  * Shows a hand that drags between the two tiles of the move TileController has just found, as the
- * first move of a tutorial level.
+ * first move of a tutorial level, until that move is made.
  */
 using UnityEngine;
 
@@ -28,6 +28,13 @@ public class Tutorial : MonoBehaviour, ITutorial
         LeanTween.cancel(hand);
         hand.transform.position = from;
         LeanTween.move(hand, to, 0.8f).setLoopPingPong();
+    }
+
+    // The hand goes with the first move: a swap or a booster takes the state out of PLAYING.
+    void Update()
+    {
+        if (GameManager.GetState() != GameState.PLAYING)
+            Hide();
     }
 
     public void Hide()

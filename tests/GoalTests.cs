@@ -156,6 +156,7 @@ public class GoalTests
         Assert.Equal(System.Math.Max(a.y, b.y), seen.Max(), 1);
 
         h.Swap(2, 3, 2, 4);
+        Assert.False(tutorial.gameObject.activeSelf);
         h.Press("loseno");
         h.Press("loseexit");
         h.StartBoard(JobTests.OneMoveLevel(Blue30, 1), 2);
