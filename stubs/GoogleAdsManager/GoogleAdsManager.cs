@@ -1,7 +1,8 @@
 /*
  * Stand-in for the game's ad service wrapper: no ads are shown. A rewarded video is always loaded
- * and ShowVideoReward finishes at once, calling onVideoReward (wired by the start); banners and
- * interstitials are only recorded; Rate opens the store page through Application.OpenURL.
+ * and ShowVideoReward finishes at once, calling onVideoReward (wired by the start); showing or
+ * hiding a banner and showing an interstitial do nothing; LogScreen prints the screen name; Rate
+ * opens the store page through Application.OpenURL.
  */
 using System;
 using UnityEngine;
@@ -10,12 +11,9 @@ public class GoogleAdsManager : MonoBehaviour
 {
     public static GoogleAdsManager Ads;
     public static string storeUrl = "market://details?id=com.match3.game";
-    public static string lastScreen;
 
     public bool isVideoLoaded = true;
     public Action onVideoReward;
-    public bool bannerShown;
-    public int interstitialsShown;
 
     void Awake()
     {
@@ -24,17 +22,14 @@ public class GoogleAdsManager : MonoBehaviour
 
     public void ShowBanner()
     {
-        bannerShown = true;
     }
 
     public void HideBanner()
     {
-        bannerShown = false;
     }
 
     public void ShowInterstitial()
     {
-        interstitialsShown++;
     }
 
     public void ShowVideoReward()
@@ -50,7 +45,6 @@ public class GoogleAdsManager : MonoBehaviour
 
     public static void LogScreen(string screenName)
     {
-        lastScreen = screenName;
         Console.WriteLine("Screen: " + screenName);
     }
 }

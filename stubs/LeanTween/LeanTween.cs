@@ -10,7 +10,7 @@ using UnityEngine;
 
 public enum LeanTweenType
 {
-    notUsed, linear, easeInBack, easeOutBack, easeInOutBack, once, clamp, pingPong
+    linear, easeInBack, easeOutBack, easeInOutBack, once, clamp, pingPong
 }
 
 public enum TweenAction
@@ -27,7 +27,6 @@ public class LTDescr
     public Vector3 from;
     public Vector3 to;
     public float time;
-    public float delay;
 
     internal Action<float, object> onUpdateFloatObject;
     internal object onUpdateParam;
@@ -104,12 +103,6 @@ public class LTDescr
         return this;
     }
 
-    public LTDescr setDelay(float delay)
-    {
-        this.delay = delay;
-        return this;
-    }
-
     // Reads the start value from the object; single-value tweens keep it in from.x.
     void Initialize()
     {
@@ -133,14 +126,6 @@ public class LTDescr
     // Advances by dt; true when the tween has played its last leg.
     internal bool Advance(float dt)
     {
-        if (delay > 0f)
-        {
-            delay -= dt;
-            if (delay > 0f)
-                return false;
-            dt = -delay;
-            delay = 0f;
-        }
         if (!hasInitialized)
             Initialize();
         passed += dt;
@@ -270,11 +255,6 @@ public static class LeanTween
 {
     static readonly List<LTDescr> tweens = new List<LTDescr>();
     static int lastId;
-
-    public static int tweenCount
-    {
-        get { return tweens.Count; }
-    }
 
     // Called by Engine.Step once a frame. Runs over a copy, so callbacks may start or cancel tweens;
     // tweens started during this pass begin on the next frame.

@@ -1,22 +1,16 @@
 /*
  * Stand-in for the MasterAudio sound manager: no audio is played. Sounds belong to buses (SFX
  * unless SetSoundBus says otherwise); a sound on a bus whose volume is 0 is not played. Played
- * sounds are kept in RecentSounds and the playing BGM sound in CurrentMusic, for the host.
+ * sounds are kept in RecentSounds, for the host; StopBus does nothing.
  */
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace DarkTonic.MasterAudio
 {
-    public class PlaySoundResult
-    {
-        public bool SoundPlayed;
-    }
-
     public class MasterAudio : MonoBehaviour
     {
         public static List<string> RecentSounds = new List<string>();
-        public static string CurrentMusic;
 
         static readonly Dictionary<string, float> busVolumes = new Dictionary<string, float>();
         static readonly Dictionary<string, string> soundBuses = new Dictionary<string, string>();
@@ -39,25 +33,18 @@ namespace DarkTonic.MasterAudio
 
         public static void StopBus(string busName)
         {
-            if (busName == "BGM")
-                CurrentMusic = null;
         }
 
-        public static PlaySoundResult PlaySound(string sType)
+        public static void PlaySound(string sType)
         {
             string bus;
             if (!soundBuses.TryGetValue(sType, out bus))
                 bus = "SFX";
-            PlaySoundResult result = new PlaySoundResult();
             if (GetBusVolume(bus) <= 0f)
-                return result;
-            result.SoundPlayed = true;
+                return;
             RecentSounds.Add(sType);
             if (RecentSounds.Count > 20)
                 RecentSounds.RemoveAt(0);
-            if (bus == "BGM")
-                CurrentMusic = sType;
-            return result;
         }
     }
 }

@@ -2,8 +2,6 @@
  * Stand-in for UnityEngine.Component and Behaviour: the link to the GameObject, component look-ups
  * and the enabled flag (OnEnable/OnDisable on a MonoBehaviour when it changes).
  */
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -26,20 +24,9 @@ namespace UnityEngine
             set { m_gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return m_gameObject.tag == tag;
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
         }
 
         public T GetComponent<T>()
@@ -47,24 +34,9 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return m_gameObject.GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return m_gameObject.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return m_gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
         internal void DestroyNow()
@@ -94,11 +66,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb && !destroyed && gameObject.activeInHierarchy)
                     mb.Refresh();
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_enabled && !destroyed && gameObject.activeInHierarchy; }
         }
     }
 }

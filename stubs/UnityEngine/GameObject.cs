@@ -15,10 +15,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -29,11 +25,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -52,11 +43,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public void SetActive(bool value)
         {
             if (activeSelfField == value || destroyed)
@@ -65,14 +51,6 @@ namespace UnityEngine
             activeSelfField = value;
             if (was != activeInHierarchy)
                 Engine.PropagateActive(this, !was);
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.objects)
-                if (!go.destroyed && go.name == name && go.activeInHierarchy)
-                    return go;
-            return null;
         }
 
         // ---- components ----
@@ -89,10 +67,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
-                    if (need != null && GetComponent(need) == null)
-                        AddComponent(need);
             Component c = AddComponentRaw(type);
             if (c is MonoBehaviour mb && activeInHierarchy)
                 mb.Refresh();
@@ -104,36 +78,12 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (!c.destroyed && type.IsInstanceOfType(c))
-                    return c;
-            return null;
-        }
-
         public T GetComponent<T>()
         {
             foreach (Component c in components)
                 if (!c.destroyed && c is T found)
                     return found;
             return default(T);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)

@@ -39,7 +39,7 @@ namespace UnityEngine
             Input.pressed = pressed;
         }
 
-        // Host-facing: the key is down (GetKeyDown and GetKey) during the next frame only.
+        // Host-facing: the key is down (GetKeyDown) during the next frame only.
         public static void PressKey(KeyCode key)
         {
             pendingKeys.Add(key);
@@ -66,7 +66,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
     }
 
     public class Camera : Behaviour

@@ -1,7 +1,7 @@
 /*
  * Stand-ins for the smaller Unity types the game touches: Debug, Application, Screen, Random,
  * Resources/TextAsset, TextMesh, SpriteRenderer, Sprite, ParticleSystem, Material, Animation,
- * the attributes and UnityException.
+ * the SerializeField and AddComponentMenu attributes and UnityException.
  */
 using System;
 using System.Collections.Generic;
@@ -12,26 +12,14 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-    }
-
-    public enum RuntimePlatform
-    {
-        WindowsEditor = 7,
-        WindowsPlayer = 2,
-        LinuxPlayer = 13,
-        Android = 11,
-        IPhonePlayer = 8,
     }
 
     public static class Application
     {
         public static int targetFrameRate = -1;
         public static string productName = "Match3";
-        public static bool isEditor = false;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
         // Host-facing: the URLs OpenURL was given, and whether Quit was called.
         public static readonly List<string> openedUrls = new List<string>();
@@ -73,16 +61,6 @@ namespace UnityEngine
         public static int Range(int minInclusive, int maxExclusive)
         {
             return minInclusive < maxExclusive ? rng.Next(minInclusive, maxExclusive) : minInclusive;
-        }
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);
-        }
-
-        public static float value
-        {
-            get { return (float)rng.NextDouble(); }
         }
     }
 
@@ -132,18 +110,12 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Sprite sprite;
-        public bool enabled = true;
     }
 
     public class ParticleSystem : Component
     {
-        // Host-facing: how many particles Emit was asked for in all.
-        public int emitted;
-        public bool isPlaying;
-
-        public void Emit(int count) { emitted += count; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        // There are no particles: Emit does nothing.
+        public void Emit(int count) { }
     }
 
     public class Material : Object
@@ -190,18 +162,9 @@ namespace UnityEngine
             endTime = Engine.Now + length;
             return true;
         }
-
-        public void Stop()
-        {
-            endTime = -1;
-        }
     }
 
     public class SerializeField : Attribute
-    {
-    }
-
-    public class HideInInspector : Attribute
     {
     }
 
@@ -209,37 +172,6 @@ namespace UnityEngine
     {
         public AddComponentMenu(string menuName)
         {
-        }
-    }
-
-    public class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header)
-        {
-        }
-    }
-
-    public class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
-    {
-        public Type m_Type0, m_Type1;
-
-        public RequireComponent(Type requiredComponent)
-        {
-            m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
     }
 

@@ -5,7 +5,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -95,23 +94,6 @@ namespace UnityEngine
             return StartRoutine(routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            var routine = Engine.Invoke(this, m, value == null ? null : new[] { value }) as IEnumerator;
-            return routine == null ? null : StartRoutine(routine, methodName);
-        }
-
         Coroutine StartRoutine(IEnumerator routine, string methodName)
         {
             if (routine == null)
@@ -128,25 +110,13 @@ namespace UnityEngine
             return c;
         }
 
-        // Only stops coroutines started by name, as Unity does.
+        // Only stops coroutines started by name, as Unity does; coroutines here are only started
+        // from an IEnumerator, so it stops none.
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in Engine.coroutines.ToArray())
                 if (ReferenceEquals(c.owner, this) && c.methodName == methodName)
                     Engine.Finish(c);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Engine.coroutines.ToArray())
-                if (ReferenceEquals(c.owner, this) && c.routine == routine)
-                    Engine.Finish(c);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.owner, this))
-                Engine.Finish(routine);
         }
 
         public void StopAllCoroutines()
@@ -167,14 +137,6 @@ namespace UnityEngine
         {
             foreach (Invocation i in Engine.invokes)
                 if (ReferenceEquals(i.owner, this))
-                    i.cancelled = true;
-            Engine.invokes.RemoveAll(i => i.cancelled);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            foreach (Invocation i in Engine.invokes)
-                if (ReferenceEquals(i.owner, this) && i.methodName == methodName)
                     i.cancelled = true;
             Engine.invokes.RemoveAll(i => i.cancelled);
         }

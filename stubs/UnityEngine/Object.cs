@@ -23,11 +23,6 @@ namespace UnityEngine
             set { m_name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         static bool IsNull(Object o)
         {
             return (object)o == null || o.destroyed;

@@ -1,5 +1,5 @@
 /*
- * Stand-in for UnityEngine.PlayerPrefs: int/float/string values by key, in memory, or kept in a
+ * Stand-in for UnityEngine.PlayerPrefs: int/float values by key, in memory, or kept in a
  * file when the host sets PlayerPrefs.FilePath (one "type key value" line per key, escaped).
  */
 using System;
@@ -42,26 +42,8 @@ namespace UnityEngine
             return values.TryGetValue(key, out v) && v is float f ? f : defaultValue;
         }
 
-        public static string GetString(string key, string defaultValue = "")
-        {
-            object v;
-            return values.TryGetValue(key, out v) && v is string s ? s : defaultValue;
-        }
-
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
-        public static void SetString(string key, string value) { Set(key, value); }
-
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {

@@ -2,12 +2,11 @@
  * Stand-in for UnityEngine.Transform: local position, rotation (a Quaternion) and scale under a
  * parent, with the world values worked out through the parents.
  */
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Vector3 m_localPosition = Vector3.zero;
         Quaternion m_localRotation = Quaternion.identity;
@@ -72,11 +71,6 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Transform parent
         {
             get { return m_parent; }
@@ -110,11 +104,6 @@ namespace UnityEngine
                 t = next;
             }
             return t;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return Children().GetEnumerator();
         }
 
         internal Transform[] Children()
@@ -163,11 +152,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation)
         {
             position = position + TransformDirection(translation);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            m_localRotation = m_localRotation * Quaternion.Euler(eulers);
         }
 
         public void Rotate(Vector3 axis, float angle)

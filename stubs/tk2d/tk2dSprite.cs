@@ -6,7 +6,6 @@ using UnityEngine;
 
 public class tk2dSpriteCollectionData
 {
-    public string name;
 }
 
 public class tk2dBaseSprite : MonoBehaviour

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class tk2dSpriteAnimationClip
 {
-    public enum WrapMode { Loop, Once }
+    public enum WrapMode { Once }
 
     public string name;
     public float fps = 30;
@@ -43,21 +43,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     [NonSerialized] float clipTime;
     [NonSerialized] int lastFrame;
 
-    public tk2dSpriteAnimationClip CurrentClip
-    {
-        get { return currentClip; }
-    }
-
-    public bool IsPlaying(string name)
-    {
-        return playing && currentClip.name == name;
-    }
-
-    public void Play(string name)
-    {
-        PlayFromFrame(name, 0);
-    }
-
     // An unknown clip (or no library) leaves the animator stopped.
     public void PlayFromFrame(string name, int frame)
     {
@@ -65,11 +50,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
         playing = currentClip != null;
         clipTime = frame / (currentClip != null ? currentClip.fps : 1f);
         lastFrame = frame - 1;
-    }
-
-    public void Stop()
-    {
-        playing = false;
     }
 
     void Update()
