@@ -31,7 +31,18 @@ public class GameplayController : MonoBehaviour,IInput {
     static bool isClear;
     public bool _StartDrop;
     public float dropcoutdown;
-    public static bool AllowCallDrop;
+    // Each effect that keeps the board still (FlyingStar, ColorsExplosive) holds it while it plays:
+    // setting false adds a hold, true releases one; drops are allowed only when none is held.
+    static int dropHolds;
+    public static bool AllowCallDrop {
+        get { return dropHolds == 0; }
+        set {
+            if (!value)
+                dropHolds++;
+            else if (dropHolds > 0)
+                dropHolds--;
+        }
+    }
 
 
     public static GameplayController Instance = null;
@@ -198,7 +209,7 @@ public class GameplayController : MonoBehaviour,IInput {
         StartCoroutine(IEGameStart());
     }
     IEnumerator IEGameStart() {
-                AllowCallDrop = true;
+                dropHolds = 0;
         if (tilecontroller.TurnToStone()) {
             yield return new WaitForSeconds(1.5f);
         }
@@ -292,7 +303,6 @@ public class GameplayController : MonoBehaviour,IInput {
 
             _color = _tile.GetPrimaryColor();
             PauseDropCout();
-            AllowCallDrop = false;
 
             FlyingStar effect = (FlyingStar)EffectController.Instance.GetFlyingStar();
             effect.Play(pos, _tile, rs, color, false);

@@ -242,6 +242,21 @@ public class MatchTests
         Assert.Equal(GameState.PLAYING, Harness.State);
     }
 
+    // The editor's magic colour piece on (3,8) swapped with the red at (4,8): the red makes a 2x2
+    // square whose flying star lands while the colour burst still plays. The board drops once both
+    // are done, and play goes on after the cascades.
+    [Fact]
+    public void SquareStarDuringAColourBurstLetsPlayGoOn()
+    {
+        var h = new Harness();
+        h.StartBoard(Board("2,7 3,7 2,8 4,8"));
+        h.Press("palette4");
+        h.Tap(Harness.Cell(3, 8).transform);
+        Assert.Equal(PrimaryPropertyEffect.MAGICCOLOR, P(3, 8).effect);
+        h.Swap(3, 8, 4, 8, 40);
+        Assert.Equal(GameState.PLAYING, Harness.State);
+    }
+
     // A hole at (4,5): after reds clear at (3..5,8) the cells under it fill only by diagonal slides.
     [Fact]
     public void DropSlidesDiagonallyPastAHole()
