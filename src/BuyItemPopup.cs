@@ -39,6 +39,7 @@ public class BuyItemPopup : Popup, IPopup
 	{
         booster.transform.parent.position = dfpos;
         booster.collider.enabled = true;
+		LeanTween.cancel(ef);
 		Goldbar.SetActive(false);
         this. gameObject.SetActive(false);
 	}

@@ -210,7 +210,7 @@ public class EpisodeController : MonoBehaviour {
 				// the window is rebuilt from page 0.
 				scrollableArea.Value = 0;
 				for(int i=0;i < cachedContentItems.Count;i++) {
-					cachedContentItems[i].transform.gameObject.SetActive(true);
+					cachedContentItems[i].transform.gameObject.SetActive(false);
 					unusedContentItems.Add (cachedContentItems[i]);
 				}
                 cachedContentItems.Clear();
@@ -236,7 +236,7 @@ public class EpisodeController : MonoBehaviour {
 			// Drops cached pages that scrolled off the top one at a time, advancing
 			// firstCachedItem so it keeps naming the first cached page.
 			firstCachedItem++;
-			cachedContentItems[0].transform.gameObject.SetActive(true);
+			cachedContentItems[0].transform.gameObject.SetActive(false);
 			unusedContentItems.Add (cachedContentItems[0]);
 			cachedContentItems.RemoveAt(0);
 			if (cachedContentItems.Count == 0) {
@@ -248,7 +248,7 @@ public class EpisodeController : MonoBehaviour {
 		while (firstCachedItem >= 0 && firstCachedItem + cachedContentItems.Count > lastVisibleItem) {
 			// Drops cached pages past lastVisibleItem from the bottom; emptying the cache resets
 			// firstCachedItem to -1.
-			cachedContentItems[cachedContentItems.Count-1].transform.gameObject.SetActive(true);
+			cachedContentItems[cachedContentItems.Count-1].transform.gameObject.SetActive(false);
 			unusedContentItems.Add (cachedContentItems[cachedContentItems.Count-1]);
             cachedContentItems.RemoveAt(cachedContentItems.Count-1);
 			if (cachedContentItems.Count == 0) {
@@ -305,10 +305,12 @@ public class EpisodeController : MonoBehaviour {
 
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             buttonPosition.ButtonPositions[indx].ButtonMapPosition.Insert(insto,p);
         }
+#endif
     }
     void gototoplist()
     {

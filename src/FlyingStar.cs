@@ -41,7 +41,7 @@ public class FlyingStar : Effect
 
     void tween2(Tile tiletarget, MatchResult rs, PropertyColor color)
     {
-        float angle = Vector2.Angle(this.transform.position, tiletarget.transform.position);
+        float angle = Vector2.Angle(this.transform.position, tiletarget.transform.position) * Mathf.PI / 180f;
         float dis = Vector2.Distance(this.transform.position,
                                      new Vector2((this.transform.position.x + tiletarget.transform.position.x) / 2,
                                                  (this.transform.position.y + tiletarget.transform.position.y) / 2));

@@ -10,7 +10,7 @@ public class GameUtil {
 	const string KEY_STARS_EPISODE = "epstars-";
 
 	public static int GetStarsEpisode(int ep) {
-		return  PlayerPrefs.GetInt(KEY_STARS_EPISODE, 0);
+		return  PlayerPrefs.GetInt(KEY_STARS_EPISODE + ep, 0);
 	}
 
     public static int GetHiScore(int lv)

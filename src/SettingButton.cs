@@ -25,12 +25,12 @@ public class SettingButton : MonoBehaviour
         if (RateButton != null) {
             ButtonPositions[4] = RateButton.transform.localPosition;
             ButtonPositions[5] = MailButton.transform.localPosition;
+            OutGroupHidePosition[0] = ButtonPositions[4] - new Vector3(0, 0.8f);
+            OutGroupHidePosition[1] = ButtonPositions[5] - new Vector3(0, 0.8f);
             RateButton.transform.localPosition = OutGroupHidePosition[0];
             MailButton.transform.localPosition = OutGroupHidePosition[1];
         }
         
-        OutGroupHidePosition[0] = ButtonPositions[4] - new Vector3(0, 0.8f);
-        OutGroupHidePosition[1] = ButtonPositions[5] - new Vector3(0, 0.8f);
 		
 		musicButton.transform.localPosition = soundButton.transform.localPosition = ExitButton.transform.localPosition = ButtonPositions[0];
 	}

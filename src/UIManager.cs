@@ -102,7 +102,7 @@ public class UIManager : MonoBehaviour {
 	}
 	void UpdateScore(int value, int prevalue)
 	{
-		StopCoroutine ("scoreinc");
+		StopAllCoroutines ();
 		StartCoroutine(scoreinc(value, prevalue));
 	}
 	
@@ -161,7 +161,7 @@ public class UIManager : MonoBehaviour {
     public void SetStar(int _star)
     {
         if (_star > star) {
-            stars[star].SetActive(true);
+            for (int i = star; i < _star; i++) stars[i].SetActive(true);
             star = _star;
         }
     }

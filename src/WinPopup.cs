@@ -1,7 +1,8 @@
 /*
- * Shows the win screen. OnStart checks whether the score beats the stored best and pays the coin
- * reward. OnShowComplete fills in the stars and starts counting the score up. The coroutine saves
- * a new best only after the count finishes, and ishiscore carries OnStart's decision to it.
+ * Shows the win screen. OnStart checks whether the score beats the stored best, saves a new best
+ * and pays the coin reward. OnShowComplete fills in the stars and starts counting the score up. The
+ * coroutine marks a new best only after the count finishes, and ishiscore carries OnStart's decision
+ * to it.
  */
 using UnityEngine;
 using System.Collections;
@@ -56,7 +57,6 @@ public class WinPopup : Popup
         if (ishiscore)
 		{
             newhighscore.SetActive(true);
-            GameUtil.SetHiScore(GameplayController.Instance.Level, GameplayController.Instance.Scores);
         }
 	}
 	public void OnStart()
@@ -70,6 +70,7 @@ public class WinPopup : Popup
         if (hiscore < GameplayController.Instance.Scores)
         {
            ishiscore = true;
+           GameUtil.SetHiScore(GameplayController.Instance.Level, GameplayController.Instance.Scores);
         }
 
 		// Coins are paid only for the first 8 wins of each level. The win count is kept in

@@ -101,6 +101,19 @@ public class GoalTests
         Assert.Equal(2, EpisodeScene.GetLastLevel());
     }
 
+    // Exit pressed as soon as the win popup shows, before its score count ends: the best is kept.
+    [Fact]
+    public void Win_ExitBeforeTheScoreCountKeepsTheBest()
+    {
+        var h = new Harness();
+        h.StartBoard(JobTests.OneMoveLevel(Red3, 2), 1);
+        h.Swap(2, 3, 2, 4, 1.5f);
+        while (!h.Shown("winexit"))
+            h.Run(Harness.Frame);
+        h.Press("winexit", 0.2f);
+        Assert.Equal(2000, GameUtil.GetHiScore(1));
+    }
+
     // The only move clears the three reds on the last step; 30 blues stay.
     [Fact]
     public void Job13_LoseContinueByVideoRetryExit()

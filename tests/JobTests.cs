@@ -104,6 +104,7 @@ public class JobTests
         GameUtil.SetHiScore(1, 1234);
         h.Press("play");
         h.Press("level1");
+        var layout = Map.buttonPosition.ButtonPositions[0].ButtonMapPosition.ToList();
 
         MapDetailPopup detail = Harness.Popups.mapdetailpopup;
         Assert.True(h.Shown("detailplay"));
@@ -120,6 +121,7 @@ public class JobTests
         h.Key(KeyCode.Escape);
         Assert.Equal(SceneName.HOME, GameManager.instance.scenename);
         Assert.True(h.Shown("play"));
+        Assert.Equal(layout, Map.buttonPosition.ButtonPositions[0].ButtonMapPosition);     // back leaves the map's layout
     }
 
     [Fact]
