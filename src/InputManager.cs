@@ -50,6 +50,7 @@ public class InputManager : MonoBehaviour {
             }
             else if (Input.GetMouseButtonUp(0))
             {
+                pointerPosition = GetScreenPosition(Input.mousePosition);
                 if (inputreceived != null)
                 {
                     inputreceived.OnMouseUp(pointerPosition, mousestate);

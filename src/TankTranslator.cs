@@ -20,7 +20,7 @@ public class TankTranslator : MonoBehaviour {
 		// Zero means neither key went down this frame; if both go down together, A wins because it
 		// is checked first.
 		if (translateDir != Vector3.zero){
-			transform.Translate(translateDir);
+			transform.position += translateDir;
 			if (TrailTranslationEnabled){
 				// Each TrailRenderer_Base under the object receives the same offset as the tank.
 				foreach (TrailRenderer_Base trail in GetComponentsInChildren<TrailRenderer_Base>())

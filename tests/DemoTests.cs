@@ -33,6 +33,11 @@ public class DemoTests
         }
         h.Key(KeyCode.D, 0.2f);
         Assert.Equal(x, body.position.x, 3);
+        tank.transform.localEulerAngles = new Vector3(-90, 0, 30);        // turned off the world axes
+        float local = body.localPosition.x;
+        h.Key(KeyCode.A, 0.2f);
+        Assert.Equal(local + 0.5f, body.localPosition.x, 3);              // along its own right axis
+        h.Key(KeyCode.D, 0.2f);
 
         h.Key(KeyCode.Space, 0.1f);
         Assert.Equal(1, Projectiles());
