@@ -1262,10 +1262,15 @@ public class TileController : MonoBehaviour
     public void PortalTile(Tile portalOut, IPrimaryProperty pro)
     {
         PrimaryProperty primary;
+        // The copy is made on an empty tile, so a creator that sets its piece neither recycles pro
+        // nor keeps the copy there.
+        portalOut.primaryproperty = null;
         if (pro.colorId < 10)
             primary = CreateNormalPrimaryProperty(portalOut, GameConfig.RootPrimaryPropertyPosition,false);
         else
             primary = CreateHighIdPrimaryProperty(pro.colorId, portalOut, GameConfig.RootPrimaryPropertyPosition, true, false);
+        portalOut.primaryproperty = pro;
+        MatchCheckTileList.Remove(primary);
 
         primary.SetInfo(pro.color);
         PortalMoving(primary);

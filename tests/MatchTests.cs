@@ -282,6 +282,15 @@ public class MatchTests
         Assert.Same(through, P(4, 5));
         h.Run(3);
         Assert.Equal(0, EmptyVisible());
+
+        // A column piece (token 22) goes through as itself and play goes on.
+        h = new Harness();
+        h.StartBoard(Board(HoleRow + " 3,8 5,8 4,7 4,8=5 4,3=22").Replace("\"tokens\"", portals + "\"tokens\""));
+        through = P(4, 3);
+        h.Swap(4, 7, 4, 8, 4);
+        Assert.Contains(through, Enumerable.Range(0, 81).Select(i => P(i % 9, i / 9)));
+        Assert.True(through.getGameObject().activeSelf);
+        Assert.Equal(GameState.PLAYING, Harness.State);
     }
 
     // Only column 1 keeps its spawner: after three reds clear in row 3, columns 0 and 2 stay short.
