@@ -30,7 +30,6 @@ public class SettingButton : MonoBehaviour
             RateButton.transform.localPosition = OutGroupHidePosition[0];
             MailButton.transform.localPosition = OutGroupHidePosition[1];
         }
-        
 		
 		musicButton.transform.localPosition = soundButton.transform.localPosition = ExitButton.transform.localPosition = ButtonPositions[0];
 	}
