@@ -290,6 +290,8 @@ public class GameplayController : MonoBehaviour,IInput {
         Vector3 pos = _tile.transform.position;
         if (rs == MatchResult.MATCH4CUBE) {
             _tile = tilecontroller.GetRandomTileByList();
+            if (_tile == null)
+                return;
             color = _tile.GetPrimaryColor();
             int r = Random.Range(0, 10);
             if (r < 5) {
@@ -297,9 +299,6 @@ public class GameplayController : MonoBehaviour,IInput {
             } else {
                 rs = MatchResult.MATCH4COLLUM;
             }
-
-            if (_tile == null)
-                return;
 
             _color = _tile.GetPrimaryColor();
             PauseDropCout();

@@ -52,7 +52,7 @@ public class LineExplosive : Effect
             case PropertyColor.YELLOW:
                 return 78;
             case PropertyColor.PINK:
-                return 77;
+                return 73;
             default:
                 return 73;
         }

@@ -34,6 +34,7 @@ public class PrimaryProperty : Property, IPrimaryProperty
 
 	LTDescr Anim_Drop;
 	LTDescr Anim_HL;
+	Coroutine moveToNewTile;
 
 	#region IPTop
 
@@ -378,8 +379,9 @@ public class PrimaryProperty : Property, IPrimaryProperty
 			transform.SetParent (_tile.transform);
 		}
 
-		StopCoroutine ("IEMoveToNewTile");
-		StartCoroutine (IEMoveToNewTile (_tileroot, _tile, changat, () => {
+		if (moveToNewTile != null)
+			StopCoroutine (moveToNewTile);
+		moveToNewTile = StartCoroutine (IEMoveToNewTile (_tileroot, _tile, changat, () => {
 			MoveNext (_tile, changat);
 		}));
 	}

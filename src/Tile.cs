@@ -277,7 +277,7 @@ public class Tile : MonoBehaviour {
 	public static bool isOutRank(Tile _tile1, Tile _tile2){
 
 		
-		if(Mathf.Abs(_tile1.x - _tile2.x) == 1 || Mathf.Abs(_tile1.y - _tile2.y) == 1){
+		if(Mathf.Abs(_tile1.x - _tile2.x) + Mathf.Abs(_tile1.y - _tile2.y) == 1){
 			return false;
 		}
 		
@@ -356,6 +356,7 @@ public class Tile : MonoBehaviour {
 			{
 				listMaxX = correctlist[i].listX;
 				listMaxY = correctlist[i].listY;
+				maxcount = listMaxX.Count + listMaxY.Count;
 			}
 		}
 
@@ -711,7 +712,7 @@ public class Tile : MonoBehaviour {
 
 		if(listx.Count == listx.Count + listy.Count - 1 || listy.Count == listx.Count + listy.Count - 1){
 
-			correct.AddRange(GameUtil.Plus2TileList(listx,listy));
+			correct = GameUtil.Plus2TileList(listx,listy);
 
 			return MatchResult.MATCH5SAME;
 

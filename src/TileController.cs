@@ -317,7 +317,7 @@ public class TileController : MonoBehaviour
                 randomindex=UnityEngine.Random.Range (0, tmplist.Count);
                 int editorIndex = tmplist[randomindex];
                 tmplist.RemoveAt(randomindex);
-                if (spawnEditorList [editorIndex].tokenIds.Count>0 && spawnEditorList [editorIndex].maxPerMove > 0&&UnityEngine.Random.Range (0, 100) <= spawnEditorList [editorIndex].probability)
+                if (spawnEditorList [editorIndex].tokenIds.Count>0 && spawnEditorList [editorIndex].maxPerMove > 0&&UnityEngine.Random.Range (0, 100) < spawnEditorList [editorIndex].probability)
                 {
                     return editorIndex;
                 }
@@ -357,7 +357,6 @@ public class TileController : MonoBehaviour
                 if (p.colorId == spawnEditorList[i].tokenIds[j])
                 {
                     spawnEditorList[i].CurrentOnBoard[j]--;
-                    return;
                 }
             }
         }
@@ -1601,7 +1600,7 @@ public class TileController : MonoBehaviour
     {
         List<Tile> list_tmp = getInSizeRangeTileList();
 
-        while (PrepareTurnToStoneTileList.Count < noTiles)
+        while (PrepareTurnToStoneTileList.Count < noTiles && list_tmp.Count > 0)
         {
             int r = UnityEngine.Random.Range(0, list_tmp.Count);
             if (!list_tmp[r].isInvisible)

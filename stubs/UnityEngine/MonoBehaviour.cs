@@ -119,6 +119,11 @@ namespace UnityEngine
                     Engine.Finish(c);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.Finish(routine);
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Engine.coroutines.ToArray())
