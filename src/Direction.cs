@@ -1,5 +1,5 @@
 /*
- * Four grid directions, numbered LEFT 0 to DOWN 3, taken by UpSwap on a primary property.
+ * Four grid directions, numbered LEFT 0 to DOWN 3, taken by Unswap on a primary property.
  */
 using UnityEngine;
 

@@ -67,7 +67,7 @@ public class FlyingStar : Effect
 
     private void complete(Tile _tile, MatchResult rs, PropertyColor color)
     {
-        GameplayController.SetScore(250);
+        GameplayController.AddScore(250);
         LeanTween.delayedCall(trail.TrailData.Lifetime, GC);
         render.gameObject.SetActive(false);
         GameplayController.getTileController.SpawnSpecialPrimaryProperty(_tile, color, rs);

@@ -213,7 +213,7 @@ public class GameplayController : MonoBehaviour,IInput {
         if (tilecontroller.TurnToStone()) {
             yield return new WaitForSeconds(1.5f);
         }
-        if (isNomoremove()) {
+        if (isMoveAvailable()) {
             GameManager.instance.SetGameState(GameState.PLAYING);
             if (!tutorialcontroller.ShowTutorial(Level))
                 StartSuggesttion();
@@ -309,7 +309,7 @@ public class GameplayController : MonoBehaviour,IInput {
             LeanTween.delayedCall(delay, () => {
                 tilecontroller.SpawnSpecialPrimaryProperty(_tile, _color, rs);
             });
-            SetScore(250);
+            AddScore(250);
         }
     }
 
@@ -415,7 +415,7 @@ public class GameplayController : MonoBehaviour,IInput {
     public static void PauseDropCout() {
         Instance.dropcoutdown = 100f;
     }
-    public static bool isNomoremove() {
+    public static bool isMoveAvailable() {
         Instance.tilecontroller.GetMatchAvaiable();
         return Instance.tilecontroller.isMoveAvaiable;
     }
@@ -433,7 +433,7 @@ public class GameplayController : MonoBehaviour,IInput {
         Steps--;
         UIManager.GetInstance().UpdateNotify(Notify.STEP, Steps, 0);
     }
-    public static void SetScore(int _score) {
+    public static void AddScore(int _score) {
 
 
         Instance.Scores += _score;

@@ -25,7 +25,7 @@ public interface IPrimaryProperty
     void SetInfo(int id, bool isReset);
     void SetInfo(PropertyColor color);
 
-    void UpSwap(Direction direction);
+    void Unswap(Direction direction);
     void Swap(Tile _tile); // swap sang tile
 
     bool OnExecute(Tile _tile);

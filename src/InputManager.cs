@@ -26,7 +26,7 @@ public class InputManager : MonoBehaviour {
             if (Input.GetMouseButtonDown(0))
             {
                 mousestate = MouseState.CLICK;
-                lastmouseposition = GetScreenPosition(Input.mousePosition);
+                lastmouseposition = GetWorldPosition(Input.mousePosition);
                 if (inputreceived != null)
                 {
                     inputreceived.OnMouseDown(lastmouseposition);
@@ -36,7 +36,7 @@ public class InputManager : MonoBehaviour {
             }
             else if (Input.GetMouseButton(0))
             {
-                pointerPosition = GetScreenPosition(Input.mousePosition);
+                pointerPosition = GetWorldPosition(Input.mousePosition);
                 delta = pointerPosition - lastmouseposition;
                 if (inputreceived != null)
                 {
@@ -50,7 +50,7 @@ public class InputManager : MonoBehaviour {
             }
             else if (Input.GetMouseButtonUp(0))
             {
-                pointerPosition = GetScreenPosition(Input.mousePosition);
+                pointerPosition = GetWorldPosition(Input.mousePosition);
                 if (inputreceived != null)
                 {
                     inputreceived.OnMouseUp(pointerPosition, mousestate);
@@ -65,7 +65,7 @@ public class InputManager : MonoBehaviour {
         }
 	}
 
-	Vector2 GetScreenPosition(Vector3 mouseposition)
+	Vector2 GetWorldPosition(Vector3 mouseposition)
 	{
 		return (Vector2)Camera.main.ScreenToWorldPoint(mouseposition);
 	}

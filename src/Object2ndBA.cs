@@ -33,7 +33,7 @@ public class Object2ndBA : SecondProperty
             EffectController.Instance.leaf.transform.position = new Vector3(_tile.transform.position.x, _tile.transform.position.y, EffectController.Instance.whitestar.transform.position.z);
             EffectController.Instance.leaf.Emit(10);
 
-        GameplayController.SetScore(50);
+        GameplayController.AddScore(50);
         if (level == 1)
     {
         GC();

@@ -31,7 +31,7 @@ public class Object2ndCQ : SecondProperty
     public override bool OnExecute(Tile _tile)
     {
         var checkGoalID = GameplayController.GoalCheck(PropertyColor.OBJ2NDCQ_1, PrimaryPropertyEffect.NONE);
-        GameplayController.SetScore(50);
+        GameplayController.AddScore(50);
             EffectController.Instance.stone.transform.position = new Vector3(_tile.transform.position.x, _tile.transform.position.y, EffectController.Instance.whitestar.transform.position.z);
             EffectController.Instance.stone.Emit(10);
         AudioController.PlaySFX("bingclear_jelly");

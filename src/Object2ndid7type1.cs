@@ -10,7 +10,7 @@ public class Object2ndid7type1 : SecondProperty
 		level--;
 		if (level == 1) {
 			int goal_index = GameplayController.GoalCheck (color, PrimaryPropertyEffect.NONE);
-			GameplayController.SetScore (50);
+			GameplayController.AddScore (50);
 			FlyingTargetObject flying = (FlyingTargetObject)EffectController.Instance.GetFlyingTargetObject ();
 
 			Transform t = transform;

@@ -201,7 +201,7 @@ public class PrimaryProperty : Property, IPrimaryProperty
 	/// Play the failed swap bounce
 	/// </summary>
 	/// <param name="direction">Swap direction.</param>
-	public void UpSwap (Direction direction)
+	public void Unswap (Direction direction)
 	{
 		Vector3 pos = Vector3.zero;
 		Vector3 s = Vector3.zero;

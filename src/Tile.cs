@@ -376,7 +376,7 @@ public class Tile : MonoBehaviour {
 			
 				GameplayController.SpawnSpecialPrimary(_result,correctlist[0],correctlist[0].GetPrimaryColor(),0f);
 
-				GameplayController.SetScore(250);
+				GameplayController.AddScore(250);
 			}
 
 			ProcessList();
@@ -461,7 +461,7 @@ public class Tile : MonoBehaviour {
 
 	public void Unswap(Tile _tile){
 
-		primaryproperty.UpSwap(getDirection(_tile));
+		primaryproperty.Unswap(getDirection(_tile));
 	
 	}
 
@@ -602,7 +602,7 @@ public class Tile : MonoBehaviour {
 
 			} else {
 				
-				GameplayController.SetScore(50);
+				GameplayController.AddScore(50);
 				if(isDropCall && GameplayController.AllowCallDrop){
 
 					GameplayController.StartDrop = true;

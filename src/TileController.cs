@@ -1192,7 +1192,7 @@ public class TileController : MonoBehaviour
     }
     void addBonusPower(Tile _tile, MatchResult rs)
     {
-        GameplayController.SetScore(500);
+        GameplayController.AddScore(500);
         ((FlyingStar)EffectController.Instance.GetFlyingStar())
             .Play(UIManager.instance.StepLimit.transform.position,
             _tile, rs, _tile.GetPrimaryColor(),true);

@@ -60,7 +60,7 @@ public class GoalTests
         h.Run(4);
         Assert.Equal(4.86f, UIManager.instance.Nomoremove.transform.localPosition.y, 2);
         Assert.Equal(GameState.PLAYING, Harness.State);
-        Assert.True(GameplayController.isNomoremove());     // true when a move is available
+        Assert.True(GameplayController.isMoveAvailable());
         Assert.Equal(rows.SelectMany(r => r).Select(GameUtil.GetColorbyId).OrderBy(c => c),
             Harness.TC.tiles.Select(t => t.GetPrimaryColor()).OrderBy(c => c));
     }
