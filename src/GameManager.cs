@@ -28,7 +28,7 @@ public class GameManager : MonoBehaviour {
 	{
         scenename = _scene;
 		UIManager.GetInstance().FadeIn();
-        LeanTween.delayedCall(0.5f, ()=> {GoScene(scenename);});
+        LeanTween.delayedCall(UIManager.fadeinDuration, ()=> {GoScene(scenename);});
         if (gamestate != GameState.MOVINGNEXTLEVEL) {
             gamestate = GameState.WAITING;
         }

@@ -73,13 +73,13 @@ public class GameplayController : MonoBehaviour,IInput {
                         if (SelectTile.primaryproperty.effect <= PrimaryPropertyEffect.SUGAR
                             || MatchTile.primaryproperty.effect <= PrimaryPropertyEffect.SUGAR) {
                             GameManager.SetState(GameState.WAITING);
-                            MatchResult count = MatchResult.FALSE;
-                            MatchResult count1 = MatchResult.FALSE;
+                            MatchResult selectResult = MatchResult.FALSE;
+                            MatchResult matchResult = MatchResult.FALSE;
                             if (SelectTile.GetPrimaryColor() != MatchTile.GetPrimaryColor()) {
-                                count = SelectTile.MatchCheck(MatchTile);
-                                count1 = MatchTile.MatchCheck(SelectTile);
+                                selectResult = SelectTile.MatchCheck(MatchTile);
+                                matchResult = MatchTile.MatchCheck(SelectTile);
                             }
-                            if (count == MatchResult.FALSE && count1 == MatchResult.FALSE) {
+                            if (selectResult == MatchResult.FALSE && matchResult == MatchResult.FALSE) {
                                 SelectTile.Unswap(MatchTile);
                                 MatchTile.Unswap(SelectTile);
                                 AudioController.PlaySFX("noswap");
@@ -89,10 +89,10 @@ public class GameplayController : MonoBehaviour,IInput {
                                 StartSuggesttion();
                             } else {
                                 MinusStep();
-                                if (count > MatchResult.FALSE + 1)
-                                    SpawnSpecialPrimaryProperty(count, MatchTile, SelectTile.GetPrimaryColor(), 0.2f);
-                                if (count1 > MatchResult.FALSE + 1)
-                                    SpawnSpecialPrimaryProperty(count1, SelectTile, MatchTile.GetPrimaryColor(), 0.2f);
+                                if (selectResult > MatchResult.TRUE)
+                                    SpawnSpecialPrimaryProperty(selectResult, MatchTile, SelectTile.GetPrimaryColor(), 0.2f);
+                                if (matchResult > MatchResult.TRUE)
+                                    SpawnSpecialPrimaryProperty(matchResult, SelectTile, MatchTile.GetPrimaryColor(), 0.2f);
                                 tilecontroller.SwapTilePrimaryProperty(SelectTile, MatchTile);
                             }
                         } else if (SelectTile.primaryproperty.isRule || MatchTile.primaryproperty.isRule) {
@@ -100,7 +100,7 @@ public class GameplayController : MonoBehaviour,IInput {
                             tilecontroller.SwapTilePrimaryProperty(SelectTile, MatchTile);
                             Tile _tile = SelectTile;
                             Tile _tile1 = MatchTile;
-                            LeanTween.delayedCall(0.2f, () => {
+                            LeanTween.delayedCall(GameConfig.SWAP_DURATION, () => {
                                 _tile1.MatchCheck(_tile);
                             });
                             MinusStep();
@@ -159,8 +159,7 @@ public class GameplayController : MonoBehaviour,IInput {
             isUseItemProcess = true;
             ActiveBoosters(booster, tile);
         } else {
-            Booster _boost = getBooster(mouseposition);
-            if (_boost != null) {
+            if (getBooster(mouseposition) != null) {
                 booster.Unselect();
                 booster = null;
                 isUseItemProcess = false;
@@ -262,7 +261,7 @@ public class GameplayController : MonoBehaviour,IInput {
     Tile getTile(Vector3 mouseposition) {
         tile = null;
         collider2d = Physics2D.OverlapPoint(mouseposition);
-        if (collider2d != null && collider2d.CompareTag("tile")) {
+        if (collider2d != null && collider2d.CompareTag(GameConfig.TILE_TAG)) {
             tile = collider2d.GetComponent<Tile>();
         }
         return tile;
@@ -293,8 +292,7 @@ public class GameplayController : MonoBehaviour,IInput {
             if (_tile == null)
                 return;
             color = _tile.GetPrimaryColor();
-            int r = Random.Range(0, 10);
-            if (r < 5) {
+            if (Random.Range(0, 10) < 5) {
                 rs = MatchResult.MATCH4ROW;
             } else {
                 rs = MatchResult.MATCH4COLLUM;
@@ -309,7 +307,7 @@ public class GameplayController : MonoBehaviour,IInput {
             LeanTween.delayedCall(delay, () => {
                 tilecontroller.SpawnSpecialPrimaryProperty(_tile, _color, rs);
             });
-            AddScore(250);
+            AddScore(GameConfig.SCORE_PER_POWER);
         }
     }
 
@@ -399,11 +397,11 @@ public class GameplayController : MonoBehaviour,IInput {
             _StartDrop = true;
             StartCoroutine(IEDrop(isCount));
         } else {
-            dropcoutdown = 0.4f;
+            dropcoutdown = GameConfig.DELAY_TO_DROP;
         }
     }
     IEnumerator IEDrop(bool isCount) {
-        dropcoutdown = 0.4f;
+        dropcoutdown = GameConfig.DELAY_TO_DROP;
         while (dropcoutdown > 0) {
             dropcoutdown -= Time.deltaTime;
             yield return null;
@@ -472,7 +470,7 @@ public class GameplayController : MonoBehaviour,IInput {
         AudioController.PlaySFX("music_succ");
         DataManager.GetInstance().SavePlayerStars(Level, stars);
         int nextlevel = Level + 1;
-        if (nextlevel <= 100)
+        if (nextlevel <= GameConfig.MAXLEVEL)
             DataManager.GetInstance().UnlockLevel(nextlevel);
         wincount++;
         if (wincount >= 5 && PlayerPrefs.GetInt("rate", 0) == 0) {

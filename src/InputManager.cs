@@ -67,7 +67,7 @@ public class InputManager : MonoBehaviour {
 
 	Vector2 GetWorldPosition(Vector3 mouseposition)
 	{
-		return (Vector2)Camera.main.ScreenToWorldPoint(mouseposition);
+		return Camera.main.ScreenToWorldPoint(mouseposition);
 	}
 
 	public void SetInputReceiver(IInput receiver)

@@ -91,9 +91,7 @@ public class Tile : MonoBehaviour {
 	//id에 따라 타일에 속성을 부여
 	public void SetTileInfo(string scp){
 
-		bool _isAA = false;
-
-		string string2;
+		bool _hasStone = false;
 
 		int blockcount = scp.Length / 2;
 
@@ -104,15 +102,13 @@ public class Tile : MonoBehaviour {
 		for (int i = scp.Length-1; i>=0; i-=2) {
 
 
-			string2 = scp.Substring(i-1,2);
-
-			SetTIleInfo(string2,ref _isAA,blockcount);
+			SetTIleInfo(scp.Substring(i-1,2),ref _hasStone,blockcount);
 				
 		}
 
 	}
 
-	void SetTIleInfo(string scp,ref bool isAA,int blockcount){
+	void SetTIleInfo(string scp,ref bool hasStone,int blockcount){
 
 		switch(scp){
 		// Aw 스포너
@@ -120,7 +116,7 @@ public class Tile : MonoBehaviour {
 			
 			isSpawnTile = true;
 			
-			if(isAA)
+			if(hasStone)
 				GameplayController.AddTurnToStoneList(this);
 			
 			break;
@@ -131,12 +127,12 @@ public class Tile : MonoBehaviour {
 		// AQ 돌
 		case "AQ":
 			
-			if(!isAA){
+			if(!hasStone){
 				
-				isAA = true;
+				hasStone = true;
 			}else{
 				
-				if(isAA)
+				if(hasStone)
 					GameplayController.AddTurnToStoneList(this);
 				
 				break;
@@ -376,7 +372,7 @@ public class Tile : MonoBehaviour {
 			
 				GameplayController.SpawnSpecialPrimary(_result,correctlist[0],correctlist[0].GetPrimaryColor(),0f);
 
-				GameplayController.AddScore(250);
+				GameplayController.AddScore(GameConfig.SCORE_PER_POWER);
 			}
 
 			ProcessList();
@@ -602,7 +598,7 @@ public class Tile : MonoBehaviour {
 
 			} else {
 				
-				GameplayController.AddScore(50);
+				GameplayController.AddScore(GameConfig.SCORE_PER_TILE);
 				if(isDropCall && GameplayController.AllowCallDrop){
 
 					GameplayController.StartDrop = true;
@@ -974,12 +970,12 @@ public class Tile : MonoBehaviour {
 		secondpropertys.Add(p);
 	}
 	
-	public void InsertSecondProperty(int index, ISecondProperty i){
-		secondpropertys.Insert(index,i);
+	public void InsertSecondProperty(int index, ISecondProperty secondProperty){
+		secondpropertys.Insert(index,secondProperty);
 	}
 	
-	public void RemoveSecondProperty(ISecondProperty i){
-		secondpropertys.Remove(i);
+	public void RemoveSecondProperty(ISecondProperty secondProperty){
+		secondpropertys.Remove(secondProperty);
 	}
 	
 	public void RemoveSecondProperty(int i){
