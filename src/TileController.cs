@@ -28,7 +28,7 @@ public class TileController : MonoBehaviour
 
     List<Tile> normaltilelist = new List<Tile>();
 
-    float pcount;
+    float bonusPowerCount;
 
     #region =====Class=====
 
@@ -46,7 +46,7 @@ public class TileController : MonoBehaviour
         PrepareTurnToStoneTileList.Clear();
         RangeX[0] = 0; RangeY[0] = GameplayController.Height - 1;
         RangeY[1] = 0; RangeX[1] = 0;
-        int tmp_count = 0;
+        int levelTileIndex = 0;
         counttostore = 1;
         bool isStartRange = false;
         for (int y = GameplayController.Height - 1; y >= 0; y--)
@@ -55,7 +55,7 @@ public class TileController : MonoBehaviour
             {
                 int index = y * GameplayController.Width + x;
                 tiles[index].SetPosition(x, y);
-                tiles[index].setTileActive(lvinfo.board.tiles[tmp_count]);
+                tiles[index].setTileActive(lvinfo.board.tiles[levelTileIndex]);
                 if (!tiles[index].isInvisible || tiles[index].SecondPropertyCount>0)
                 {
                     if (isStartRange)
@@ -84,10 +84,10 @@ public class TileController : MonoBehaviour
                     isStartRange = true;
                 }
                 tiles[index].GetNextDoorTiles();
-                CreatePrimaryProperty(lvinfo.board.tokens[tmp_count], tiles[index]);
-                tiles[index].SetTileInfo(lvinfo.board.tiles[tmp_count]);
-                tiles[index].background.transform.localPosition -= new Vector3(0, 0, 0.00001f * tmp_count);
-                tmp_count++;
+                CreatePrimaryProperty(lvinfo.board.tokens[levelTileIndex], tiles[index]);
+                tiles[index].SetTileInfo(lvinfo.board.tiles[levelTileIndex]);
+                tiles[index].background.transform.localPosition -= new Vector3(0, 0, 0.00001f * levelTileIndex);
+                levelTileIndex++;
             }
         }
         GetColorStack(lvinfo.board.tokenDistribution);
@@ -112,7 +112,7 @@ public class TileController : MonoBehaviour
 
     public Vector2 getboardPosition()
     {
-        return new Vector2(0-((RangeX[1]+RangeX[0])*0.48f/ 2), 0-((RangeY[1] + RangeY[0]) * 0.48f / 2));
+        return new Vector2(0-((RangeX[1]+RangeX[0])*GameConfig.TILESIZE/ 2), 0-((RangeY[1] + RangeY[0]) * GameConfig.TILESIZE / 2));
     }
 
     void GetColorStack(List<TokenDistribution> list)
@@ -138,15 +138,15 @@ public class TileController : MonoBehaviour
 
     #region ===== Primary Property =====
 
-    public PrimaryProperty CreatePrimaryProperty(int data, Tile _tile)
+    public PrimaryProperty CreatePrimaryProperty(int tokenId, Tile _tile)
     {
-        if (data > 0)
+        if (tokenId > 0)
         {
-            if (data < 10)
+            if (tokenId < 10)
             {
-                if(data > 1)
+                if(tokenId > 1)
                 {
-                    return CreateNormalPrimaryProperty(data, _tile);
+                    return CreateNormalPrimaryProperty(tokenId, _tile);
                 }
                 else
                 {
@@ -155,7 +155,7 @@ public class TileController : MonoBehaviour
             }
             else
             {
-                return CreateHighIdPrimaryProperty(data, _tile);
+                return CreateHighIdPrimaryProperty(tokenId, _tile);
             }
         }
         else
@@ -236,21 +236,20 @@ public class TileController : MonoBehaviour
     }
     public void SpawnEditorPrimaryProperty(Tile spawnTile, List<int> _SpawnEditorIndex)
     {
-        int SpawnEditorIndex=-1;
-        SpawnEditorIndex=calculateProbability(_SpawnEditorIndex);
+        int SpawnEditorIndex=calculateProbability(_SpawnEditorIndex);
         if(SpawnEditorIndex==-1)
         {
             SpawnNormalPrimaryProperty(spawnTile);
         }
         else
         {
-            int randomTokenId=-1;
+            int randomTokenIndex=-1;
             if(spawnEditorList[SpawnEditorIndex].tokenIds.Count>0)
             {
-                randomTokenId=UnityEngine.Random.Range (0, spawnEditorList [SpawnEditorIndex].tokenIds.Count);
-                randomTokenId = ChangeTokenId (randomTokenId, spawnEditorList [SpawnEditorIndex].tokenIds,spawnEditorList[SpawnEditorIndex].CurrentOnBoard);
+                randomTokenIndex=UnityEngine.Random.Range (0, spawnEditorList [SpawnEditorIndex].tokenIds.Count);
+                randomTokenIndex = ChangeTokenId (randomTokenIndex, spawnEditorList [SpawnEditorIndex].tokenIds,spawnEditorList[SpawnEditorIndex].CurrentOnBoard);
             }
-            if (randomTokenId == -1 || !spawnEditorList [SpawnEditorIndex].isSafeZone (randomTokenId))
+            if (randomTokenIndex == -1 || !spawnEditorList [SpawnEditorIndex].isSafeZone (randomTokenIndex))
             {
                 SpawnNormalPrimaryProperty (spawnTile);
             }
@@ -258,8 +257,8 @@ public class TileController : MonoBehaviour
             {
                 spawnEditorList [SpawnEditorIndex].maxPerMove--;
                 spawnEditorList [SpawnEditorIndex].totalToSpawn--;
-                spawnEditorList [SpawnEditorIndex].CurrentOnBoard [randomTokenId]++;
-                CreateHighIdPrimaryProperty (spawnEditorList [SpawnEditorIndex].tokenIds [randomTokenId], spawnTile, GameConfig.RootSpawnPrimaryPropertyPosition, true, true);
+                spawnEditorList [SpawnEditorIndex].CurrentOnBoard [randomTokenIndex]++;
+                CreateHighIdPrimaryProperty (spawnEditorList [SpawnEditorIndex].tokenIds [randomTokenIndex], spawnTile, GameConfig.RootSpawnPrimaryPropertyPosition, true, true);
                 spawnTile.PrimaryPropertyDrop (0);
             }
         }
@@ -291,19 +290,19 @@ public class TileController : MonoBehaviour
     }
     public List<int> FindspawnerConfigZoneIndex(Tile spawnTile)
     {
-        List<int> returi = new List<int>();
-        int tmpvalue=spawnTile.x + spawnTile.y * GameplayController.Width;
+        List<int> configIndexes = new List<int>();
+        int tileIndex=spawnTile.x + spawnTile.y * GameplayController.Width;
         for (int i=0;i<spawnEditorList.Count;i++)
         {
             for (int j=0;j<spawnEditorList[i].posList.Count;j++)
             {
-                if(tmpvalue==spawnEditorList[i].posList[j][0])
+                if(tileIndex==spawnEditorList[i].posList[j][0])
                 {
-                    returi.Add(i);
+                    configIndexes.Add(i);
                 }
             }
         }
-        return returi;
+        return configIndexes;
     }
     int calculateProbability(List<int> listSpawnEditorIndex)
     {
@@ -520,20 +519,19 @@ public class TileController : MonoBehaviour
 
     public void SwapTilePrimaryProperty(Tile t1, Tile t2)
     {
-        IPrimaryProperty temp = t1.primaryproperty;
-        IPrimaryProperty temp2 = t2.primaryproperty;
-        temp.Swap(t2);
-        temp2.Swap(t1);
+        IPrimaryProperty piece1 = t1.primaryproperty;
+        IPrimaryProperty piece2 = t2.primaryproperty;
+        piece1.Swap(t2);
+        piece2.Swap(t1);
     }
 
     public PrimaryProperty SpawnSpecialPrimaryProperty(Tile _tile, PropertyColor color, MatchResult rs)
     {
         IPrimaryProperty primary = null;
-        GameObject o = null;
-        bool tmpismoveable = true;
+        bool wasMoveable = true;
         if (!_tile.isNullPrimaryProperty())
         {
-            tmpismoveable = _tile.primaryproperty.isMoveable;
+            wasMoveable = _tile.primaryproperty.isMoveable;
             _tile.primaryproperty.GC();
             _tile.primaryproperty = null;
         }
@@ -560,7 +558,7 @@ public class TileController : MonoBehaviour
             SetPrimaryToTile(_tile, (PrimaryProperty)primary, GameConfig.RootPrimaryPropertyPosition, color, 1, true, true);
             primary.SetInfo(color);
             MatchCheckTileListAdd((PrimaryProperty)primary);
-            primary.isMoveable = tmpismoveable;
+            primary.isMoveable = wasMoveable;
         }
 
         return primary as PrimaryProperty;
@@ -570,7 +568,6 @@ public class TileController : MonoBehaviour
         SpawnSpecialPrimaryProperty(Tile _tile, PropertyColor color, PrimaryPropertyEffect effect, Vector3 pos, bool issettotile = true)
     {
         PrimaryProperty primary = null;
-        GameObject o = null;
         switch (effect)
         {
             case PrimaryPropertyEffect.ROW:
@@ -644,16 +641,16 @@ public class TileController : MonoBehaviour
 
     public Tile GetRandomTileByList()
     {
-        Tile ran = null;
+        Tile tile = null;
         listrandomtile.Clear();
         for (int x = RangeX[0]; x <= RangeX[1]; x++)
         {
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
-                ran = GetTileAt(x, y);
-                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.effect == PrimaryPropertyEffect.NONE && ran.primaryproperty.isRule && ran.primaryproperty.isPower)
+                tile = GetTileAt(x, y);
+                if (tile != null && !tile.isNullPrimaryProperty() && tile.primaryproperty.effect == PrimaryPropertyEffect.NONE && tile.primaryproperty.isRule && tile.primaryproperty.isPower)
                 {
-                    listrandomtile.Add(ran);
+                    listrandomtile.Add(tile);
                 }
             }
         }
@@ -669,7 +666,7 @@ public class TileController : MonoBehaviour
         AudioController.PlaySFX("sound_clear_fruit");
         int x = _tile.x;
         int y = _tile.y;
-        ((LineExplosive)EffectController.Instance.GetLineExplosive())
+        EffectController.Instance.GetLineExplosive()
             .Play(_tile.transform.position, color, PrimaryPropertyEffect.ROW);
         for (int i = x + 1; i <= RangeX[1]; i++)
         {
@@ -686,7 +683,7 @@ public class TileController : MonoBehaviour
         AudioController.PlaySFX("sound_clear_fruit");
         int x = _tile.x;
         int y = _tile.y;
-        ((LineExplosive)EffectController.Instance.GetLineExplosive())
+        EffectController.Instance.GetLineExplosive()
              .Play(_tile.transform.position, color, PrimaryPropertyEffect.COLUMN);
         for (int i = y + 1; i <= RangeY[1]; i++)
         {
@@ -702,7 +699,7 @@ public class TileController : MonoBehaviour
     {
         int x = _tile.x;
         int y = _tile.y;
-        ((BoomEffect)EffectController.Instance.GetBoomEffect())
+        EffectController.Instance.GetBoomEffect()
             .Play(_tile.transform.position,color);
         for (int i = x - 1; i <= x + 1; i++)
         {
@@ -732,27 +729,27 @@ public class TileController : MonoBehaviour
             }
         }
         tilepos.ExecuteProperty(false, false);
-        ((ColorsExplosive)EffectController.Instance.GetColorsExplosive())
+        EffectController.Instance.GetColorsExplosive()
             .Play(tilepos.transform.position, listatcive, PropertyColor.BLUE, MatchResult.FALSE, PrimaryPropertyEffect.MAGIC);
     }
     public void ExecuteAllColor(PropertyColor color,MatchResult rs,Tile _tile,Tile tilepos)
     {
-        Tile ran;
+        Tile tile;
         List<Tile> listatcive = new List<Tile>();
         for (int x = RangeX[0]; x <= RangeX[1]; x++)
         {
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
-                ran = GetTileAt(x, y);
-                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.color == color && ran.primaryproperty.effect == PrimaryPropertyEffect.NONE)
+                tile = GetTileAt(x, y);
+                if (tile != null && !tile.isNullPrimaryProperty() && tile.primaryproperty.color == color && tile.primaryproperty.effect == PrimaryPropertyEffect.NONE)
                 {
-                    listatcive.Add(ran);
+                    listatcive.Add(tile);
                 }
             }
         }
         listatcive.Add(_tile);
         tilepos.ExecuteProperty(false, false);
-        ((ColorsExplosive)EffectController.Instance.GetColorsExplosive())
+        EffectController.Instance.GetColorsExplosive()
             .Play(tilepos.transform.position, listatcive, PropertyColor.BLUE, rs, PrimaryPropertyEffect.MAGIC);
     }
     public void ExecuteAll(Vector2 startpos)
@@ -771,8 +768,7 @@ public class TileController : MonoBehaviour
     {
         float tmpdelaytime = 0.05f;
         float tmpdistance = Vector2.Distance(startpos, _tile.transform.position);
-        float tmpdelay = tmpdistance / 0.48f * tmpdelaytime;
-        LeanTween.delayedCall(tmpdelay, delegate ()
+        LeanTween.delayedCall(tmpdistance / GameConfig.TILESIZE * tmpdelaytime, delegate ()
         {
             _tile.ExecuteProperty(false, true);
         });
@@ -780,42 +776,42 @@ public class TileController : MonoBehaviour
 
     public void ChangeAllColor(PropertyColor color, PropertyColor color1, Tile _tile, Tile tilepos)
     {
-        Tile ran;
+        Tile tile;
         List<Tile> listatcive = new List<Tile>();
         for (int x = RangeX[0]; x <= RangeX[1]; x++)
         {
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
-                ran = GetTileAt(x, y);
-                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.color == color)
+                tile = GetTileAt(x, y);
+                if (tile != null && !tile.isNullPrimaryProperty() && tile.primaryproperty.color == color)
                 {
-                    listatcive.Add(ran);
+                    listatcive.Add(tile);
                 }
             }
         }
         _tile.ExecuteProperty(false, false);
         tilepos.ExecuteProperty(false, false);
-        ((ColorsExplosive)EffectController.Instance.GetColorsExplosive())
+        EffectController.Instance.GetColorsExplosive()
             .Play(tilepos.transform.position, listatcive, color1, MatchResult.FALSE, PrimaryPropertyEffect.MAGICCOLOR);
     }
     public void ChangeAllColor(PropertyColor color,PropertyColor color1,MatchResult rs,Tile _tile,Tile tilepos)
     {
-        Tile ran;
+        Tile tile;
         List<Tile> listatcive = new List<Tile>();
         for (int x = RangeX[0]; x <= RangeX[1]; x++)
         {
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
             {
-                ran = GetTileAt(x, y);
-                if (ran != null && !ran.isNullPrimaryProperty() && ran.primaryproperty.color == color && ran.primaryproperty.effect == PrimaryPropertyEffect.NONE)
+                tile = GetTileAt(x, y);
+                if (tile != null && !tile.isNullPrimaryProperty() && tile.primaryproperty.color == color && tile.primaryproperty.effect == PrimaryPropertyEffect.NONE)
                 {
-                    listatcive.Add(ran);
+                    listatcive.Add(tile);
                 }
             }
         }
         listatcive.Add(_tile);
         tilepos.ExecuteProperty(false, false);
-        ((ColorsExplosive)EffectController.Instance.GetColorsExplosive())
+        EffectController.Instance.GetColorsExplosive()
             .Play(tilepos.transform.position, listatcive, color1, rs, PrimaryPropertyEffect.MAGICCOLOR);
     }
 
@@ -1095,17 +1091,17 @@ public class TileController : MonoBehaviour
     #endregion
 
     #region ===== suggession =====
-    LTDescr s;
+    LTDescr suggestionTween;
     public void StartSuggesttion()
     {
-        s = LeanTween.delayedCall(this.gameObject,5.0f, Suggesttion);
+        suggestionTween = LeanTween.delayedCall(this.gameObject,5.0f, Suggesttion);
     }
 
     public void CancelSuggesttion()
     {
-        if (s != null)
+        if (suggestionTween != null)
         {
-            LeanTween.cancel(this.gameObject, s.id);
+            LeanTween.cancel(this.gameObject, suggestionTween.id);
         }
 
         if (AvaiableTile[0] != null&&!AvaiableTile[0].isNullPrimaryProperty())
@@ -1138,7 +1134,7 @@ public class TileController : MonoBehaviour
     void ClearStep()
     {
         normaltilelist.Clear();
-        pcount = 0;
+        bonusPowerCount = 0;
         if (GameplayController.Instance.Steps > 0)
         {
             UIManager.instance.Showbonustime();
@@ -1166,26 +1162,26 @@ public class TileController : MonoBehaviour
                 }
             }
         }
-        int tmp_ran;
-        int tmp_steps = GameplayController.Instance.Steps;
-        if (tmp_steps > normaltilelist.Count)
+        int randomIndex;
+        int bonusCount = GameplayController.Instance.Steps;
+        if (bonusCount > normaltilelist.Count)
         {
-            tmp_steps = normaltilelist.Count;
+            bonusCount = normaltilelist.Count;
         }
-        for (; tmp_steps > 0; tmp_steps--)
+        for (; bonusCount > 0; bonusCount--)
         {
-            tmp_ran = UnityEngine.Random.Range(0, normaltilelist.Count);
+            randomIndex = UnityEngine.Random.Range(0, normaltilelist.Count);
             MatchResult _rs = (UnityEngine.Random.Range(4, 6) == 4 ? MatchResult.MATCH4ROW : MatchResult.MATCH5SAME);
-            Tile _tiletmp = normaltilelist[tmp_ran];
-            LeanTween.delayedCall(pcount * 0.1f, delegate ()
+            Tile _tiletmp = normaltilelist[randomIndex];
+            LeanTween.delayedCall(bonusPowerCount * 0.1f, delegate ()
             {
                 addBonusPower(_tiletmp, _rs);
             });
-            pcount++;
-            normaltilelist.RemoveAt(tmp_ran);
+            bonusPowerCount++;
+            normaltilelist.RemoveAt(randomIndex);
         }
         GameplayController.PauseDropCout();
-        LeanTween.delayedCall(pcount * 0.1f + 1, delegate ()
+        LeanTween.delayedCall(bonusPowerCount * 0.1f + 1, delegate ()
         {
             ClearPowerTile();
         });
@@ -1203,7 +1199,7 @@ public class TileController : MonoBehaviour
     void ClearPowerTile()
     {
         Tile _tile;
-        bool ismove = true;
+        bool noPowerLeft = true;
         for (int x = RangeX[0]; x <= RangeX[1]; x++)
         {
             for (int y = RangeY[0]; y <= RangeY[1]; y++)
@@ -1219,11 +1215,11 @@ public class TileController : MonoBehaviour
                     {
                         _tile.ExecuteProperty(false, true);
                     }
-                    ismove = false;
+                    noPowerLeft = false;
                 }
             }
         }
-        if (ismove)
+        if (noPowerLeft)
         {
             GameplayController.Instance.Win();
         }
@@ -1231,15 +1227,14 @@ public class TileController : MonoBehaviour
 
     void ExecuteSingleMagicPower(Tile _tile)
     {
-        TokenDistribution tokend = GameplayController.Instance.levelinfo.board.getRandomTokenDistribution();
-        PropertyColor tmp = GameUtil.GetColorbyId(tokend.colorid);
+        PropertyColor randomColor = GameUtil.GetColorbyId(GameplayController.Instance.levelinfo.board.getRandomTokenDistribution().colorid);
         if (_tile.primaryproperty.effect == PrimaryPropertyEffect.MAGIC)
         {
-            GameplayController.ExecuteAllColor(tmp, _tile);
+            GameplayController.ExecuteAllColor(randomColor, _tile);
         }
         else
         {
-            GameplayController.ChangeAllColor(tmp, _tile.GetPrimaryColor(), _tile, _tile);
+            GameplayController.ChangeAllColor(randomColor, _tile.GetPrimaryColor(), _tile, _tile);
         }
         _tile.ExecuteProperty(false, true);
     }
@@ -1277,19 +1272,19 @@ public class TileController : MonoBehaviour
 
     void PortalMoving(IPrimaryProperty pro)
     {
-        LeanTween.moveLocal(pro.getGameObject(), new Vector3(0,-0.48f,pro.getGameObject().transform.localPosition.z), 0.13f)
+        LeanTween.moveLocal(pro.getGameObject(), new Vector3(0,-GameConfig.TILESIZE,pro.getGameObject().transform.localPosition.z), GameConfig.DROP_TILE_DURATION)
             .setOnComplete(pro.GC);
     }
 
     public void SetPortal(Board board)
     {
-        int x, y;
+        int inIndex, outIndex;
         for (int i = 0; i < board.portals.Count; i++)
         {
-            x = GameUtil.convertIndex(board.portals[i]._in, board.width);
-            y = GameUtil.convertIndex(board.portals[i]._out, board.width);
-            tiles[x].PortalOut = tiles[y];
-            tiles[y].PortalIn = tiles[x];
+            inIndex = GameUtil.convertIndex(board.portals[i]._in, board.width);
+            outIndex = GameUtil.convertIndex(board.portals[i]._out, board.width);
+            tiles[inIndex].PortalOut = tiles[outIndex];
+            tiles[outIndex].PortalIn = tiles[inIndex];
         }
     }
     #endregion
@@ -1331,16 +1326,15 @@ public class TileController : MonoBehaviour
 
     void CreateConveyorBelts(ConveyorBelts conveyorbelts,Board board)
     {
-        int id1, id2;
+        int previousIndex, nextIndex;
         int tmplevel = 0;
-        Tile _tmpTile1 = null;
-        Tile _tmpTile2 = null;
-        ISecondProperty belt;
+        Tile previousTile = null;
+        Tile nextTile = null;
         for (int i = 0; i < conveyorbelts.beltTiles.Count;i++)
         {
             tmplevel = 0;
-            _tmpTile1 = null;
-            _tmpTile2 = null;
+            previousTile = null;
+            nextTile = null;
             if (conveyorbelts.enterDir[i]>0)
             {
                 tmplevel = conveyorbelts.enterDir[i];
@@ -1349,20 +1343,20 @@ public class TileController : MonoBehaviour
                 tmplevel = conveyorbelts.exitDir[i];
             }
             
-            id1 = i - 1;
-            id2 = i + 1;
-            if(id1<0)
+            previousIndex = i - 1;
+            nextIndex = i + 1;
+            if(previousIndex<0)
             {
-                id1 = conveyorbelts.beltTiles.Count - 1;
+                previousIndex = conveyorbelts.beltTiles.Count - 1;
             }
-            _tmpTile1 = conveyorbelts.beltTiles[id1];
-            if (id2 >= conveyorbelts.beltTiles.Count)
+            previousTile = conveyorbelts.beltTiles[previousIndex];
+            if (nextIndex >= conveyorbelts.beltTiles.Count)
             {
-                id2 = 0;
+                nextIndex = 0;
             }
-            _tmpTile2 = conveyorbelts.beltTiles[id2];
+            nextTile = conveyorbelts.beltTiles[nextIndex];
 
-            belt=CreateObjectLine2nd(conveyorbelts.beltTiles[i], tmplevel,_tmpTile1,_tmpTile2);
+            CreateObjectLine2nd(conveyorbelts.beltTiles[i], tmplevel,previousTile,nextTile);
             conveyorbelts.beltTiles[i].isInvisible = false;
             conveyorbelts.beltTiles[i].Mark.SetActive(false);
             var index = conveyorbelts.beltTiles[i].x + (8 - conveyorbelts.beltTiles[i].y) * GameplayController.Width;
@@ -1450,9 +1444,8 @@ public class TileController : MonoBehaviour
         }
         if (list_18.Count > 0)
         {
-            int tmp_ran = UnityEngine.Random.Range(0, list_18.Count);
-            list_18[tmp_ran].Replication();
-            LeanTween.delayedCall(0.5f, delegate ()
+            list_18[UnityEngine.Random.Range(0, list_18.Count)].Replication();
+            LeanTween.delayedCall(GameConfig.REPLICATION_DURATION, delegate ()
             {
                 KeepPlaying();
             });
@@ -1809,8 +1802,7 @@ public class TileController : MonoBehaviour
     #region ----Create Honey And BQ Honey -----
     public void CreateHoneyPanel(Tile _tile, bool isStart = true)
     {
-        ISecondProperty honey = null;
-        honey = Pool.Instance.getHoneypanel();
+        ISecondProperty honey = Pool.Instance.getHoneypanel();
         if (!isStart)
         {
             honey.gameobject.transform.localScale = Vector3.zero;
@@ -1823,14 +1815,11 @@ public class TileController : MonoBehaviour
 
     public void CreateBQ2ndProperty(Tile _tile)
     {
-        ISecondProperty bQpanel = null;
-        bQpanel = Pool.Instance.getBQpanel();
-        Set2ndPropertyPosition(_tile, bQpanel);
+        Set2ndPropertyPosition(_tile, Pool.Instance.getBQpanel());
     }
     public void CreateGQ2ndProperty(Tile _tile, int level)
     {
-        ISecondProperty gQpanel = null;
-        gQpanel = Pool.Instance.getObject2ndGQ();
+        ISecondProperty gQpanel = Pool.Instance.getObject2ndGQ();
         gQpanel.level = level;
         gQpanel.OnTop = true;
         SetTop2ndPropertyPosition(_tile, gQpanel);
@@ -1841,27 +1830,27 @@ public class TileController : MonoBehaviour
         gQpanel.setInfo();
     }
 
-    private void Set2ndPropertyPosition(Tile _tile, ISecondProperty i)
+    private void Set2ndPropertyPosition(Tile _tile, ISecondProperty secondProperty)
     {
         if (_tile.SecondPropertyCount > 0 && _tile.getSecondPropertyAt(_tile.SecondPropertyCount - 1).OnTop)
         {
-            _tile.InsertSecondProperty(_tile.SecondPropertyCount - 1, i);
+            _tile.InsertSecondProperty(_tile.SecondPropertyCount - 1, secondProperty);
         }
         else
         {
-            _tile.AddSecondProperyty(i);
+            _tile.AddSecondProperyty(secondProperty);
         }
-        i.gameobject.transform.parent = _tile.transform;
-        i.gameobject.transform.localPosition = new Vector3(0, 0, -0.01f * _tile.SecondPropertyCount);
-        i.gameobject.SetActive(true);
+        secondProperty.gameobject.transform.parent = _tile.transform;
+        secondProperty.gameobject.transform.localPosition = new Vector3(0, 0, -GameConfig.DistancePerSecondProperty * _tile.SecondPropertyCount);
+        secondProperty.gameobject.SetActive(true);
     }
 
-    private void SetTop2ndPropertyPosition(Tile _tile, ISecondProperty i)
+    private void SetTop2ndPropertyPosition(Tile _tile, ISecondProperty secondProperty)
     {
-        _tile.AddSecondProperyty(i);
-        i.gameobject.transform.parent = _tile.transform;
-        i.gameobject.transform.localPosition = new Vector3(0, 0, -0.01f + GameConfig.RootPrimaryPropertyPosition.z);
-        i.gameobject.SetActive(true);
+        _tile.AddSecondProperyty(secondProperty);
+        secondProperty.gameobject.transform.parent = _tile.transform;
+        secondProperty.gameobject.transform.localPosition = new Vector3(0, 0, -0.01f + GameConfig.RootPrimaryPropertyPosition.z);
+        secondProperty.gameobject.SetActive(true);
     }
     void CreateHideItems(LevelInfo lvinfo)
     {
@@ -1902,10 +1891,10 @@ public class TileController : MonoBehaviour
             {
                 if (hidenRandomList.Count > 0)
                 {
-                    int ranri = UnityEngine.Random.Range(0, hidenRandomList.Count);
-                    hiderect = hidenRandomList[ranri];
+                    int randomIndex = UnityEngine.Random.Range(0, hidenRandomList.Count);
+                    hiderect = hidenRandomList[randomIndex];
                     (obj7type1 as Object2ndid7type1).rect = hiderect;
-                    hidenRandomList.RemoveAt(ranri);
+                    hidenRandomList.RemoveAt(randomIndex);
                 }
             }
 
