@@ -16,35 +16,35 @@ public class BoomPrimaryProperty : PrimaryProperty
         switch(mcolor)
         {
             case PropertyColor.BLUE:
-                render.SetSprite(32);
+                render.SetSprite(SpriteId.BLUE_BOOM);
                 break;
 
             case PropertyColor.GREEN:
-                render.SetSprite(30);
+                render.SetSprite(SpriteId.GREEN_BOOM);
                 break;
 
             case PropertyColor.ORANGE:
-                render.SetSprite(28);
+                render.SetSprite(SpriteId.ORANGE_BOOM);
                 break;
 
             case PropertyColor.PURPLE:
-                render.SetSprite(33);
+                render.SetSprite(SpriteId.PURPLE_BOOM);
                 break;
 
             case PropertyColor.RED:
-                render.SetSprite(31);
+                render.SetSprite(SpriteId.RED_BOOM);
                 break;
 
             case PropertyColor.YELLOW:
-                render.SetSprite(29);
+                render.SetSprite(SpriteId.YELLOW_BOOM);
                 break;
 
             case PropertyColor.PINK:
-                render.SetSprite(27);
+                render.SetSprite(SpriteId.PINK_BOOM);
                 break;
 
             case PropertyColor.LIGHTBLUE:
-                render.SetSprite(45);
+                render.SetSprite(SpriteId.LIGHTBLUE_BOOM);
                 break;
         }
 
@@ -66,9 +66,9 @@ public class BoomPrimaryProperty : PrimaryProperty
 
     public override bool ActiveExecute(Tile _tile, Tile _tile1)
     {
-        PrimaryPropertyEffect _effect = _tile1.primaryproperty.effect;
+        PrimaryPropertyEffect effectOnActive = _tile1.primaryproperty.effect;
         PropertyColor mcolor = _tile1.primaryproperty.color;
-        switch(_effect)
+        switch(effectOnActive)
         {
             case PrimaryPropertyEffect.ROW:
                 ToRow(_tile, _tile1);

@@ -16,35 +16,35 @@ public class ColumnPrimaryProperty : PrimaryProperty
         switch(mcolor)
         {
             case PropertyColor.BLUE:
-                render.SetSprite(18);
+                render.SetSprite(SpriteId.BLUE_COLLOMN);
                 break;
 
             case PropertyColor.GREEN:
-                render.SetSprite(14);
+                render.SetSprite(SpriteId.GREEN_COLLOMN);
                 break;
 
             case PropertyColor.ORANGE:
-                render.SetSprite(26);
+                render.SetSprite(SpriteId.ORANGE_COLLOMN);
                 break;
 
             case PropertyColor.PURPLE:
-                render.SetSprite(20);
+                render.SetSprite(SpriteId.PURPLE_COLLOMN);
                 break;
 
             case PropertyColor.RED:
-                render.SetSprite(19);
+                render.SetSprite(SpriteId.RED_COLLOMN);
                 break;
 
             case PropertyColor.YELLOW:
-                render.SetSprite(15);
+                render.SetSprite(SpriteId.YELLOW_COLLOMN);
                 break;
 
             case PropertyColor.PINK:
-                render.SetSprite(21);
+                render.SetSprite(SpriteId.PINK_COLLOMN);
                 break;
 
             case PropertyColor.LIGHTBLUE:
-                render.SetSprite(44);
+                render.SetSprite(SpriteId.LIGHTBLUE_COLLOMN);
                 break;
         }
 
@@ -66,18 +66,18 @@ public class ColumnPrimaryProperty : PrimaryProperty
 
     public override bool ActiveExecute(Tile _tile, Tile _tile1)
     {
-        PrimaryPropertyEffect _effect = _tile1.primaryproperty.effect;
-        PropertyColor mcolor = _tile.primaryproperty.color;
-        PropertyColor m1color = _tile1.primaryproperty.color;
-        switch(_effect)
+        PrimaryPropertyEffect effectOnActive = _tile1.primaryproperty.effect;
+        PropertyColor _tileColor = _tile.primaryproperty.color;
+        PropertyColor _tile1Color = _tile1.primaryproperty.color;
+        switch(effectOnActive)
         {
             case PrimaryPropertyEffect.ROW:
                 _tile.primaryproperty.OnExecute();
                 _tile1.primaryproperty.OnExecute();
                 _tile.ExecuteProperty(false, true, true);
                 _tile1.ExecuteProperty(false, true, true);
-                GameplayController.ColumnExecute(_tile, mcolor);
-                GameplayController.RowExecute(_tile, m1color);
+                GameplayController.ColumnExecute(_tile, _tileColor);
+                GameplayController.RowExecute(_tile, _tile1Color);
                 return true;
 
             case PrimaryPropertyEffect.COLUMN:
@@ -85,8 +85,8 @@ public class ColumnPrimaryProperty : PrimaryProperty
                 _tile1.primaryproperty.OnExecute();
                 _tile.ExecuteProperty(false, true, true);
                 _tile1.ExecuteProperty(false, true, true);
-                GameplayController.ColumnExecute(_tile, mcolor);
-                GameplayController.RowExecute(_tile, m1color);
+                GameplayController.ColumnExecute(_tile, _tileColor);
+                GameplayController.RowExecute(_tile, _tile1Color);
                 return true;
 
             case PrimaryPropertyEffect.BOOM:
@@ -104,7 +104,7 @@ public class ColumnPrimaryProperty : PrimaryProperty
                     0.2f,
                     () =>
                     {
-                        GameplayController.ChangeAllColor(color, mcolor, MatchResult.MATCH4COLLUM, _tile1, _tile);
+                        GameplayController.ChangeAllColor(color, _tileColor, MatchResult.MATCH4COLLUM, _tile1, _tile);
                         _tile.ExecuteProperty(false, true);
                         GameplayController.PauseDropCout();
                     });

@@ -43,10 +43,9 @@ public class GameConfig {
 	/// </summary>
 	public static Vector3 RootPrimaryPropertyPosition = new Vector3 (0f, 0f, -0.1f);
 	/// <summary>
-	/// The y of 0.48 equals TILESIZE, which puts the spawn point one tile above the root offset at
-	/// the same z of -0.1.
+	/// A y of TILESIZE puts the spawn point one tile above the root offset, at the same z of -0.1.
 	/// </summary>
-	public static Vector3 RootSpawnPrimaryPropertyPosition = new Vector3 (0f, 0.48f, -0.1f);
+	public static Vector3 RootSpawnPrimaryPropertyPosition = new Vector3 (0f, TILESIZE, -0.1f);
 
 	public static Vector3 DEFAULT_BOARD_POSITION = new Vector3(-1.923f, -2.2f, 0f);
 

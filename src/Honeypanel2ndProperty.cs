@@ -18,7 +18,7 @@ public class Honeypanel2ndProperty : SecondProperty
     public override void GC()
     {
         gameobject.SetActive(false);
-        Pool.Instance.Honeypanel2ndPropertystack.Add(this as SecondProperty);
+        Pool.Instance.Honeypanel2ndPropertystack.Add(this);
         transform.SetParent(Pool.Instance.transform);
     }
 }

@@ -15,28 +15,28 @@ public class MagicColorPrimaryProperty : PrimaryProperty
         switch (mcolor)
         {
             case PropertyColor.BLUE:
-                render.SetSprite(38);
+                render.SetSprite(SpriteId.BLUE_MAGIC);
                 break;
             case PropertyColor.GREEN:
-                render.SetSprite(37);
+                render.SetSprite(SpriteId.GREEN_MAGIC);
                 break;
             case PropertyColor.ORANGE:
-                render.SetSprite(40);
+                render.SetSprite(SpriteId.ORANGE_MAGIC);
                 break;
             case PropertyColor.PURPLE:
-                render.SetSprite(42);
+                render.SetSprite(SpriteId.PURPLE_MAGIC);
                 break;
             case PropertyColor.RED:
-                render.SetSprite(41);
+                render.SetSprite(SpriteId.RED_MAGIC);
                 break;
             case PropertyColor.YELLOW:
-                render.SetSprite(43);
+                render.SetSprite(SpriteId.YELLOW_MAGIC);
                 break;
             case PropertyColor.PINK:
-                render.SetSprite(39);
+                render.SetSprite(SpriteId.PINK_MAGIC);
                 break;
             case PropertyColor.LIGHTBLUE:
-                render.SetSprite(46);
+                render.SetSprite(SpriteId.LIGHTBLUE_MAGIC);
                 break;
         }
         color = mcolor;

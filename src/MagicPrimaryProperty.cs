@@ -13,7 +13,7 @@ public class MagicPrimaryProperty : PrimaryProperty
         Reset();
         effect = PrimaryPropertyEffect.MAGIC;
         color = PropertyColor.ANY;
-        SetSprite(34);
+        SetSprite(SpriteId.MAGIC);
     }
     public override void SetInfo(int id, bool isReset)
     {
@@ -25,25 +25,25 @@ public class MagicPrimaryProperty : PrimaryProperty
 	public override bool ActiveExecute (Tile _tile, Tile _tile1)
     {
         PrimaryPropertyEffect effectOnActive = _tile1.primaryproperty.effect;
-        PropertyColor color = _tile1.primaryproperty.color;
+        PropertyColor colorOnActive = _tile1.primaryproperty.color;
 
         if (!_tile.primaryproperty.isRule || !_tile1.primaryproperty.isRule) return false;
         switch (effectOnActive)
         {
             case PrimaryPropertyEffect.NONE:
-			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(color, _tile1));
+			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(colorOnActive, _tile1));
                 return true;
             case PrimaryPropertyEffect.ROW:
-			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(color, MatchResult.MATCH4ROW, _tile1, _tile));
+			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(colorOnActive, MatchResult.MATCH4ROW, _tile1, _tile));
                 return true;
             case PrimaryPropertyEffect.COLUMN:
-			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(color, MatchResult.MATCH4COLLUM, _tile1, _tile));
+			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(colorOnActive, MatchResult.MATCH4COLLUM, _tile1, _tile));
                 return true;
             case PrimaryPropertyEffect.BOOM:
-			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(color, MatchResult.MATCH5OTHER, _tile1, _tile));
+			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(colorOnActive, MatchResult.MATCH5OTHER, _tile1, _tile));
                 return true;
             case PrimaryPropertyEffect.SUGAR:
-			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(color, _tile1));
+			LeanTween.delayedCall(0.2f, () => GameplayController.ExecuteAllColor(colorOnActive, _tile1));
                 return true;
             //MAGIC
             case PrimaryPropertyEffect.MAGIC:

@@ -10,7 +10,7 @@ public class Object17PrimaryProperty : PrimaryProperty
     {
         if (_tile.SecondPropertyCount > 0 && _tile.getSecondPropertyAt(_tile.SecondPropertyCount - 1).color == PropertyColor.BQ_PANEL)
         {
-            GameplayController.AddScore(50);
+            GameplayController.AddScore(GameConfig.SCORE_PER_TILE);
             _tile.primaryproperty = null;
             isStick = false;
             OnExecute(_tile);

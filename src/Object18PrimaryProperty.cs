@@ -32,11 +32,11 @@ public class Object18PrimaryProperty : PrimaryProperty
     
     public override bool OnExecute(Tile _tile)
     {
-        var fE = (FruitExplosive)EffectController.Instance.GetFruitExplosive();
-        fE.animator.AnimationCompleted = fE.OnComplete;
-        fE.animator.AnimationEventTriggered = fE.EventTriggered;
-        fE.transform.position = new Vector3(_tile.transform.position.x, _tile.transform.position.y, fE.transform.position.z);
-        fE.animator.PlayFromFrame("cloud", 0);
+        var explosive = (FruitExplosive)EffectController.Instance.GetFruitExplosive();
+        explosive.animator.AnimationCompleted = explosive.OnComplete;
+        explosive.animator.AnimationEventTriggered = explosive.EventTriggered;
+        explosive.transform.position = new Vector3(_tile.transform.position.x, _tile.transform.position.y, explosive.transform.position.z);
+        explosive.animator.PlayFromFrame("cloud", 0);
         if (level > 1)
         { 
             level--;
@@ -82,14 +82,14 @@ public class Object18PrimaryProperty : PrimaryProperty
 
         if (_tile != null)
         {
-            IPrimaryProperty currentRep;
-            currentRep = _tile.primaryproperty;
+            IPrimaryProperty replacedPrimary;
+            replacedPrimary = _tile.primaryproperty;
             _tile.primaryproperty = null;
-            var pos = new Vector3((TileParent.x - _tile.x) * 0.48f, (TileParent.y - _tile.y) * 0.48f, GameConfig.RootPrimaryPropertyPosition.z * 2); // Create copy in Middle
+            var pos = new Vector3((TileParent.x - _tile.x) * GameConfig.TILESIZE, (TileParent.y - _tile.y) * GameConfig.TILESIZE, GameConfig.RootPrimaryPropertyPosition.z * 2); // Create copy in Middle
            var _rep = GameplayController.getTileController.CreateObject18(_tile, pos, 1,true);
             _rep.SetInfo(18, true);
 
-            LeanTween.moveLocal(_rep.gameObject, GameConfig.RootPrimaryPropertyPosition, 0.5f).setOnComplete(currentRep.GC);
+            LeanTween.moveLocal(_rep.gameObject, GameConfig.RootPrimaryPropertyPosition, GameConfig.REPLICATION_DURATION).setOnComplete(replacedPrimary.GC);
         }
     }
 }

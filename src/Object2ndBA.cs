@@ -14,15 +14,15 @@ public class Object2ndBA : SecondProperty
         switch (level)
         {
             case 1:
-                SetSprite(80);
+                SetSprite(SpriteId.OBJ2NDBA);
 				color = PropertyColor.OBJ2NDBA;
                 break;
             case 2:
-                SetSprite(81);
+                SetSprite(SpriteId.OBJ2NDBA_2);
 				color = PropertyColor.OBJ2NDBA;
                 break;
             case 3:
-                SetSprite(81);
+                SetSprite(SpriteId.OBJ2NDBA_2);
 				color = PropertyColor.OBJ2NDBA;
                 break;
         }

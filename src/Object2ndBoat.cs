@@ -15,10 +15,10 @@ public class Object2ndBoat : SecondProperty
 
     public void Moving()
     {
-        var tempTile = _TileParent.primaryproperty;
+        var primary = _TileParent.primaryproperty;
         list2nd.Clear();
 
-        int tempIndex = conveyorbeltIndex;
+        int fromIndex = conveyorbeltIndex;
 		conveyorbeltIndex ++;
 		if (conveyorbeltIndex >= conveyorbelts.beltTiles.Count) conveyorbeltIndex = 0;
 
@@ -29,8 +29,8 @@ public class Object2ndBoat : SecondProperty
         }
         _TileParent.primaryproperty = null;
 	_TileParent.isInvisible = true;
-		if (conveyorbelts.exitDir[tempIndex] > 0) TeleBoat(conveyorbelts.beltTiles[conveyorbeltIndex], tempTile);
-		else MovingBoat(conveyorbelts.beltTiles[conveyorbeltIndex],tempTile);
+		if (conveyorbelts.exitDir[fromIndex] > 0) TeleBoat(conveyorbelts.beltTiles[conveyorbeltIndex], primary);
+		else MovingBoat(conveyorbelts.beltTiles[conveyorbeltIndex],primary);
     }
 
     void MovingBoat(Tile _targetTile, IPrimaryProperty primary)
@@ -52,29 +52,29 @@ public class Object2ndBoat : SecondProperty
         }
     }
 
-    System.Collections.IEnumerator MovingPrimary(IPrimaryProperty obj, Tile _targetTile)
+    System.Collections.IEnumerator MovingPrimary(IPrimaryProperty primary, Tile _targetTile)
     {
-        if(obj != null)
+        if(primary != null)
         {
-            obj.getGameObject().transform.SetParent(_targetTile.transform);
-            obj.isDrop = true;
-            LeanTween.moveLocal(obj.getGameObject(), GameConfig.RootPrimaryPropertyPosition, 0.13f);
+            primary.getGameObject().transform.SetParent(_targetTile.transform);
+            primary.isDrop = true;
+            LeanTween.moveLocal(primary.getGameObject(), GameConfig.RootPrimaryPropertyPosition, 0.13f);
         }
         yield return new WaitForSeconds(0.13f);
-        MovingComplete(obj, _targetTile);
+        MovingComplete(primary, _targetTile);
     }
     
-    void MovingComplete(IPrimaryProperty obj, Tile _targetTile)
+    void MovingComplete(IPrimaryProperty primary, Tile _targetTile)
     {
 	    _targetTile.isInvisible = false;
-        _targetTile.primaryproperty = obj;
+        _targetTile.primaryproperty = primary;
         for(int i = 0; i < list2nd.Count; i++)
         {
             _targetTile.AddSecondProperyty(list2nd[i]);
         }
 
         _TileParent = _targetTile;
-        if (obj != null) obj.isDrop = false;
+        if (primary != null) primary.isDrop = false;
         GameplayController.getTileController.BoatMovingCount --;
     }
     
@@ -95,25 +95,25 @@ public class Object2ndBoat : SecondProperty
 
             list2nd[i].gameobject.transform.SetParent(_targetTile.transform);
 
-            var g = list2nd[i].gameobject;
-            LeanTween.delayedCall(0.065f, () => g.transform.localPosition = new Vector3(0, 0, g.transform.localPosition.z));
-			LeanTween.scale(g, Vector3.zero, 0.065f).setLoopPingPong(1);
+            var secondObject = list2nd[i].gameobject;
+            LeanTween.delayedCall(0.065f, () => secondObject.transform.localPosition = new Vector3(0, 0, secondObject.transform.localPosition.z));
+			LeanTween.scale(secondObject, Vector3.zero, 0.065f).setLoopPingPong(1);
         }
     }
 
-    System.Collections.IEnumerator TelePrimary(IPrimaryProperty obj, Tile _targetTile)
+    System.Collections.IEnumerator TelePrimary(IPrimaryProperty primary, Tile _targetTile)
     {
-        if(obj != null)
+        if(primary != null)
         {
-            obj.getGameObject().transform.SetParent(_targetTile.transform);
-			LeanTween.scale(obj.getGameObject(), Vector3.zero, 0.065f).setLoopPingPong(1);
+            primary.getGameObject().transform.SetParent(_targetTile.transform);
+			LeanTween.scale(primary.getGameObject(), Vector3.zero, 0.065f).setLoopPingPong(1);
             yield return new WaitForSeconds(0.065f);
-            obj.getGameObject().transform.localPosition = GameConfig.RootPrimaryPropertyPosition;
+            primary.getGameObject().transform.localPosition = GameConfig.RootPrimaryPropertyPosition;
             yield return new WaitForSeconds(0.065f);
         }
         else
         yield return new WaitForSeconds(0.13f);
-        MovingComplete(obj, _targetTile);
+        MovingComplete(primary, _targetTile);
     }
 
     public override void GC()

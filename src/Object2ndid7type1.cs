@@ -30,11 +30,11 @@ public class Object2ndid7type1 : SecondProperty
 		int area = (int)(rect.width * rect.height);
 		switch (area) {
 		case 1:
-			SetSprite (76);
+			SetSprite (SpriteId.Cell2x2);
 			transform.localScale = transform.localScale * 0.5f;
 			break;
 		case 2: // v doc
-			SetSprite (77);
+			SetSprite (SpriteId.Cell2x4);
 			transform.localScale = transform.localScale * 0.5f;
 			break;
 		case 3:
@@ -42,23 +42,23 @@ public class Object2ndid7type1 : SecondProperty
 			break;
 		case 4:
 			if ((int)rect.width == 2) { // 2x2
-				SetSprite (76);
+				SetSprite (SpriteId.Cell2x2);
 			} else { // v doc
-				SetSprite (78);
+				SetSprite (SpriteId.Cell1x4);
 			}
 			break;
 		case 6:
-			SetSprite (75);
+			SetSprite (SpriteId.Cell2x3);
 			break;
 		case 8:
-			SetSprite (77);
+			SetSprite (SpriteId.Cell2x4);
 			break;
 		case 9:
-			SetSprite (76);
+			SetSprite (SpriteId.Cell2x2);
 			transform.localScale = transform.localScale * 1.5f;
 			break;
 		case 25:
-			SetSprite (76);
+			SetSprite (SpriteId.Cell2x2);
 			transform.localScale = transform.localScale * 2.5f;
 			break;
 		}
@@ -67,7 +67,7 @@ public class Object2ndid7type1 : SecondProperty
 
 	private void setposition ()
 	{
-		transform.localPosition = new Vector3 ((rect.width - 1f) / 2f * 0.48f, -(rect.height - 1f) / 2f * 0.48f, transform.localPosition.z);
+		transform.localPosition = new Vector3 ((rect.width - 1f) / 2f * GameConfig.TILESIZE, -(rect.height - 1f) / 2f * GameConfig.TILESIZE, transform.localPosition.z);
 		if (rect.width > rect.height) {
 			transform.localEulerAngles = new Vector3 (0f, 0f, 90f);
 		}

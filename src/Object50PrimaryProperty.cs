@@ -23,7 +23,7 @@ public class Object50PrimaryProperty : PrimaryProperty
 	public override bool OnExecute (Tile _tile)
 	{
 		GameplayController.DecreaseOnboardSpecialObject (this);
-		GameplayController.AddScore (50);
+		GameplayController.AddScore (GameConfig.SCORE_PER_TILE);
 		if (level > 1) {
 			EffectController.Instance.chocolate.transform.position = new Vector3 (_tile.transform.position.x, _tile.transform.position.y, EffectController.Instance.whitestar.transform.position.z);
 			EffectController.Instance.chocolate.Emit (10);

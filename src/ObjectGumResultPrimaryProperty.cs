@@ -72,10 +72,10 @@ public class ObjectGumResultPrimaryProperty : Object18PrimaryProperty
 			IPrimaryProperty primary = tile.primaryproperty;
 			tile.primaryproperty = null;
 
-			Vector3 pos = new Vector3 ((TileParent.x - tile.x) * 0.48f, (TileParent.y - tile.y) * 0.48f, GameConfig.RootPrimaryPropertyPosition.z * 2);
+			Vector3 pos = new Vector3 ((TileParent.x - tile.x) * GameConfig.TILESIZE, (TileParent.y - tile.y) * GameConfig.TILESIZE, GameConfig.RootPrimaryPropertyPosition.z * 2);
 
-			PrimaryProperty p1 = GameplayController.getTileController.CreateObjectGumResult (tile, pos, 1);
-			LeanTween.moveLocal (p1.gameObject, GameConfig.RootPrimaryPropertyPosition, 0.5f).setOnComplete (primary.GC);
+			PrimaryProperty replica = GameplayController.getTileController.CreateObjectGumResult (tile, pos, 1);
+			LeanTween.moveLocal (replica.gameObject, GameConfig.RootPrimaryPropertyPosition, GameConfig.REPLICATION_DURATION).setOnComplete (primary.GC);
 		}
 	}
 }

@@ -14,16 +14,16 @@ public class ObjectLine2nd : SecondProperty
 		if (level > 0) {
 			switch (level) {
 			case 2:
-				SetSprite (93); // len 1, sang ngang
+				SetSprite (SpriteId.LINE_DOWN); // len 1, sang ngang
 				break;
 			case 4:
-				SetSprite (87); // len 1 roi xoay 90
+				SetSprite (SpriteId.LINE_LEFT); // len 1 roi xoay 90
 				break;
 			case 6:
-				SetSprite (89); // sang ngang 1
+				SetSprite (SpriteId.LINE_RIGHT); // sang ngang 1
 				break;
 			case 8:
-				SetSprite (92);
+				SetSprite (SpriteId.LINE_UP);
 				break;
 			}
 		} else if (Next != null) {
@@ -40,39 +40,39 @@ public class ObjectLine2nd : SecondProperty
 	private void SetInline ()
 	{
 		if (Previous.x == Parent.x) {
-			SetSprite (94);
+			SetSprite (SpriteId.INLINE_VERTITAL);
 		} else {
-			SetSprite (88);
+			SetSprite (SpriteId.INLINE);
 		}
 	}
 
 	private void SetConer ()
 	{
 		if (Previous.x < Next.x && Previous.y > Next.y) {
-			SetSprite (95);
+			SetSprite (SpriteId.HOR_TO_VER_BOT);
 		} else if (Previous.x > Next.x && Previous.y < Next.y) {
-			SetSprite (96);
+			SetSprite (SpriteId.HOR_TO_VER_TOP);
 		} else if (Previous.x > Next.x && Previous.y > Next.y) {
 			Tile t = TileController.GetTileAt (Parent.x, Parent.y + 1);
 			if (t != null) {
 				if (!(t.isInvisible && t.SecondPropertyCount == 0)) {
-					SetSprite (98);
+					SetSprite (SpriteId.VER_TO_HOR_BOT);
 				} else {
-					SetSprite (97);
+					SetSprite (SpriteId.VER_TO_HOR_TOP);
 				}
 			} else {
-				SetSprite (97);
+				SetSprite (SpriteId.VER_TO_HOR_TOP);
 			}
 		} else {//Dưới
 			Tile t = TileController.GetTileAt (Parent.x, Parent.y - 1);
 			if (t != null) {
 				if (!(t.isInvisible && t.SecondPropertyCount == 0)) {
-					SetSprite (97);
+					SetSprite (SpriteId.VER_TO_HOR_TOP);
 				} else {
-					SetSprite (98);
+					SetSprite (SpriteId.VER_TO_HOR_BOT);
 				}
 			} else {
-				SetSprite (98);
+				SetSprite (SpriteId.VER_TO_HOR_BOT);
 			}
 		}
 	}

@@ -79,28 +79,28 @@ public class PrimaryProperty : Property, IPrimaryProperty
 			break;
 
 		case 68:
-			SetInfo (PropertyColor.RED, PrimaryPropertyEffect.SUGAR, 59);
+			SetInfo (PropertyColor.RED, PrimaryPropertyEffect.SUGAR, SpriteId.RED_SUGAR);
 			break;
 		case 69:
-			SetInfo (PropertyColor.ORANGE, PrimaryPropertyEffect.SUGAR, 61);
+			SetInfo (PropertyColor.ORANGE, PrimaryPropertyEffect.SUGAR, SpriteId.ORANGE_SUGAR);
 			break;
 		case 70:
-			SetInfo (PropertyColor.PURPLE, PrimaryPropertyEffect.SUGAR, 64);
+			SetInfo (PropertyColor.PURPLE, PrimaryPropertyEffect.SUGAR, SpriteId.PURPLE_SUGAR);
 			break;
 		case 71:
-			SetInfo (PropertyColor.GREEN, PrimaryPropertyEffect.SUGAR, 58);
+			SetInfo (PropertyColor.GREEN, PrimaryPropertyEffect.SUGAR, SpriteId.GREEN_SUGAR);
 			break;
 		case 72:
-			SetInfo (PropertyColor.LIGHTBLUE, PrimaryPropertyEffect.SUGAR, 65);
+			SetInfo (PropertyColor.LIGHTBLUE, PrimaryPropertyEffect.SUGAR, SpriteId.LIGHTBLUE_SUGAR);
 			break;
 		case 73:
-			SetInfo (PropertyColor.BLUE, PrimaryPropertyEffect.SUGAR, 60);
+			SetInfo (PropertyColor.BLUE, PrimaryPropertyEffect.SUGAR, SpriteId.BLUE_SUGAR);
 			break;
 		case 74:
-			SetInfo (PropertyColor.YELLOW, PrimaryPropertyEffect.SUGAR, 62);
+			SetInfo (PropertyColor.YELLOW, PrimaryPropertyEffect.SUGAR, SpriteId.YELLOW_SUGAR);
 			break;
 		case 75:
-			SetInfo (PropertyColor.PINK, PrimaryPropertyEffect.SUGAR, 63);
+			SetInfo (PropertyColor.PINK, PrimaryPropertyEffect.SUGAR, SpriteId.PINK_SUGAR);
 			break;
 		}
 
@@ -113,7 +113,7 @@ public class PrimaryProperty : Property, IPrimaryProperty
 	/// <summary>
 	/// set loai sprite cho luu bien, render
 	/// </summary>
-	/// <param name="_id">Color name.</param>
+	/// <param name="_id">Sprite id.</param>
 	public void SetSprite (int _id)
 	{
 		render.SetSprite (_id);
@@ -224,8 +224,8 @@ public class PrimaryProperty : Property, IPrimaryProperty
 			break;
 		}
 
-		LeanTween.moveLocal (gameObject, pos, 0.2f).setLoopPingPong (1);
-		LeanTween.scale (gameObject, s, 0.2f).setLoopPingPong (1);
+		LeanTween.moveLocal (gameObject, pos, GameConfig.UNSWAP_DURATION).setLoopPingPong (1);
+		LeanTween.scale (gameObject, s, GameConfig.UNSWAP_DURATION).setLoopPingPong (1);
 	}
 
 	/// <summary>
@@ -245,11 +245,11 @@ public class PrimaryProperty : Property, IPrimaryProperty
 		_tile.primaryproperty = this;
 		transform.SetParent (_tile.transform, true);
 		if (color == PropertyColor.OBJECT17 || color == PropertyColor.OBJECT45 || color == PropertyColor.OBJECT46) {
-			LeanTween.moveLocal (gameObject, new Vector3 (0, 0, transform.localPosition.z), 0.2f).setOnComplete (() => {
+			LeanTween.moveLocal (gameObject, new Vector3 (0, 0, transform.localPosition.z), GameConfig.SWAP_DURATION).setOnComplete (() => {
 				MoveNext (_tile, 0);
 			});
 		} else {
-			LeanTween.moveLocal (gameObject, new Vector3 (0, 0, transform.localPosition.z), 0.2f);
+			LeanTween.moveLocal (gameObject, new Vector3 (0, 0, transform.localPosition.z), GameConfig.SWAP_DURATION);
 		}
 	}
 
@@ -400,9 +400,9 @@ public class PrimaryProperty : Property, IPrimaryProperty
 		if (_tile.PortalIn != null) {
 			transform.localPosition = GameConfig.RootSpawnPrimaryPropertyPosition;
 		}
-		LeanTween.moveLocal (gameObject, pos, 0.13f);
+		LeanTween.moveLocal (gameObject, pos, GameConfig.DROP_TILE_DURATION);
 
-		yield return new WaitForSeconds (0.13f);
+		yield return new WaitForSeconds (GameConfig.DROP_TILE_DURATION);
 
 		action ();
 	}

@@ -7,28 +7,28 @@ public class RowPrimaryProperty : PrimaryProperty
 	{
 		switch (mcolor) {
 		case PropertyColor.BLUE:
-			render.SetSprite (13);
+			render.SetSprite (SpriteId.BLUE_ROW);
 			break;
 		case PropertyColor.GREEN:
-			render.SetSprite (16);
+			render.SetSprite (SpriteId.GREEN_ROW);
 			break;
 		case PropertyColor.ORANGE:
-			render.SetSprite (23);
+			render.SetSprite (SpriteId.ORANGE_ROW);
 			break;
 		case PropertyColor.PURPLE:
-			render.SetSprite (25);
+			render.SetSprite (SpriteId.PURPLE_ROW);
 			break;
 		case PropertyColor.RED:
-			render.SetSprite (24);
+			render.SetSprite (SpriteId.RED_ROW);
 			break;
 		case PropertyColor.YELLOW:
-			render.SetSprite (17);
+			render.SetSprite (SpriteId.YELLOW_ROW);
 			break;
 		case PropertyColor.PINK:
-			render.SetSprite (22);
+			render.SetSprite (SpriteId.PINK_ROW);
 			break;
 		case PropertyColor.LIGHTBLUE:
-			render.SetSprite (47);
+			render.SetSprite (SpriteId.LIGHTBLUE_ROW);
 			break;
 		}
 		color = mcolor;
@@ -51,10 +51,10 @@ public class RowPrimaryProperty : PrimaryProperty
 
 	public override bool ActiveExecute (Tile _tile, Tile _tile1)
 	{
-		PrimaryPropertyEffect effect = _tile1.primaryproperty.effect;
+		PrimaryPropertyEffect effectOnActive = _tile1.primaryproperty.effect;
 		PropertyColor _tileColor = _tile.primaryproperty.color;
 		PropertyColor _tile1Color = _tile1.primaryproperty.color;
-		switch (effect) {
+		switch (effectOnActive) {
 		case PrimaryPropertyEffect.ROW:
 			_tile.primaryproperty.OnExecute ();
 			_tile1.primaryproperty.OnExecute ();
