@@ -13,7 +13,7 @@ public class BoomEffect : Effect
         }
     }
 
-    void OnComplete(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2)
+    void OnComplete(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip)
     {
         GC();
     }

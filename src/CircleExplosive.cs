@@ -64,6 +64,6 @@ public class CircleExplosive : Effect, IEffect
     public void OnComplete(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip)
     { }
 
-    public void EventTriggered(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int f)
+    public void EventTriggered(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int frame)
     { }
 }

@@ -16,12 +16,12 @@ public class ClearAllEffect : Effect
                              (tile1.transform.position.y + tile2.transform.position.y) / 2) ;
 
         transform.position = new Vector3(midpos.x, midpos.y, transform.position.z);
-        var g1 = tile1.primaryproperty.getGameObject().GetComponent<tk2dSprite>();
-        var g2 = tile2.primaryproperty.getGameObject().GetComponent<tk2dSprite>();
-        obj1.SetSprite(g1.Collection, g1.spriteId);
-        obj2.SetSprite(g2.Collection, g2.spriteId);
-        obj1.transform.position = new Vector3(g1.transform.position.x, g1.transform.position.y, obj1.transform.position.z);
-        obj2.transform.position = new Vector3(g2.transform.position.x, g2.transform.position.y, obj2.transform.position.z);
+        var sprite1 = tile1.primaryproperty.getGameObject().GetComponent<tk2dSprite>();
+        var sprite2 = tile2.primaryproperty.getGameObject().GetComponent<tk2dSprite>();
+        obj1.SetSprite(sprite1.Collection, sprite1.spriteId);
+        obj2.SetSprite(sprite2.Collection, sprite2.spriteId);
+        obj1.transform.position = new Vector3(sprite1.transform.position.x, sprite1.transform.position.y, obj1.transform.position.z);
+        obj2.transform.position = new Vector3(sprite2.transform.position.x, sprite2.transform.position.y, obj2.transform.position.z);
         obj1.gameObject.SetActive(true);
         obj2.gameObject.SetActive(true);
 

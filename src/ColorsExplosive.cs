@@ -19,17 +19,17 @@ public class ColorsExplosive : Effect
 
     #endregion
 
-    public void Play(Vector2 position, List<Tile> targetspos, PropertyColor color, MatchResult rs,
+    public void Play(Vector2 position, List<Tile> targetTiles, PropertyColor color, MatchResult rs,
                      PrimaryPropertyEffect effecttype = PrimaryPropertyEffect.MAGIC)
     {
         AudioController.PlaySFX("starbroken");
         GameplayController.AllowCallDrop = false;
         transform.position = new Vector3(position.x, position.y, transform.position.z);
         duration = 0;
-        for(int i = 0; i < targetspos.Count; i++)
+        for(int i = 0; i < targetTiles.Count; i++)
         {
             LightEffect lightObj = EffectController.Instance.GetLightEffect();
-            lightObj.Play(position, targetspos[i], color, rs, effecttype);
+            lightObj.Play(position, targetTiles[i], color, rs, effecttype);
             if(duration < lightObj.realduration)
             {
                 duration = lightObj.realduration;
@@ -42,11 +42,11 @@ public class ColorsExplosive : Effect
         }
         else
         {
-            render.SetSprite(34);
+            render.SetSprite(SpriteId.MAGIC);
         }
 
         LeanTween.delayedCall(duration + 0.6f + duration / 2f,
-                              () => { GC(targetspos, color, rs, effecttype); });
+                              () => { GC(targetTiles, color, rs, effecttype); });
     }
 
     private void SetSprite(PropertyColor color)
@@ -54,35 +54,35 @@ public class ColorsExplosive : Effect
         switch(color)
         {
             case PropertyColor.BLUE:
-                render.SetSprite(38);
+                render.SetSprite(SpriteId.BLUE_MAGIC);
                 break;
 
             case PropertyColor.LIGHTBLUE:
-                render.SetSprite(46);
+                render.SetSprite(SpriteId.LIGHTBLUE_MAGIC);
                 break;
 
             case PropertyColor.GREEN:
-                render.SetSprite(37);
+                render.SetSprite(SpriteId.GREEN_MAGIC);
                 break;
 
             case PropertyColor.ORANGE:
-                render.SetSprite(40);
+                render.SetSprite(SpriteId.ORANGE_MAGIC);
                 break;
 
             case PropertyColor.PURPLE:
-                render.SetSprite(42);
+                render.SetSprite(SpriteId.PURPLE_MAGIC);
                 break;
 
             case PropertyColor.RED:
-                render.SetSprite(41);
+                render.SetSprite(SpriteId.RED_MAGIC);
                 break;
 
             case PropertyColor.YELLOW:
-                render.SetSprite(43);
+                render.SetSprite(SpriteId.YELLOW_MAGIC);
                 break;
 
             case PropertyColor.PINK:
-                render.SetSprite(39);
+                render.SetSprite(SpriteId.PINK_MAGIC);
                 break;
         }
     }
@@ -94,13 +94,13 @@ public class ColorsExplosive : Effect
         top.SetTextureOffset("_MainTex", new Vector2(0, -offset));
     }
 
-    private void GC(List<Tile> targetspos, PropertyColor color, MatchResult rs,
+    private void GC(List<Tile> targetTiles, PropertyColor color, MatchResult rs,
                     PrimaryPropertyEffect effecttype)
     {
-        if(rs > 0 || effecttype == PrimaryPropertyEffect.MAGICCOLOR)
+        if(rs > MatchResult.FALSE || effecttype == PrimaryPropertyEffect.MAGICCOLOR)
         {
             LeanTween.delayedCall(0.6f,
-                                  () => { Complete(targetspos, color, rs, effecttype); });
+                                  () => { Complete(targetTiles, color, rs, effecttype); });
         }
         else
         {
@@ -111,14 +111,14 @@ public class ColorsExplosive : Effect
         EffectController.Instance.GC(EffectName.COLORSEXPLOSIVE, this);
     }
 
-    private void Complete(List<Tile> targetspos, PropertyColor color, MatchResult rs,
+    private void Complete(List<Tile> targetTiles, PropertyColor color, MatchResult rs,
                           PrimaryPropertyEffect effecttype)
     {
         GameplayController.AllowCallDrop = true;
         isNoMatch = true;
-        for(int i = 0; i < targetspos.Count; i++)
+        for(int i = 0; i < targetTiles.Count; i++)
         {
-            ProcessTile(targetspos[i], color, rs, effecttype);
+            ProcessTile(targetTiles[i], color, rs, effecttype);
         }
 
         if(isNoMatch)
@@ -129,7 +129,7 @@ public class ColorsExplosive : Effect
 
     private void ProcessTile(Tile _tile, PropertyColor color, MatchResult rs, PrimaryPropertyEffect effecttype)
     {
-        if(rs > 0)
+        if(rs > MatchResult.FALSE)
         {
             _tile.ExecuteProperty(false, true);
         }

@@ -53,54 +53,54 @@ public class EffectController : MonoBehaviour {
         return t;
     }
     Effect GetEffect(List<Effect> list, GameObject prefab) {
-        Effect obj = null;
+        Effect effect = null;
         if (list.Count > 0) {
-            obj = list[0];
+            effect = list[0];
             list.RemoveAt(0);
         } else {
-            obj = Instantiate(prefab).GetComponent<Effect>();
-            obj.transform.SetParent(EffectParent);
-            obj.transform.localPosition = Vector3.zero;
+            effect = Instantiate(prefab).GetComponent<Effect>();
+            effect.transform.SetParent(EffectParent);
+            effect.transform.localPosition = Vector3.zero;
         }
-        obj.gameObject.SetActive(true);
-        return obj;
+        effect.gameObject.SetActive(true);
+        return effect;
     }
-    public void GC(EffectName name, Effect obj) {
-        obj.transform.localPosition = Vector3.zero;
-        obj.gameObject.SetActive(false);
+    public void GC(EffectName name, Effect effect) {
+        effect.transform.localPosition = Vector3.zero;
+        effect.gameObject.SetActive(false);
         switch (name) {
             case EffectName.FRUIT_EXPLOSIVE:
-                FruitExplosiveStack.Add(obj);
+                FruitExplosiveStack.Add(effect);
                 break;
             case EffectName.CIRCLE_EXPLOSIVE:
-                CircleExplosiveStack.Add(obj);
+                CircleExplosiveStack.Add(effect);
                 break;
             case EffectName.FLYINGTARGETOBJECT:
-                FlyingTargetObjectStack.Add(obj);
+                FlyingTargetObjectStack.Add(effect);
                 break;
             case EffectName.LINEEXPLOSIVE:
-                LineExplosiveStack.Add(obj);
+                LineExplosiveStack.Add(effect);
                 break;
             case EffectName.LIGHTEFFECT:
-                LightEffectStack.Add(obj);
+                LightEffectStack.Add(effect);
                 break;
             case EffectName.COLORSEXPLOSIVE:
-                ColorsExplosivetStack.Add(obj);
+                ColorsExplosivetStack.Add(effect);
                 break;
             case EffectName.RAINBOWEFFECT:
-                RainbowEffectStack.Add(obj);
+                RainbowEffectStack.Add(effect);
                 break;
             case EffectName.CLEARALL:
-                ClearAllEffectStack.Add(obj);
+                ClearAllEffectStack.Add(effect);
                 break;
             case EffectName.BOOM_EXPLOSIVE:
-                BoomEffectStack.Add(obj);
+                BoomEffectStack.Add(effect);
                 break;
             case EffectName.FLYINGSTAR:
-                FlyingStarStack.Add(obj);
+                FlyingStarStack.Add(effect);
                 break;
             case EffectName.TILEEFFECT:
-                TileEffectStack.Add(obj);
+                TileEffectStack.Add(effect);
                 break;
             default:
                 break;

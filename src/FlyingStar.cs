@@ -21,15 +21,15 @@ public class FlyingStar : Effect
         render.gameObject.SetActive(true);
         if(isTraight)
         {
-            tween1(tiletarget, rs, color);
+            MoveStraight(tiletarget, rs, color);
         }
         else
         {
-            tween2(tiletarget, rs, color);
+            MoveCurved(tiletarget, rs, color);
         }
     }
 
-    void tween1(Tile tiletarget, MatchResult rs, PropertyColor color)
+    void MoveStraight(Tile tiletarget, MatchResult rs, PropertyColor color)
     {
         Vector3 targetpos = new Vector3(tiletarget.transform.position.x, tiletarget.transform.position.y,
                                         this.transform.position.z);
@@ -39,22 +39,22 @@ public class FlyingStar : Effect
                                                                       });
     }
 
-    void tween2(Tile tiletarget, MatchResult rs, PropertyColor color)
+    void MoveCurved(Tile tiletarget, MatchResult rs, PropertyColor color)
     {
         float angle = Vector2.Angle(this.transform.position, tiletarget.transform.position) * Mathf.PI / 180f;
         float dis = Vector2.Distance(this.transform.position,
                                      new Vector2((this.transform.position.x + tiletarget.transform.position.x) / 2,
                                                  (this.transform.position.y + tiletarget.transform.position.y) / 2));
-        float x = 1f * Mathf.Cos(angle) * dis / 2;
-        float y = 1f * Mathf.Sin(angle) * dis / 2;
-        var v1 = new Vector3(x, y, this.transform.position.z);
+        float x = Mathf.Cos(angle) * dis / 2;
+        float y = Mathf.Sin(angle) * dis / 2;
+        var controlPoint = new Vector3(x, y, this.transform.position.z);
         render.gameObject.SetActive(true);
         LeanTween.moveSpline(gameObject,
                              new[]
                              {
                                  transform.position,
                                  transform.position,
-                                 v1,
+                                 controlPoint,
                                  tiletarget.transform.position,
                                  tiletarget.transform.position
                              },
@@ -67,7 +67,7 @@ public class FlyingStar : Effect
 
     private void complete(Tile _tile, MatchResult rs, PropertyColor color)
     {
-        GameplayController.AddScore(250);
+        GameplayController.AddScore(GameConfig.SCORE_PER_POWER);
         LeanTween.delayedCall(trail.TrailData.Lifetime, GC);
         render.gameObject.SetActive(false);
         GameplayController.getTileController.SpawnSpecialPrimaryProperty(_tile, color, rs);

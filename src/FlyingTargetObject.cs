@@ -31,7 +31,7 @@ public class FlyingTargetObject : Effect
         Vector3 p1 = new Vector3((target.x + position.x) / 2 + direct, (target.y + position.y) / 6, target.z);
 
         LeanTween.moveSpline(gameObject, new Vector3[] {position, position, p1, target, target},
-                             distance / 0.48f * duration).setOnComplete(GC);
+                             distance / GameConfig.TILESIZE * duration).setOnComplete(GC);
     }
 
     public void GC()

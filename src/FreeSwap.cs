@@ -27,7 +27,7 @@ public class FreeSwap: Booster
             LeanTween.scale(tileselected_two.primaryproperty.getGameObject(), Vector3.one * 1.2f, 0.3f).setOnComplete(() =>
             {
                 IPrimaryProperty _primary_one = tileselected_one.primaryproperty;
-                IPrimaryProperty _temp_primary = tileselected_two.primaryproperty;
+                IPrimaryProperty _primary_two = tileselected_two.primaryproperty;
                 // Cancel runs while each tile still holds its own piece, so both pieces return to
                 // scale one before the exchange.
                 Cancel();
@@ -35,11 +35,11 @@ public class FreeSwap: Booster
                 tileselected_two.primaryproperty = null;
 
                 tileselected_two.primaryproperty = _primary_one;
-                tileselected_one.primaryproperty = _temp_primary;
+                tileselected_one.primaryproperty = _primary_two;
                 _primary_one.getGameObject().transform.SetParent(tileselected_two.transform);
-                _temp_primary.getGameObject().transform.SetParent(tileselected_one.transform);
+                _primary_two.getGameObject().transform.SetParent(tileselected_one.transform);
                 _primary_one.getGameObject().transform.localPosition = GameConfig.RootPrimaryPropertyPosition;
-                _temp_primary.getGameObject().transform.localPosition = GameConfig.RootPrimaryPropertyPosition;
+                _primary_two.getGameObject().transform.localPosition = GameConfig.RootPrimaryPropertyPosition;
 
                 ActiveComplete();
             });           

@@ -6,7 +6,7 @@ public class FruitExplosive : Effect, IEffect
     private Vector2 pos;
     private PropertyColor _color;
 
-    public void EventTriggered(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int f)
+    public void EventTriggered(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int frame)
     {
         CircleExplosive effect = (CircleExplosive) EffectController.Instance.GetCircleExplosive();
         effect.Play(pos, _color);

@@ -35,16 +35,16 @@ public class GameEditor : MonoBehaviour,IInput {
         }
         else if (property != null) 
         {
-            PrimaryProperty temp = getProperty(mouseposition);
-            if (property == temp) 
+            PrimaryProperty clicked = getProperty(mouseposition);
+            if (property == clicked) 
             {
                 property = null;
                 return;
             }
 
-            if (temp != null) 
+            if (clicked != null) 
             {
-                property = temp;
+                property = clicked;
             }
 
 
@@ -107,7 +107,7 @@ public class GameEditor : MonoBehaviour,IInput {
     {
         Tile t = null;
         Collider2D c = Physics2D.OverlapPoint(mouseposition);
-        if (c != null && c.CompareTag("tile"))
+        if (c != null && c.CompareTag(GameConfig.TILE_TAG))
         {
             t = c.GetComponent<Tile>();
         }

@@ -8,6 +8,6 @@ public interface IEffect{
 	void Play(Vector2 position,string name);
 	void Play(Vector2 position,PropertyColor color);
 	void OnComplete(tk2dSpriteAnimator ani,tk2dSpriteAnimationClip clip);
-	void EventTriggered(tk2dSpriteAnimator ani,tk2dSpriteAnimationClip clip,int f);
+	void EventTriggered(tk2dSpriteAnimator ani,tk2dSpriteAnimationClip clip,int frame);
     void GC();
 }

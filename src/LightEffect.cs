@@ -19,12 +19,12 @@ public class LightEffect : Effect
     {
         transform.position = new Vector3(position.x, position.y, transform.position.z);
         float distance = Vector2.Distance(position, tiletarget.transform.position);
-        float timescale = distance / 0.48f;
+        float timescale = distance / GameConfig.TILESIZE;
         transform.localScale = new Vector3(0.5f, 0, 1);
-        var v1 = Mathf.Atan2(position.y - tiletarget.transform.position.y,
+        var angle = Mathf.Atan2(position.y - tiletarget.transform.position.y,
                              position.x - tiletarget.transform.position.x) * 180f / Mathf.PI + 90;
 
-        transform.localEulerAngles = new Vector3(0, 0, v1);
+        transform.localEulerAngles = new Vector3(0, 0, angle);
         realduration = timescale * duration;
         LeanTween.scaleY(gameObject, dfscale * timescale, realduration).setOnComplete(() =>
                                                                                       {

@@ -26,7 +26,7 @@ public class RainbowEffect : Effect
                                                                               {
                                                                                   GC(tile, color, rs, effecttype);
                                                                               });
-        if(rs > 0 ||
+        if(rs > MatchResult.FALSE ||
            effecttype == PrimaryPropertyEffect.MAGICCOLOR)
         {
             LeanTween.delayedCall(duration / 2, () => { Complete(tile, color, rs, effecttype); });
@@ -35,7 +35,7 @@ public class RainbowEffect : Effect
 
     void GC(Tile tile, PropertyColor color, MatchResult rs, PrimaryPropertyEffect effecttype)
     {
-        if(rs == 0 && effecttype == PrimaryPropertyEffect.MAGIC)
+        if(rs == MatchResult.FALSE && effecttype == PrimaryPropertyEffect.MAGIC)
         {
             tile.ExecuteProperty(false, false);
         }

@@ -10,8 +10,7 @@ public class RemoveColor: Booster
 {
     public override void Active(Tile _tile)
     {
-        PropertyColor _color = _tile.primaryproperty.color;
-        GameplayController.ExecuteAllColor(_color, _tile);
+        GameplayController.ExecuteAllColor(_tile.primaryproperty.color, _tile);
         ActiveComplete();       
     }
 

@@ -15,7 +15,7 @@ public class RemoveOne: Booster {
             GameManager.SetState(GameState.PLAYING);
 
         // DropCout is reset to zero 0.4 seconds later.
-        LeanTween.delayedCall(0.4f, () =>
+        LeanTween.delayedCall(GameConfig.DELAY_TO_DROP, () =>
         {
             GameplayController.DropCout = 0;
         });

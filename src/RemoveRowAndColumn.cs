@@ -9,7 +9,7 @@ public class RemoveRowAndColumn: Booster
 {
     public override void Active(Tile _tile)
     {
-        // PropertyColor.ANY takes pieces of every colour in both lines.
+        // The colour only picks the line effect's sprite; both lines are cleared whatever their colours.
         GameplayController.RowExecute(_tile, PropertyColor.ANY);
         GameplayController.ColumnExecute(_tile, PropertyColor.ANY);
         // The tile is executed after both lines, with (true, true) where RemoveOne passes (true,
