@@ -102,15 +102,15 @@ public class BuyItemPopup : Popup, IPopup
         else
         {
             StoreManager.Instance.BuyItemComplete(booster.type);
-            var ob = (GameObject)Instantiate(itemicon.gameObject);
+            var flyingIcon = Instantiate(itemicon.gameObject);
             // The copy sits 0.01 lower in z than the original icon.
-            ob.transform.position = new Vector3(itemicon.transform.position.x, itemicon.transform.position.y,itemicon.transform.position.z - 0.01f);
-            LeanTween.scale(ob, Vector3.one * 0.5f, 1f);
+            flyingIcon.transform.position = new Vector3(itemicon.transform.position.x, itemicon.transform.position.y,itemicon.transform.position.z - 0.01f);
+            LeanTween.scale(flyingIcon, Vector3.one * 0.5f, 1f);
             // Over one second the copy shrinks to half size and moves to the booster's render
             // position while keeping its own z, then it is destroyed.
-            LeanTween.move(ob, new Vector3(booster.render.transform.position.x,booster.render.transform.position.y,ob.transform.position.z), 1f).setEase(LeanTweenType.easeInOutBack).setOnComplete(() =>
+            LeanTween.move(flyingIcon, new Vector3(booster.render.transform.position.x,booster.render.transform.position.y,flyingIcon.transform.position.z), 1f).setEase(LeanTweenType.easeInOutBack).setOnComplete(() =>
             {
-                Destroy(ob);
+                Destroy(flyingIcon);
             });
         }
     }

@@ -30,37 +30,37 @@ public class DataManager : MonoBehaviour {
     {
         leveldata = new List<LevelInfo>();
         string EpisodeFullName = EpisodeName;
-        LevelParse p = new LevelParse();
-        LevelInfo l;
-        l = new LevelInfo();
-        for (int i = 0; i < 100; i++)
+        LevelParse parser = new LevelParse();
+        LevelInfo levelInfo;
+        levelInfo = new LevelInfo();
+        for (int i = 0; i < GameConfig.MAXLEVEL; i++)
         {
 
             EpisodeFullName = EpisodeName+(i+1).ToString("000");            
             string data = ((TextAsset)Resources.Load(EpisodeFullName)).ToString();
-            l = p.Parse(data);
-            l.isUnlock = isLevelUnlock(i+1);
-            l.CurrentStars = GetPlayerStars(i + 1);
-            leveldata.Add(l);
+            levelInfo = parser.Parse(data);
+            levelInfo.isUnlock = isLevelUnlock(i+1);
+            levelInfo.CurrentStars = GetPlayerStars(i + 1);
+            leveldata.Add(levelInfo);
             yield return null;
         }
     }
     public LevelInfo GetLevelById(int levelid)
     {
         string EpisodeFullName = EpisodeName;
-        LevelInfo l = new LevelInfo();
-        LevelParse p = new LevelParse();
+        LevelInfo levelInfo = new LevelInfo();
+        LevelParse parser = new LevelParse();
        
             EpisodeFullName = EpisodeName + levelid.ToString("000");
             string data = ((TextAsset)Resources.Load(EpisodeFullName)).ToString();
-            l = p.Parse(data);
-        l.isUnlock = isLevelUnlock(levelid);
-        return l;
+            levelInfo = parser.Parse(data);
+        levelInfo.isUnlock = isLevelUnlock(levelid);
+        return levelInfo;
     }
 
 	public LevelInfo GetLevel(int levelid)
 	{
-        if (levelid <= 100)
+        if (levelid <= GameConfig.MAXLEVEL)
         {
             return leveldata[levelid - 1];
         }
@@ -70,8 +70,7 @@ public class DataManager : MonoBehaviour {
     public void SavePlayerStars(int level,int _star)
     {
         
-        int tempStar = GetPlayerStars(level);
-        if (_star > tempStar) {
+        if (_star > GetPlayerStars(level)) {
             PlayerPrefs.SetInt(KEY_STAR+level, _star);
             leveldata[level - 1].CurrentStars = _star;
         }
@@ -84,8 +83,7 @@ public class DataManager : MonoBehaviour {
 
     public bool isLevelUnlock(int level)
     {
-        int tempUnlock = PlayerPrefs.GetInt(KEY_LOCK+level, 0);
-        if (tempUnlock >0 || level==1)
+        if (PlayerPrefs.GetInt(KEY_LOCK+level, 0) >0 || level==1)
         {
             return true;
         }
@@ -94,7 +92,7 @@ public class DataManager : MonoBehaviour {
 
     public void UnlockLevel(int level)
     {
-        if (level <= 100) {
+        if (level <= GameConfig.MAXLEVEL) {
             PlayerPrefs.SetInt(KEY_LOCK + level, 1);
             leveldata[level - 1].isUnlock = true;
         }

@@ -262,9 +262,8 @@ public class EpisodeController : MonoBehaviour {
 			firstCachedItem = firstVisibleItem;
 			// With nothing cached, fills the window from firstVisibleItem up to maxVisibleItems
 			// pages, capped at the page count.
-			int firstCachedItem_local = firstCachedItem;
 			int lastCachedItem_local = Mathf.Min (firstCachedItem + maxVisibleItems, allItems.Count);
-			for (int i = firstCachedItem_local;  i < lastCachedItem_local; i++) {
+			for (int i = firstCachedItem;  i < lastCachedItem_local; i++) {
      
 				// customize the gameobject 
 				EpisodeItem eitem = unusedContentItems[0];
@@ -334,15 +333,15 @@ public class EpisodeController : MonoBehaviour {
     /// </summary>
     public Vector2 FindButtonPositionByLevel( int level)
     {
-        Vector2 vec2 = Vector2.zero;
+        Vector2 position = Vector2.zero;
         foreach(LevelButton lb in ButtonPool)
         {
             
             if( lb.Level == level)
             {
-                vec2 = lb.transform.position;
+                position = lb.transform.position;
             }
         }
-        return vec2;
+        return position;
     }
 }

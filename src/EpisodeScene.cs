@@ -57,8 +57,7 @@ public class EpisodeScene : Scene,IInput {
         }
 
         episodecontroller.UpdateStar(lastlv);
-        int currentValue = StoreManager.Instance.PlayerCoins;
-        UpdateTextCoins(currentValue);
+        UpdateTextCoins(StoreManager.Instance.PlayerCoins);
     }
 
 	public void BackPress() {

@@ -33,8 +33,7 @@ public class Board
 
     public TokenDistribution getRandomTokenDistribution()
     {
-        TokenDistribution result = tokenDistribution[Random.Range(0, tokenDistribution.Count)];
-	return result;
+        return tokenDistribution[Random.Range(0, tokenDistribution.Count)];
     }
 }
 [System.Serializable]
@@ -222,8 +221,8 @@ public class ConveyorBelts{
 	public List<Tile> beltTiles = new List<Tile>();
 	public List<int> enterDir=new List<int>();
 	public List<int> exitDir=new List<int>();
-	public void AddBeltTiles(int d){
-		beltTiles.Add(GameplayController.getTileController.tiles[d]);
+	public void AddBeltTiles(int tileIndex){
+		beltTiles.Add(GameplayController.getTileController.tiles[tileIndex]);
 	}
 	public void AddEnterDir(string s){
 		enterDir.Add(convertstringtointdata(s));

@@ -93,7 +93,7 @@ public class LevelParse {
 				data.board.tiles.Add (tiles [i].ToString ());
 			}
 
-			IList dists = (IList)board [TOKENDISTRIBUTION] as IList;
+			IList dists = (IList)board [TOKENDISTRIBUTION];
 			foreach (Dictionary<string,object> item in dists) {
 				TokenDistribution td = new TokenDistribution ();
 				int.TryParse (item [ID].ToString (), out td.colorid);
@@ -101,7 +101,7 @@ public class LevelParse {
 				data.board.tokenDistribution.Add (td);
 			} 
 
-			IList tokens = (IList)board [TOKENS] as IList;
+			IList tokens = (IList)board [TOKENS];
 			for (int i = 0; i < tokens.Count; i++) {
 				data.board.tokens.Add (int.Parse (tokens [i].ToString ()));
 			}
@@ -155,13 +155,13 @@ public class LevelParse {
 			Dictionary<string, object> battle = dict [BOSSBATTLE] as Dictionary<string, object>;
 
 			IList loopingStages = (IList)battle [LOOPINGSTAGES]; 
-			foreach (Dictionary<string,object> stages in loopingStages) {
-				data.bossbattle.loopingStages.Add (getState (stages));
+			foreach (Dictionary<string,object> stageItem in loopingStages) {
+				data.bossbattle.loopingStages.Add (getStage (stageItem));
 			}
 
-			IList stages2 = (IList)battle [STAGES];
-			foreach (Dictionary<string,object> stages in stages2) {
-				data.bossbattle.stages.Add (getState (stages));
+			IList stageList = (IList)battle [STAGES];
+			foreach (Dictionary<string,object> stageItem in stageList) {
+				data.bossbattle.stages.Add (getStage (stageItem));
 			}
 		}
 
@@ -197,11 +197,11 @@ public class LevelParse {
 
 	List<spawnerConfig> getSpawnerConfigs (IList spawnerConfigs)
 	{
-		List<spawnerConfig> scs = new List<spawnerConfig> ();
+		List<spawnerConfig> configs = new List<spawnerConfig> ();
 		foreach (Dictionary<string,object> item in spawnerConfigs) {
-			scs.Add (spawnerConfigparse (item));
+			configs.Add (spawnerConfigparse (item));
 		}
-		return scs;
+		return configs;
 	}
 
 	spawnerConfig spawnerConfigparse (Dictionary<string,object> item)
@@ -238,7 +238,7 @@ public class LevelParse {
 		return spwcfg;
 	}
 
-	private stage getState (Dictionary<string,object> item)
+	private stage getStage (Dictionary<string,object> item)
 	{
 		stage _stage = new stage ();
 		int.TryParse (item [BLOCKERLEVEL].ToString (), out _stage.blockerLevel);
@@ -254,8 +254,8 @@ public class LevelParse {
 		int x, y, w, h;
 		List<Rect> items = new List<Rect> ();
 		foreach (Dictionary<string,object> item in list) {
-			int.TryParse (item ["x"].ToString (), out x);
-			int.TryParse (item ["y"].ToString (), out y);
+			int.TryParse (item [X].ToString (), out x);
+			int.TryParse (item [Y].ToString (), out y);
 			int.TryParse (item [WIDTH].ToString (), out w);
 			int.TryParse (item [HEIGHT].ToString (), out h);
 			y = height - y - 1;

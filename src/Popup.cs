@@ -18,8 +18,8 @@ public class Popup : MonoBehaviour
 	{
 		transform.localPosition = ShowPosition;
 		transform.localScale = ShowScale;
-		LeanTween.scale (gameObject, HidetScale, 0.5f);
-		LeanTween.moveLocal (gameObject, HidePosition, 0.5f).setEase (LeanTweenType.easeInBack).setOnComplete (_OnHideComplete);
+		LeanTween.scale (gameObject, HidetScale, GameConfig.POPUP_MOVING_DURATION);
+		LeanTween.moveLocal (gameObject, HidePosition, GameConfig.POPUP_MOVING_DURATION).setEase (LeanTweenType.easeInBack).setOnComplete (_OnHideComplete);
 	}
 
 	/// <summary>
@@ -31,7 +31,7 @@ public class Popup : MonoBehaviour
 
 		transform.localPosition = HidePosition;
 		transform.localScale = HidetScale;
-		LeanTween.scale (gameObject, ShowScale, 0.5f);
-		LeanTween.moveLocal (gameObject, ShowPosition, 0.5f).setEase (LeanTweenType.easeOutBack).setOnComplete (_OnShowComplete);
+		LeanTween.scale (gameObject, ShowScale, GameConfig.POPUP_MOVING_DURATION);
+		LeanTween.moveLocal (gameObject, ShowPosition, GameConfig.POPUP_MOVING_DURATION).setEase (LeanTweenType.easeOutBack).setOnComplete (_OnShowComplete);
 	}
 }

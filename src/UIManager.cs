@@ -76,21 +76,21 @@ public class UIManager : MonoBehaviour {
 	
 	public void ShowTargetPopup()
 	{
-        LeanTween.moveLocalY(TargetPopup,0f,0.8f).setEase(LeanTweenType.easeOutBack);
+        LeanTween.moveLocalY(TargetPopup,0f,GameConfig.TARGET_POPUP_DURATION).setEase(LeanTweenType.easeOutBack);
         LeanTween.delayedCall(2f, ()=> {
-            LeanTween.moveLocalY(TargetPopup, 5.73f, 0.8f).setEase(LeanTweenType.easeInBack).setOnComplete(GameplayController.Instance.GameStart);
+            LeanTween.moveLocalY(TargetPopup, 5.73f, GameConfig.TARGET_POPUP_DURATION).setEase(LeanTweenType.easeInBack).setOnComplete(GameplayController.Instance.GameStart);
         });
         LeanTween.delayedCall(1f, ()=> { AudioController.PlaySFX("sound_readygo"); });
 	}
 
-	public void UpdateNotify(Notify noti, int value = 0, int value2 = 0)
+	public void UpdateNotify(Notify noti, int value = 0, int previousValue = 0)
 	{
 		switch (noti) {
 		case(Notify.STEP):
 			UpdateStep(value);
 				break;
             case (Notify.SCORE):
-            UpdateScore(value,value2);
+            UpdateScore(value,previousValue);
                 break;
             default:
                 break;
@@ -223,7 +223,7 @@ public class UIManager : MonoBehaviour {
 
     public void ShowNomoremove()
     {
-        LeanTween.moveLocalY(Nomoremove, 4.86f-4.86f, 0.5f).setEase(LeanTweenType.easeOutBack);
+        LeanTween.moveLocalY(Nomoremove, 0f, 0.5f).setEase(LeanTweenType.easeOutBack);
     }
 
     public void HideNomoremove()
@@ -234,12 +234,12 @@ public class UIManager : MonoBehaviour {
     public void UpdatePlayerItems() 
     {
         for (int i = 0; i < PlayerItems.Length; i++) {
-            ((IBooster)PlayerItems[i]).UpdateInfo();
+            PlayerItems[i].UpdateInfo();
         }
     }
-    void UpdateTextCoin(float t)
+    void UpdateTextCoin(float coins)
     {
-        TextCoins.text = ((int)t).ToString();
+        TextCoins.text = ((int)coins).ToString();
     }
     public void UpdateWatchVideoButton(int spriteid)
     {

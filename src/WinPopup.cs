@@ -43,13 +43,13 @@ public class WinPopup : Popup
 	}
 	IEnumerator incScores()
 	{
-		int s =0;
+		int shownScore =0;
 		for(int i=0; i < 10;i++)
 		{
 			// The count rises in whole-number steps: 1234 points adds 123 ten times to reach 1230,
 			// so the exact total is written after the loop.
-			s+= GameplayController.Instance.Scores/10;
-			scores.text = s.ToString();
+			shownScore+= GameplayController.Instance.Scores/10;
+			scores.text = shownScore.ToString();
 			yield return new WaitForSeconds(0.1f);
 		}
 		scores.text = GameplayController.Instance.Scores.ToString();
@@ -75,10 +75,10 @@ public class WinPopup : Popup
 
 		// Coins are paid only for the first 8 wins of each level. The win count is kept in
 		// PlayerPrefs under win-count plus the level number, and later wins show x 0.
-		int winCount = PlayerPrefs.GetInt("win-count" +  GameplayController.Instance.Level,0);
+		int winCount = PlayerPrefs.GetInt(GameConfig.KEY_WIN_COUNT +  GameplayController.Instance.Level,0);
 		if(winCount < 8)
 		{
-			PlayerPrefs.SetInt("win-count" +  GameplayController.Instance.Level,winCount + 1);
+			PlayerPrefs.SetInt(GameConfig.KEY_WIN_COUNT +  GameplayController.Instance.Level,winCount + 1);
 			// The reward table is indexed by stars minus one, so 3 stars reads slot 2.
 			StoreManager.Instance.AddCoins(GameConfig.CoinsReward[GameplayController.Instance.stars-1]);
 			coins.text = "x" + GameConfig.CoinsReward[GameplayController.Instance.stars-1];
