@@ -1,5 +1,5 @@
 /*
- * The start, board part: the Pool and EffectController prefabs (kept under the inactive Prefabs
+ * GameBuilder, board part: the Pool and EffectController prefabs (kept under the inactive Prefabs
  * object), and the gameplay scene: board of 81 tiles, boosters, HUD, tutorial and the debug
  * editor's palette. Placeholder art: every sprite is only a sprite id.
  */
@@ -9,7 +9,7 @@ using UnityEngine;
 
 public partial class GameBuilder
 {
-    // Placeholder sprite ids that the code itself never picks.
+    // Placeholder sprite ids; of these the code itself picks only the last two, in its popups.
     const int BoardCellSprite = 150;
     const int BoardMarkSprite = 151;
     const int BoardLevel2Sprite = 152;
@@ -285,13 +285,13 @@ public partial class GameBuilder
 
     static Tile BoardTile(Transform tileParent, int x, int y)
     {
-        GameObject go = Obj("Tile" + x + "_" + y, tileParent, new Vector3(0.48f * x, 0.48f * y, 0));
+        GameObject go = Obj("Tile" + x + "_" + y, tileParent, new Vector3(GameConfig.TILESIZE * x, GameConfig.TILESIZE * y, 0));
         Tile tile = Add<Tile>(go);
         tile.Mark = Obj("Mark", go.transform, Vector3.zero, false);
         Sprite(tile.Mark, BoardMarkSprite);
         tile.background = Obj("background", go.transform, Vector3.zero);
         Sprite(tile.background, BoardCellSprite);
-        Box(go, new Vector2(0.48f, 0.48f), "tile");
+        Box(go, new Vector2(GameConfig.TILESIZE, GameConfig.TILESIZE), GameConfig.TILE_TAG);
         return tile;
     }
 

@@ -1,5 +1,5 @@
 /*
- * The start's two demo scenes. "tank": a tank that always drives forward (up the view) with a
+ * GameBuilder's two demo scenes. "tank": a tank that always drives forward (up the view) with a
  * scrolling trail texture; its body strafes on A/D with its two track trails, and its turret fires
  * a projectile on Space while the fire animation is idle. "spin": a block that spins left or right
  * or stops from three buttons, and a reload button that loads the scene again.

@@ -1,6 +1,6 @@
 /*
  * Shows a hand that drags between the two tiles of the move TileController has just found, as the
- * first move of a tutorial level, until that move is made.
+ * first move of a tutorial level, until the first swap or booster takes the state out of PLAYING.
  */
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the game's ad service wrapper: no ads are shown. A rewarded video is always loaded
- * and ShowVideoReward finishes at once, calling onVideoReward (wired by the start); showing or
+ * and ShowVideoReward finishes at once, calling onVideoReward (wired by GameBuilder); showing or
  * hiding a banner and showing an interstitial do nothing; LogScreen prints the screen name; Rate
  * opens the store page through Application.OpenURL.
  */

@@ -1,6 +1,6 @@
 /*
- * Stand-in for UnityEngine.SceneManagement: scenes are build actions the start registers by name;
- * loading one destroys every root object, clears the tweens and runs the build.
+ * Stand-in for UnityEngine.SceneManagement: scenes are build actions that GameBuilder registers
+ * by name; loading one destroys every root object, clears the tweens and runs the build.
  */
 using System;
 using System.Collections.Generic;
