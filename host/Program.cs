@@ -91,42 +91,42 @@ public static class Program
     }
 
     // Runs one command; returns true when the host should then run the settle time.
-    static bool Execute(string[] w)
+    static bool Execute(string[] words)
     {
-        switch (w[0])
+        switch (words[0])
         {
             case "show":
                 Console.Write(screen.Show());
                 return false;
             case "wait":
-                Run(Float(w[1]));
+                Run(Float(words[1]));
                 return false;
             case "press":
-                Press(w[1]);
+                Press(words[1]);
                 return true;
             case "swap":
-                Swap(Int(w[1]), Int(w[2]), Int(w[3]), Int(w[4]));
+                Swap(Int(words[1]), Int(words[2]), Int(words[3]), Int(words[4]));
                 return true;
             case "cell":
-                TapCell(Int(w[1]), Int(w[2]));
+                TapCell(Int(words[1]), Int(words[2]));
                 return true;
             case "booster":
-                TapBooster(w[1]);
+                TapBooster(words[1]);
                 return true;
             case "tap":
-                Tap(MainCamera().WorldToScreenPoint(new Vector3(Float(w[1]), Float(w[2]), 0)));
+                Tap(MainCamera().WorldToScreenPoint(new Vector3(Float(words[1]), Float(words[2]), 0)));
                 return true;
             case "scroll":
-                Scroll(Float(w[1]));
+                Scroll(Float(words[1]));
                 return true;
             case "back":
                 Input.PressKey(KeyCode.Escape);
                 return true;
             case "key":
-                Key(w[1]);
+                Key(words[1]);
                 return true;
             case "scene":
-                LoadScene(w[1]);
+                LoadScene(words[1]);
                 return true;
             default:
                 Console.WriteLine("unknown command; commands: show, wait S, press NAME, swap C1 R1 C2 R2, cell C R,"
@@ -204,17 +204,17 @@ public static class Program
         {
             return;
         }
-        Vector3 a = ScreenPoint(from.transform);
-        Vector3 b = ScreenPoint(to.transform);
-        Input.SetMouse(a, true);
+        Vector3 start = ScreenPoint(from.transform);
+        Vector3 end = ScreenPoint(to.transform);
+        Input.SetMouse(start, true);
         Engine.Step(FrameTime);
         const int moveFrames = 6;
         for (int i = 1; i <= moveFrames; i++)
         {
-            Input.SetMouse(Vector3.Lerp(a, b, (float)i / moveFrames), true);
+            Input.SetMouse(Vector3.Lerp(start, end, (float)i / moveFrames), true);
             Engine.Step(FrameTime);
         }
-        Input.SetMouse(b, false);
+        Input.SetMouse(end, false);
         Engine.Step(FrameTime);
     }
 

@@ -1,5 +1,5 @@
-// The rules the map and progress jobs rest on: LevelParse, GameUtil's board helpers, DataManager's
-// stars, unlocks and best scores, and StoreManager's coins and items.
+// The rules the level map and saved progress rest on: LevelParse, GameUtil's board helpers,
+// DataManager's stars, unlocks and best scores, and StoreManager's coins and items.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -160,7 +160,7 @@ public class DataTests
         Assert.False(dm.isLevelUnlock(3));
         dm.UnlockLevel(101);
         Assert.Null(dm.GetLevel(101));
-        Assert.Equal(100, dm.leveldata.Count);
+        Assert.Equal(GameConfig.MAXLEVEL, dm.leveldata.Count);
     }
 
     // The win popup saves a score only when it beats the saved best, after its count-up.

@@ -1,4 +1,4 @@
-// The two demo scenes (jobs 19 and 20), loaded by name as the host's "scene" command does.
+// The two demo scenes, loaded by name as the host's "scene" command does.
 using System.Linq;
 using PigeonCoopToolkit.Effects.Trails;
 using UnityEngine;
@@ -14,7 +14,7 @@ public class DemoTests
     static int Projectiles() => Engine.FindAll<TankProjectile>().Count(p => p.gameObject.activeInHierarchy);
 
     [Fact]
-    public void Job19_TankDrivesStrafesWithTrailsFiresWhileIdleAndProjectilesExpire()
+    public void Tank_DrivesStrafesWithTrailsFiresWhileIdleAndProjectilesExpire()
     {
         var h = new Harness();
         SceneManager.LoadScene("tank");
@@ -51,7 +51,7 @@ public class DemoTests
     }
 
     [Fact]
-    public void Job20_SpinButtonsTurnTheBlockAndReloadRebuildsIt()
+    public void Spin_ButtonsTurnTheBlockAndReloadRebuildsIt()
     {
         var h = new Harness();
         SceneManager.LoadScene("spin");

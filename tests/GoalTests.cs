@@ -1,4 +1,4 @@
-// Jobs 10, 12, 13 and 17 (hint and reshuffle, win, lose, tutorial), then the goal and star rules.
+// Hint and reshuffle, win, lose and the tutorial, then the goal and star rules.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -33,15 +33,15 @@ public class GoalTests
         for (int i = 0; i < 20 && Harness.State != GameState.PLAYING; i++)
             h.Run(0.5f);
         Harness.TC.GetMatchAvaiable();
-        int a = Harness.TC.tiles.IndexOf(Harness.TC.AvaiableTile[1]), b = Harness.TC.tiles.IndexOf(Harness.TC.AvaiableTile[0]);
-        h.Swap(a % 9, 8 - a / 9, b % 9, 8 - b / 9);
+        int from = Harness.TC.tiles.IndexOf(Harness.TC.AvaiableTile[1]), to = Harness.TC.tiles.IndexOf(Harness.TC.AvaiableTile[0]);
+        h.Swap(from % 9, 8 - from / 9, to % 9, 8 - to / 9);
     }
 
     [Fact]
-    public void Job10_HintAfterIdleAndReshuffleWithNoMove()
+    public void Hint_AfterIdleAndReshuffleWhenNoMove()
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(Blue30, 10));
+        h.StartBoard(Harness.OneMoveLevel(Blue30, 10));
         h.Swap(6, 0, 7, 0, 4.5f);     // bounces back and starts the idle clock again
         Assert.Equal(10, Harness.GC.Steps);
         Assert.Empty(Pulsing(h));
@@ -67,11 +67,11 @@ public class GoalTests
 
     // Level 1 won by its only move (three reds) with one step left for the bonus time.
     [Fact]
-    public void Job12_WinBonusStarsUnlockPopupAndNextLevel()
+    public void Win_BonusStarsUnlockPopupAndNextLevel()
     {
         var h = new Harness();
         int coins = StoreManager.Instance.PlayerCoins;
-        h.StartBoard(JobTests.OneMoveLevel(Red3, 2), 1);
+        h.StartBoard(Harness.OneMoveLevel(Red3, 2), 1);
         h.Swap(2, 3, 2, 4, 1.5f);
         Assert.Equal(GameState.WIN, Harness.State);
         Assert.Equal(1, Harness.GC.Steps);
@@ -106,7 +106,7 @@ public class GoalTests
     public void Win_ExitBeforeTheScoreCountKeepsTheBest()
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(Red3, 2), 1);
+        h.StartBoard(Harness.OneMoveLevel(Red3, 2), 1);
         h.Swap(2, 3, 2, 4, 1.5f);
         while (!h.Shown("winexit"))
             h.Run(Harness.Frame);
@@ -116,10 +116,10 @@ public class GoalTests
 
     // The only move clears the three reds on the last step; 30 blues stay.
     [Fact]
-    public void Job13_LoseContinueByVideoRetryExit()
+    public void Lose_ContinueByVideoRetryAndExit()
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(Red3 + "," + Blue30, 1));
+        h.StartBoard(Harness.OneMoveLevel(Red3 + "," + Blue30, 1));
         h.Swap(2, 3, 2, 4);
         Assert.Equal(GameState.LOSE, Harness.State);
         LosePopup lose = Harness.Popups.losepopup;
@@ -150,10 +150,10 @@ public class GoalTests
 
     // Level 1's tutorial: a hand moving up and down column 2 between the cells of the only move.
     [Fact]
-    public void Job17_TutorialOnItsLevels()
+    public void Tutorial_ShownOnItsLevelAndHiddenByTheFirstMove()
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(Blue30, 1), 1);
+        h.StartBoard(Harness.OneMoveLevel(Blue30, 1), 1);
         Tutorial tutorial = Engine.FindAll<Tutorial>()[0];
         Assert.True(tutorial.gameObject.activeInHierarchy);
         Vector3 a = Harness.Cell(2, 3).transform.position, b = Harness.Cell(2, 4).transform.position;
@@ -172,7 +172,7 @@ public class GoalTests
         Assert.False(tutorial.gameObject.activeSelf);
         h.Press("loseno");
         h.Press("loseexit");
-        h.StartBoard(JobTests.OneMoveLevel(Blue30, 1), 2);
+        h.StartBoard(Harness.OneMoveLevel(Blue30, 1), 2);
         Assert.False(tutorial.gameObject.activeSelf);
     }
 
@@ -181,7 +181,7 @@ public class GoalTests
     public void Goals_DoneWhenReachedLevelGoesOnUntilAllAreDone()
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(Red3 + "," + Blue30, 2));
+        h.StartBoard(Harness.OneMoveLevel(Red3 + "," + Blue30, 2));
         h.Swap(2, 3, 2, 4);
         Assert.True(Goals[0].isDone);
         Assert.True(Goals[0].obj.tick.activeSelf);
@@ -202,7 +202,7 @@ public class GoalTests
         PlayerPrefs.SetInt("win-count2", winsBefore);
         GameUtil.SetHiScore(2, best);
         int coinsBefore = StoreManager.Instance.PlayerCoins;
-        h.StartBoard(JobTests.OneMoveLevel(Red3, 1).Replace("[100,2000,5000]", stars));
+        h.StartBoard(Harness.OneMoveLevel(Red3, 1).Replace("[100,2000,5000]", stars));
         h.Swap(2, 3, 2, 4, 4);
         Assert.Equal(GameState.WIN, Harness.State);
         Assert.Equal(150, Harness.GC.Scores);

@@ -1,4 +1,4 @@
-// Test harness: builds the game with its start and drives it as the host does (frames at 1/60 s,
+// Test harness: builds the game with GameBuilder and drives it as the host does (frames at 1/60 s,
 // mouse and keys through Input), so the tests go through the game's own code.
 using System;
 using System.Linq;
@@ -10,7 +10,7 @@ using Xunit;
 public class Harness
 {
     public const float Frame = 1f / 60f;
-    public GameBuilder B;
+    public GameBuilder Builder;
 
     public Harness()
     {
@@ -31,7 +31,7 @@ public class Harness
         if (prefsFile != null)
             PlayerPrefs.FilePath = prefsFile;
         UnityEngine.Random.InitState(1);
-        B = GameBuilder.Build();
+        Builder = GameBuilder.Build();
         Run(3);
     }
 
@@ -43,7 +43,7 @@ public class Harness
     // The map button showing level n now, if any.
     public static LevelButton Button(int level) => Map.ButtonPool.FirstOrDefault(b => b.Level == level);
 
-    public bool Shown(string button) => B.IsOnScreen(B.ButtonObject(button), true);
+    public bool Shown(string button) => Builder.IsOnScreen(Builder.ButtonObject(button), true);
     public static GameState State => GameManager.GetState();
 
     public void Run(float seconds)
@@ -55,7 +55,7 @@ public class Harness
     public void Press(string name, float settle = 2)
     {
         Assert.True(Shown(name), name + " is not on screen");
-        B.Buttons[name]();
+        Builder.Buttons[name]();
         Run(settle);
     }
 
@@ -90,15 +90,15 @@ public class Harness
 
     public void Swap(int c1, int r1, int c2, int r2, float settle = 3)
     {
-        Vector3 a = ScreenPoint(Cell(c1, r1).transform), b = ScreenPoint(Cell(c2, r2).transform);
-        Input.SetMouse(a, true);
+        Vector3 start = ScreenPoint(Cell(c1, r1).transform), end = ScreenPoint(Cell(c2, r2).transform);
+        Input.SetMouse(start, true);
         Engine.Step(Frame);
         for (int i = 1; i <= 6; i++)
         {
-            Input.SetMouse(Vector3.Lerp(a, b, i / 6f), true);
+            Input.SetMouse(Vector3.Lerp(start, end, i / 6f), true);
             Engine.Step(Frame);
         }
-        Input.SetMouse(b, false);
+        Input.SetMouse(end, false);
         Run(settle);
     }
 
@@ -123,6 +123,15 @@ public class Harness
     // Four colours in a pattern with no match and no move.
     public static int[][] NoMoveRows() => Enumerable.Range(0, 9).Select(r =>
         Enumerable.Range(0, 9).Select(c => new[] { 2, 3, 5, 7 }[(c + r % 2 * 2 + r / 2) % 4]).ToArray()).ToArray();
+
+    // NoMoveRows but for a red at (0,3) that makes the swap (2,3)-(2,4) the only move:
+    // three reds in row 3.
+    internal static string OneMoveLevel(string goals, int steps)
+    {
+        int[][] rows = NoMoveRows();
+        rows[3][0] = 2;
+        return Level(goals, steps, rows);
+    }
 
     // A 9x9 level: rows of 9 tokens top first (0 = hole), a top row of spawners.
     public static string Level(string goals, int steps, params int[][] rows)

@@ -1,4 +1,5 @@
-// One short test a job (PLAN.md, jobs 1-22), each through the game as the start builds it.
+// The home screen, the level map, the screen layout and saved progress, each driven through the
+// game as GameBuilder builds it.
 using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
@@ -6,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static Harness;
 
-public class JobTests
+public class HomeAndMapTests
 {
     static int StarsShown(LevelButton b) => b.stars.Count(s => s.activeSelf);
 
@@ -22,7 +23,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job01_StartShowsHome()
+    public void Home_ShownAtStart()
     {
         var h = new Harness();
         Assert.Equal(SceneName.HOME, GameManager.instance.scenename);
@@ -31,7 +32,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_HomeSettingsFanAndAudioToggles()
+    public void Home_SettingsFanOpensAndTogglesMusicAndSound()
     {
         var h = new Harness();
         Assert.False(h.Shown("music"));
@@ -55,7 +56,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_PlayShowsLevelMap()
+    public void Map_PlayShowsLevelsStarsPointerAndCoins()
     {
         var h = new Harness();
         DataManager.GetInstance().UnlockLevel(2);
@@ -72,11 +73,11 @@ public class JobTests
         Assert.Equal(2, StarsShown(Button(2)));
         Assert.Equal(0, StarsShown(Button(1)));
         Assert.Equal((Vector2)Button(3).transform.position, (Vector2)Map.MapPointer.transform.position);
-        Assert.Equal("25", h.B.ButtonObject("coins").transform.GetChild(0).GetComponent<TextMesh>().text);
+        Assert.Equal("25", h.Builder.ButtonObject("coins").transform.GetChild(0).GetComponent<TextMesh>().text);
     }
 
     [Fact]
-    public void Job04_MapScrollRecyclesPages()
+    public void Map_ScrollRecyclesPagesAndLevelButtons()
     {
         var h = new Harness();
         DataManager.GetInstance().UnlockLevel(50);
@@ -97,7 +98,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_LevelDetailPopupAndBack()
+    public void Map_DetailPopupShowsTheLevelAndBackClosesIt()
     {
         var h = new Harness();
         DataManager.GetInstance().SavePlayerStars(1, 2);
@@ -125,7 +126,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job21_LayoutWidensOnWideScreens()
+    public void Layout_WidensOnWideScreens()
     {
         var h = new Harness();
         float authored = Engine.FindAll<MultiResolutionScalerUILayout>()[0].GetComponent<tk2dUILayout>().bMax.x;
@@ -139,7 +140,7 @@ public class JobTests
     // Level 1 won by one swap (the only move: three reds in row 3), then the game restarted on the
     // same prefs file.
     [Fact]
-    public void Job22_ProgressKeptBetweenRuns()
+    public void Progress_KeptBetweenRuns()
     {
         string file = Path.GetTempFileName();
         File.Delete(file);
@@ -147,7 +148,7 @@ public class JobTests
         {
             var h = new Harness();
             PlayerPrefs.FilePath = file;
-            h.StartBoard(OneMoveLevel("{\"id\":1,\"type\":2,\"goal\":3,\"rule\":\"\"}", 2), 1);
+            h.StartBoard(Harness.OneMoveLevel("{\"id\":1,\"type\":2,\"goal\":3,\"rule\":\"\"}", 2), 1);
             h.Swap(2, 3, 2, 4, 10);
             Assert.True(Harness.Popups.winpopup.gameObject.activeSelf);
             int stars = Harness.GC.stars, score = Harness.GC.Scores;
@@ -168,14 +169,5 @@ public class JobTests
             PlayerPrefs.FilePath = null;
             File.Delete(file);
         }
-    }
-
-    // Harness.NoMoveRows but for a red at (0,3) that makes the swap (2,3)-(2,4) the only move:
-    // three reds in row 3.
-    internal static string OneMoveLevel(string goals, int steps)
-    {
-        int[][] rows = Harness.NoMoveRows();
-        rows[3][0] = 2;
-        return Harness.Level(goals, steps, rows);
     }
 }

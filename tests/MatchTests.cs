@@ -1,6 +1,7 @@
-// Jobs 6-8 and the matching rules under them: special pieces from match shapes, special + special
-// combos, drops past holes and through portals, spawners. Boards are JobTests.OneMoveLevel's
-// four-colour pattern (no match, no move) with a few cells set so one swap does exactly the case.
+// Starting a level, swaps and matches, and the matching rules under them: special pieces from match
+// shapes, special + special combos, drops past holes and through portals, spawners. Boards are
+// Harness.NoMoveRows's four-colour pattern (no match, no move) with a few cells set so one swap
+// does exactly the case.
 using System;
 using System.Linq;
 using Xunit;
@@ -30,23 +31,23 @@ public class MatchTests
         return h;
     }
 
-    static IPrimaryProperty P(int c, int r) => Harness.Cell(c, r).primaryproperty;
+    static IPrimaryProperty Piece(int c, int r) => Harness.Cell(c, r).primaryproperty;
 
-    static bool Empty(int c, int r) => P(c, r) == null;
+    static bool Empty(int c, int r) => Piece(c, r) == null;
 
     static int Count(Func<int, int, bool> f) => Enumerable.Range(0, 81).Count(i => f(i % 9, i / 9));
 
     static bool Is(int c, int r, PropertyColor color, PrimaryPropertyEffect effect) =>
-        P(c, r).color == color && P(c, r).effect == effect;
+        Piece(c, r).color == color && Piece(c, r).effect == effect;
 
     static int EmptyVisible() => Count((c, r) => !Harness.Cell(c, r).isInvisible && Empty(c, r));
 
-    static PrimaryPropertyEffect[] Specials() => Enumerable.Range(0, 81).Select(i => P(i % 9, i / 9))
+    static PrimaryPropertyEffect[] Specials() => Enumerable.Range(0, 81).Select(i => Piece(i % 9, i / 9))
         .Where(p => p != null && p.effect != PrimaryPropertyEffect.NONE).Select(p => p.effect).ToArray();
 
     // Level 86: holes, fixed pieces and specials, spawners low on the sides, goals 14 blue, 12 yellow.
     [Fact]
-    public void Job06_StartLevelBuildsBoardGoalsSteps()
+    public void StartLevel_BuildsBoardGoalsAndSteps()
     {
         var h = new Harness();
         h.Press("play");
@@ -55,11 +56,11 @@ public class MatchTests
         h.Run(1);
         h.Press("detailplay", 2.6f);
         Assert.Equal(GameState.WAITING, Harness.State);
-        Assert.True(h.B.IsOnScreen(UIManager.instance.TargetPopup));
+        Assert.True(h.Builder.IsOnScreen(UIManager.instance.TargetPopup));
 
         h.Run(2);
         Assert.Equal(GameState.PLAYING, Harness.State);
-        Assert.False(h.B.IsOnScreen(UIManager.instance.TargetPopup));
+        Assert.False(h.Builder.IsOnScreen(UIManager.instance.TargetPopup));
         Assert.True(Harness.Cell(0, 1).isInvisible && Harness.Cell(6, 5).isInvisible && Empty(2, 3));
         Assert.False(Harness.Cell(3, 3).isInvisible);
         Assert.True(Is(0, 0, PropertyColor.RED, PrimaryPropertyEffect.NONE));
@@ -78,14 +79,14 @@ public class MatchTests
     // A swap that matches nothing, then red into (2,3): three reds; the greens at (1,2),(2,2) fall
     // beside the green at (3,3) and make a cascade.
     [Fact]
-    public void Job07_SwapMatchesClearsScoresDropsAndRefills()
+    public void Swap_MatchesClearsScoresDropsAndRefills()
     {
         var h = new Harness();
         h.StartBoard(Board("0,3 2,2=5"));
-        IPrimaryProperty a = P(6, 6), b = P(6, 7), above = P(0, 2);
+        IPrimaryProperty a = Piece(6, 6), b = Piece(6, 7), above = Piece(0, 2);
         h.Swap(6, 6, 6, 7, 1);
-        Assert.Same(a, P(6, 6));
-        Assert.Same(b, P(6, 7));
+        Assert.Same(a, Piece(6, 6));
+        Assert.Same(b, Piece(6, 7));
         Assert.Equal(20, Harness.GC.Steps);
         Assert.Equal(GameState.PLAYING, Harness.State);
 
@@ -98,7 +99,7 @@ public class MatchTests
 
         h.Run(3);
         Assert.Equal(GameState.PLAYING, Harness.State);
-        Assert.Same(above, P(0, 3));
+        Assert.Same(above, Piece(0, 3));
         Assert.True(Harness.GC.Scores >= 300);
         Assert.Equal(0, EmptyVisible());
     }
@@ -106,7 +107,7 @@ public class MatchTests
     // Four reds in row 3 leave a red column piece at (2,3); the red falling to (3,3) and one swapped
     // up into (4,3) line up with it, and it fires down column 2.
     [Fact]
-    public void Job08_SpecialPiecesFromMatchesAndCombos()
+    public void SpecialPieces_FourInARowMakesAColumnPieceThatFires()
     {
         var h = Play(Board("0,3 1,3 3,3 2,4 4,4 5,3=5"), 2, 4, 2, 3, 3);
         Assert.True(Is(2, 3, PropertyColor.RED, PrimaryPropertyEffect.COLUMN));
@@ -131,7 +132,7 @@ public class MatchTests
         {
             Assert.Equal(v[0] == c1 && v[1] == r1, !Empty(v[0], v[1]));
         }
-        Assert.NotEqual(PropertyColor.RED, P(c1, r1).color);
+        Assert.NotEqual(PropertyColor.RED, Piece(c1, r1).color);
         Assert.True(Is(c2, r2, made == PrimaryPropertyEffect.MAGIC ? PropertyColor.ANY : PropertyColor.RED, made));
     }
 
@@ -184,7 +185,7 @@ public class MatchTests
     {
         var h = new Harness();
         h.StartBoard(Board(cells));
-        bool[] red = Enumerable.Range(0, 81).Select(i => P(i % 9, i / 9).color == PropertyColor.RED).ToArray();
+        bool[] red = Enumerable.Range(0, 81).Select(i => Piece(i % 9, i / 9).color == PropertyColor.RED).ToArray();
         h.Swap(4, 4, 4, 5, wait);
         Func<int, int, bool> expected = cleared switch
         {
@@ -204,10 +205,10 @@ public class MatchTests
     {
         var h = new Harness();
         h.StartBoard(Board("4,4=20 4,5=41"));
-        var reds = Enumerable.Range(0, 81).Where(i => P(i % 9, i / 9).color == PropertyColor.RED).ToList();
+        var reds = Enumerable.Range(0, 81).Where(i => Piece(i % 9, i / 9).color == PropertyColor.RED).ToList();
         h.Swap(4, 4, 4, 5, 1);
         Assert.True(Empty(4, 5));
-        Assert.All(reds.Where(i => i != 4 + 5 * 9), i => Assert.InRange(P(i % 9, i / 9).effect,
+        Assert.All(reds.Where(i => i != 4 + 5 * 9), i => Assert.InRange(Piece(i % 9, i / 9).effect,
             PrimaryPropertyEffect.ROW, PrimaryPropertyEffect.COLUMN));
         h.Run(1.3f);
         Assert.True(Count(Empty) > 60);
@@ -218,12 +219,12 @@ public class MatchTests
     public void MagicColourPieceRecoloursAColour()
     {
         var h = Play(Board("0,2 1,2 3,2 4,2 2,3 2,4 2,1"), 2, 1, 2, 2, 3);
-        Assert.Equal(PrimaryPropertyEffect.MAGICCOLOR, P(2, 4).effect);
-        var oranges = Enumerable.Range(0, 81).Where(i => P(i % 9, i / 9).color == PropertyColor.ORANGE).ToList();
+        Assert.Equal(PrimaryPropertyEffect.MAGICCOLOR, Piece(2, 4).effect);
+        var oranges = Enumerable.Range(0, 81).Where(i => Piece(i % 9, i / 9).color == PropertyColor.ORANGE).ToList();
         Assert.True(oranges.Count > 10 && oranges.Contains(3 + 4 * 9));
         h.Swap(2, 4, 3, 4, 1);
         Assert.True(Empty(2, 4) && Empty(3, 4));
-        Assert.All(oranges.Where(i => i != 3 + 4 * 9), i => Assert.Equal(PropertyColor.RED, P(i % 9, i / 9).color));
+        Assert.All(oranges.Where(i => i != 3 + 4 * 9), i => Assert.Equal(PropertyColor.RED, Piece(i % 9, i / 9).color));
     }
 
     // The blue column piece at (3,4) dragged onto the magic colour piece from a T: it fires down
@@ -232,11 +233,11 @@ public class MatchTests
     public void ColumnOntoMagicColourStripesItsColour()
     {
         var h = Play(Board("0,2 1,2 3,2 4,2 2,3 2,4 2,1 3,4=22"), 2, 1, 2, 2, 3);
-        Assert.Equal(PrimaryPropertyEffect.MAGICCOLOR, P(2, 4).effect);
-        var blues = Enumerable.Range(0, 81).Where(i => i % 9 != 2 && P(i % 9, i / 9).color == PropertyColor.BLUE).ToList();
+        Assert.Equal(PrimaryPropertyEffect.MAGICCOLOR, Piece(2, 4).effect);
+        var blues = Enumerable.Range(0, 81).Where(i => i % 9 != 2 && Piece(i % 9, i / 9).color == PropertyColor.BLUE).ToList();
         h.Swap(3, 4, 2, 4, 1);
         Assert.True(Enumerable.Range(0, 9).All(r => Empty(2, r)));
-        Assert.All(blues.Where(i => i != 3 + 4 * 9), i => Assert.InRange(P(i % 9, i / 9).effect,
+        Assert.All(blues.Where(i => i != 3 + 4 * 9), i => Assert.InRange(Piece(i % 9, i / 9).effect,
             PrimaryPropertyEffect.ROW, PrimaryPropertyEffect.COLUMN));
         h.Run(4);
         Assert.Equal(GameState.PLAYING, Harness.State);
@@ -252,7 +253,7 @@ public class MatchTests
         h.StartBoard(Board("2,7 3,7 2,8 4,8"));
         h.Press("palette4");
         h.Tap(Harness.Cell(3, 8).transform);
-        Assert.Equal(PrimaryPropertyEffect.MAGICCOLOR, P(3, 8).effect);
+        Assert.Equal(PrimaryPropertyEffect.MAGICCOLOR, Piece(3, 8).effect);
         h.Swap(3, 8, 4, 8, 40);
         Assert.Equal(GameState.PLAYING, Harness.State);
     }
@@ -277,18 +278,18 @@ public class MatchTests
         var h = new Harness();
         h.StartBoard(Board(HoleRow + " 3,8 5,8 4,7 4,8=5").Replace("\"tokens\"", portals + "\"tokens\""));
         Assert.Same(Harness.Cell(4, 5), Harness.Cell(4, 3).PortalOut);
-        IPrimaryProperty through = P(4, 3);
+        IPrimaryProperty through = Piece(4, 3);
         h.Swap(4, 7, 4, 8, 0.7f);
-        Assert.Same(through, P(4, 5));
+        Assert.Same(through, Piece(4, 5));
         h.Run(3);
         Assert.Equal(0, EmptyVisible());
 
         // A column piece (token 22) goes through as itself and play goes on.
         h = new Harness();
         h.StartBoard(Board(HoleRow + " 3,8 5,8 4,7 4,8=5 4,3=22").Replace("\"tokens\"", portals + "\"tokens\""));
-        through = P(4, 3);
+        through = Piece(4, 3);
         h.Swap(4, 7, 4, 8, 4);
-        Assert.Contains(through, Enumerable.Range(0, 81).Select(i => P(i % 9, i / 9)));
+        Assert.Contains(through, Enumerable.Range(0, 81).Select(i => Piece(i % 9, i / 9)));
         Assert.True(through.getGameObject().activeSelf);
         Assert.Equal(GameState.PLAYING, Harness.State);
     }

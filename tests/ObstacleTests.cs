@@ -1,4 +1,4 @@
-// Obstacles and level features (job 9) on the board of JobTests.OneMoveLevel, whose only move is the
+// Obstacles and level features on the board of Harness.OneMoveLevel, whose only move is the
 // swap (2,3)-(2,4): three reds in row 3, cells (0,3), (1,3), (2,3).
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -11,7 +11,7 @@ public class ObstacleTests
     static Goal Goal(int i = 0) => Harness.GC.levelinfo.objective.primary[i];
 
     // "id,type[,rule]" as a goal of 5 (count n).
-    static string G(string spec, int n = 5)
+    static string GoalJson(string spec, int n = 5)
     {
         string[] p = spec.Split(',');
         return "{\"id\":" + p[0] + ",\"type\":" + p[1] + ",\"goal\":" + n + ",\"rule\":\"" + (p.Length > 2 ? p[2] : "") + "\"}";
@@ -22,7 +22,7 @@ public class ObstacleTests
     static string Board(string goals, string cells, string extra = "", string top = "")
     {
         string[] codes = Enumerable.Range(0, 81).Select(i => i < 9 ? "Aw" : "AA").ToArray();
-        string json = JobTests.OneMoveLevel(goals, 20);
+        string json = Harness.OneMoveLevel(goals, 20);
         int[] tokens = Regex.Match(json, "\"tokens\":\\[([^\\]]*)").Groups[1].Value.Split(',').Select(int.Parse).ToArray();
         foreach (string cell in cells.Split(' ', System.StringSplitOptions.RemoveEmptyEntries))
         {
@@ -48,7 +48,7 @@ public class ObstacleTests
     // Level 12 (stones) from the map: the swap puts yellow at (2,4) under the yellows at (2,2) (a
     // stone of level 2) and (2,3) (level 1).
     [Fact]
-    public void Job09_ObstaclesAndLevelFeatures()
+    public void Obstacles_StonesOfLevel12CountTheGoal()
     {
         var h = new Harness();
         h.StartLevel(12);
@@ -80,7 +80,7 @@ public class ObstacleTests
     public void ObstacleLosesALevelAndCountsItsGoal(string cell, string goal, int before, int after, int reached)
     {
         var h = new Harness();
-        h.StartBoard(Board(G(goal), cell));
+        h.StartBoard(Board(GoalJson(goal), cell));
         Tile t = Cell(cell[0] - '0', cell[2] - '0');
         Assert.Equal(before, Level(t));
 
@@ -96,7 +96,7 @@ public class ObstacleTests
     public void LockedPieceCannotBeSwappedUntilAMatchFreesIt()
     {
         var h = new Harness();
-        h.StartBoard(Board(G("1,97"), "2,4:gQ 4,4=2 3,5=2"));
+        h.StartBoard(Board(GoalJson("1,97"), "2,4:gQ 4,4=2 3,5=2"));
         h.Swap(2, 3, 2, 4);
         Assert.Equal(20, Harness.GC.Steps);
         Assert.Equal(PropertyColor.ORANGE, Cell(2, 3).GetPrimaryColor());
@@ -114,7 +114,7 @@ public class ObstacleTests
     public void HoneyPotsLeaveHoney()
     {
         var h = new Harness();
-        h.StartBoard(Board(G("1,77") + "," + G("8,1"), "0,3=77 1,3=77 2,4=77"));
+        h.StartBoard(Board(GoalJson("1,77") + "," + GoalJson("8,1"), "0,3=77 1,3=77 2,4=77"));
         h.Swap(2, 3, 2, 4);
         Assert.Equal(2, Goal().reached);
         for (int c = 0; c < 3; c++)
@@ -126,7 +126,7 @@ public class ObstacleTests
     public void LeavesRevealHiddenItems()
     {
         var h = new Harness();
-        h.StartBoard(Board(G("7,1", 2), "1,3:BA 7,7:BA",
+        h.StartBoard(Board(GoalJson("7,1", 2), "1,3:BA 7,7:BA",
             ",\"hiddenItems\":[{\"x\":1,\"y\":3,\"width\":1,\"height\":1},{\"x\":7,\"y\":7,\"width\":1,\"height\":1}]"));
         h.Swap(2, 3, 2, 4);
         Assert.Equal(0, Cell(1, 3).SecondPropertyCount);
@@ -139,7 +139,7 @@ public class ObstacleTests
     public void DroppingObjectIsCollectedOnBQPanel()
     {
         var h = new Harness();
-        h.StartBoard(Board(G("4,17"), "1,2=17 1,3:BQ"));
+        h.StartBoard(Board(GoalJson("4,17"), "1,2=17 1,3:BQ"));
         h.Swap(2, 3, 2, 4);
         Assert.Equal(4, Goal().reached);
         Assert.DoesNotContain(Harness.TC.tiles, t => t.GetPrimaryColor() == PropertyColor.OBJECT17);
@@ -153,7 +153,7 @@ public class ObstacleTests
     public void SpreadingObjectCopiesItselfAfterAMove(int token, PropertyColor color)
     {
         var h = new Harness();
-        h.StartBoard(Board(G("1,97"), "8,0=" + token));
+        h.StartBoard(Board(GoalJson("1,97"), "8,0=" + token));
         Assert.Equal(PropertyColor.GREEN, Cell(8, 1).GetPrimaryColor());
         h.Swap(2, 3, 2, 4);
         Assert.Equal(color, Cell(8, 1).GetPrimaryColor());
@@ -166,7 +166,7 @@ public class ObstacleTests
     public void BoatsOnConveyorBeltMoveAfterAMove()
     {
         var h = new Harness();
-        h.StartBoard(Board(G("1,97"), "",
+        h.StartBoard(Board(GoalJson("1,97"), "",
             ",\"conveyorBelts\":[{\"beltTiles\":[78,79,80],\"enterDir\":[\"\",\"\",\"\"],\"exitDir\":[\"\",\"\",\"Right\"]}]"));
         var before = Enumerable.Range(6, 3).Select(c => Cell(c, 8).primaryproperty).ToArray();
         h.Swap(2, 3, 2, 4);
@@ -179,7 +179,7 @@ public class ObstacleTests
     public void SpawnerConfigDropsItsObject()
     {
         var h = new Harness();
-        h.StartBoard(Board(G("4,17"), "1,0:AE").Replace("\"spawnerConfigs\":[]", "\"spawnerConfigs\":[{\"name\":\"a\","
+        h.StartBoard(Board(GoalJson("4,17"), "1,0:AE").Replace("\"spawnerConfigs\":[]", "\"spawnerConfigs\":[{\"name\":\"a\","
             + "\"probability\":100,\"movesBeforeForce\":0,\"maxOnBoard\":1,\"maxPerMove\":1,\"assignedIds\":[[1,0]],"
             + "\"totalToSpawn\":1,\"waitAfterRemoval\":false,\"tokenIds\":[17],\"ignoreDropItemHeight\":false}]"));
         h.Swap(2, 3, 2, 4);
@@ -194,7 +194,7 @@ public class ObstacleTests
     {
         var h = new Harness();
         string stage = "{\"blockerLevel\":LV,\"blockerType\":TY,\"mode\":2,\"moveIdx\":1,\"noTiles\":1}";
-        h.StartBoard(Board(G("1,97"), "7,7:AQAQ", "", "\"bossBattle\":{\"stages\":[" + stage.Replace("LV", "2").Replace("TY", "0")
+        h.StartBoard(Board(GoalJson("1,97"), "7,7:AQAQ", "", "\"bossBattle\":{\"stages\":[" + stage.Replace("LV", "2").Replace("TY", "0")
             + "],\"loopingStages\":[" + stage.Replace("LV", "1").Replace("TY", "2") + "]},"));
         Assert.Equal(PropertyColor.OBJECT89_2, Cell(7, 7).GetPrimaryColor());
         Assert.Equal(0, Cell(7, 7).SecondPropertyCount);

@@ -1,4 +1,4 @@
-// Jobs 11, 14, 15, 16 and 18 (boosters, pause, store, rate popup, debug editor), and the rules
+// Boosters, pause, store, rate popup and the debug editor, and the rules
 // they rest on: each booster's effect and count, and the popup stack under back.
 using System.Linq;
 using UnityEngine;
@@ -14,10 +14,10 @@ public class PopupTests
         .ToArray();
 
     [Fact]
-    public void Job11_BoostersBuyAndStore()
+    public void Booster_BuyOpensStoreWhenShortAndUseSpendsIt()
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(RedGoal, 20));
+        h.StartBoard(Harness.OneMoveLevel(RedGoal, 20));
         Booster b = Harness.Booster(BoosterType.SINGLE_BLOCK_BREAKER);
         Assert.True(b.plus.activeSelf);
         h.Tap(b.transform);
@@ -60,7 +60,7 @@ public class PopupTests
     public void Booster_BoughtAndUsedSpendsOneItem(BoosterType type, int cost, float settle)
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(RedGoal, 20));
+        h.StartBoard(Harness.OneMoveLevel(RedGoal, 20));
         PropertyColor?[] before = Colours();
         Booster b = Harness.Booster(type);
         h.Tap(b.transform);
@@ -92,7 +92,7 @@ public class PopupTests
     public void Back_ClosesTheTopPopupOnly()
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(RedGoal, 20));
+        h.StartBoard(Harness.OneMoveLevel(RedGoal, 20));
         h.Tap(Harness.Booster(BoosterType.COLOR_BREAKER).transform);
         h.Press("buy");
         Assert.True(h.Shown("storevideo") && !h.Shown("buy"));
@@ -108,10 +108,10 @@ public class PopupTests
     }
 
     [Fact]
-    public void Job14_PauseOnBackContinueRetryExit()
+    public void Pause_OnBackThenContinueRetryAndExit()
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(RedGoal, 20));
+        h.StartBoard(Harness.OneMoveLevel(RedGoal, 20));
         PropertyColor?[] start = Colours();
         h.Key(KeyCode.Escape);
         Assert.True(h.Shown("pausecontinue"));
@@ -136,7 +136,7 @@ public class PopupTests
     }
 
     [Fact]
-    public void Job15_StoreVideoGivesNineCoins()
+    public void Store_VideoGivesNineCoins()
     {
         var h = new Harness();
         h.Press("play");
@@ -144,7 +144,7 @@ public class PopupTests
         Assert.True(h.Shown("storevideo"));
         h.Press("storevideo");
         Assert.Equal(9, StoreManager.Instance.PlayerCoins);
-        Assert.Equal("9", h.B.ButtonObject("coins").transform.GetChild(0).GetComponent<TextMesh>().text);
+        Assert.Equal("9", h.Builder.ButtonObject("coins").transform.GetChild(0).GetComponent<TextMesh>().text);
         Assert.Equal(9, PlayerPrefs.GetInt("coins"));
     }
 
@@ -153,12 +153,12 @@ public class PopupTests
     [InlineData("ratenow", "market://details?id=com.match3.game", 0)]
     [InlineData("ratemail", "mailto:feedback@studio.example?subject=Match3 Feedback&body=", 100)]
     [InlineData("ratelater", null, 0)]
-    public void Job16_RatePopupRateMailLater(string button, string url, int rateSaved)
+    public void RatePopup_RateMailAndLater(string button, string url, int rateSaved)
     {
         var h = new Harness();
         Application.openedUrls.Clear();
         GameplayController.wincount = 4;
-        h.StartBoard(JobTests.OneMoveLevel("{\"id\":1,\"type\":2,\"goal\":3,\"rule\":\"\"}", 2), 1);
+        h.StartBoard(Harness.OneMoveLevel("{\"id\":1,\"type\":2,\"goal\":3,\"rule\":\"\"}", 2), 1);
         h.Swap(2, 3, 2, 4, 10);
         Assert.True(h.Shown("ratenow"));
         Assert.False(h.Shown("winexit"));
@@ -172,11 +172,10 @@ public class PopupTests
 
     // Cell (4,4) starts empty under a plain tile; the editor cell (4, y 5) is the one above it.
     [Fact]
-    public void Job18_DebugEditorPaletteAndKeys()
+    public void Editor_PaletteAndKeys()
     {
         var h = new Harness();
-        int[][] rows = Enumerable.Range(0, 9).Select(r =>
-            Enumerable.Range(0, 9).Select(c => new[] { 2, 3, 5, 7 }[(c + r % 2 * 2 + r / 2) % 4]).ToArray()).ToArray();
+        int[][] rows = Harness.NoMoveRows();
         rows[3][0] = 2;
         rows[4][4] = 0;
         h.StartBoard(Harness.Level(RedGoal, 20, rows).Replace("\"\",", "\"AA\","));
@@ -208,7 +207,7 @@ public class PopupTests
     public void Editor_PalettePieceMakesItsSpecial(int palette, PrimaryPropertyEffect effect)
     {
         var h = new Harness();
-        h.StartBoard(JobTests.OneMoveLevel(RedGoal, 20));
+        h.StartBoard(Harness.OneMoveLevel(RedGoal, 20));
         h.Press("palette" + palette);
         h.Tap(Harness.Cell(6, 6).transform);
         Assert.Equal(effect, Harness.Cell(6, 6).primaryproperty.effect);
